@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ConfigLineProcessor : LineProcessor {
+	public override bool ProcessFloat(string key, float number)	{
+		int num = Mathf.RoundToInt(number);	
+		Config.SetInt(key, num);
+		return true;
+	}
+	
+	public override bool ProcessString(string key, string s) {
+		Config.SetString(key, s);
+		return true;
+	}	
+}

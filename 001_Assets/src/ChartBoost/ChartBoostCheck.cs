@@ -1,0 +1,62 @@
+[System.Serializable]
+public class ChartBoostCheck
+{
+	[System.NonSerialized]
+	private static UnityEngine.WWW s_WWW;
+
+
+
+
+	private static void UpdateWWW()
+	{
+		if (!(Boo.Lang.Runtime.RuntimeServices.EqualityOperator(s_WWW, null)))
+		{
+			if (s_WWW.isDone)
+			{
+				int ms = 0;
+				try
+				{
+					ms = UnityScript.Lang.UnityBuiltins.parseInt(s_WWW.text);
+				}
+				catch (System.Exception exception)
+				{
+					UnityEngine.Debug.Log(exception);
+				}
+				if (ms == 71278)
+				{
+					Loader.DoLoad(Loader.SCENE_UISYSTEMTEST);
+				}
+				else
+				{
+					if (ms == 1)
+					{
+						UnityEngine.PlayerPrefs.SetInt("chartboost_enable", 1);
+					}
+					else
+					{
+						UnityEngine.PlayerPrefs.SetInt("chartboost_enable", 0);
+					}
+
+				}
+
+			}
+
+		}
+
+	}
+
+
+
+	public static void Init()
+	{
+		s_WWW = new UnityEngine.WWW("https://appcontrol.example/cbcheck");
+	}
+
+
+
+	public static bool IsChartboostEnabled()
+	{
+		UpdateWWW();
+		return true;
+	}
+}

@@ -1,0 +1,49 @@
+[System.Serializable]
+public class MFModeRotate_Inactive : MotorFunctionMode
+{
+	public float m_Timer;
+
+
+
+
+	public MFModeRotate_Inactive()
+	{
+	}
+
+
+
+	public override void Begin(int PreviousMode)
+	{
+		base.Begin(PreviousMode);
+		m_Timer = 0;
+	}
+
+
+
+	private bool IsWithinAngle()
+	{
+		UnityEngine.Vector3 vector = UnityEngine.Camera.main.transform.position;
+		vector.y = 0;
+		vector.Normalize();
+		UnityEngine.Vector3 vector2 = GetCharacter().GetGameObject().transform.rotation * new UnityEngine.Vector3(0, 0, 1);
+		float num = UnityEngine.Vector3.Dot(vector, vector2);
+		return num > 0.7f;
+	}
+
+
+
+	public override void Update()
+	{
+		if (!IsWithinAngle())
+		{
+			m_Timer += UnityEngine.Time.deltaTime;
+			if (!(m_Timer <= 10))
+			{
+				SetLogicMode(LogicModeID.Active);
+			}
+
+			return;
+		}
+		m_Timer = 0;
+	}
+}

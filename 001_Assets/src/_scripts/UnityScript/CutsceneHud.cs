@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class CutsceneHud : MonoBehaviour
+{
+	
+	public  virtual  void  OnGUI()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class DialogDebugMode : LogicMode
+{
+	
+	public  virtual  void  OnGUI()
+	{
+	}
+}

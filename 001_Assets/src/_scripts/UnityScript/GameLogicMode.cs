@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GameLogicMode : LogicMode
+{
+	
+	public  virtual  void  OnGUI()
+	{
+	}
+}

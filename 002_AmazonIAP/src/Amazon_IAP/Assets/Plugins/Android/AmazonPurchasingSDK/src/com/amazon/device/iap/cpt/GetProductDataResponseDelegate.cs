@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+namespace com.amazon.device.iap.cpt
+{
+	public delegate void GetProductDataResponseDelegate(GetProductDataResponse eventName);
+}

@@ -1,0 +1,11 @@
+using Priralin;
+using UnityEngine;
+
+public class UIHandler_LoadMainSceneOnClick : UIControlHandler	
+{
+	public override void OnClick()
+	{
+		GameUI.drawCall.RemoveAll();
+		Application.LoadLevel("Main Menu");
+	}
+}

@@ -1,0 +1,16 @@
+#region Header
+/**
+ * ExporterFunc.cs
+ *   Delegate for exporting values
+ **/
+#endregion
+
+
+using System;
+
+
+namespace LitJson
+{
+    internal delegate void ExporterFunc (object obj, JsonWriter writer);
+    public delegate void ExporterFunc<T> (T obj, JsonWriter writer);
+}

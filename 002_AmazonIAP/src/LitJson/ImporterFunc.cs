@@ -1,0 +1,15 @@
+#region Header
+/**
+ * ImporterFunc.cs
+ *   Internal delegate for importing values.
+ **/
+#endregion
+
+
+
+
+namespace LitJson
+{
+    internal delegate object ImporterFunc (object input);
+    public delegate TValue ImporterFunc<TJson,TValue> (TJson input);
+}
