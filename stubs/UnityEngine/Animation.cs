@@ -79,7 +79,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetClipCount() { return m_States.Count; }
 		public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 
 		public void AddClip(AnimationClip clip, string newName)

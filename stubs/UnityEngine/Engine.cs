@@ -280,6 +280,7 @@ namespace UnityEngine
 				return;
 			}
 			co.m_Waiting = co.m_Routine.Current;
+			co.m_Frame = s_FrameCount;
 			WaitForSeconds wait = co.m_Waiting as WaitForSeconds;
 			if (wait != null) co.m_WaitUntil = s_Time + wait.m_Seconds;
 		}
@@ -299,7 +300,7 @@ namespace UnityEngine
 			{
 				if (!Alive(b)) continue;
 				foreach (Coroutine co in b.m_Coroutines.ToArray())
-					if (!co.m_Done && Ready(co)) Step(co);
+					if (!co.m_Done && co.m_Frame != s_FrameCount && Ready(co)) Step(co);
 			}
 		}
 

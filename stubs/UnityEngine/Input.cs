@@ -49,7 +49,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
 		public static Vector3 acceleration { get { return s_Acceleration; } }
-		public static string inputString { get { return s_Typed; } }
 
 		internal static void Reset()
 		{

@@ -388,6 +388,7 @@ namespace UnityEngine
 		internal IEnumerator m_Routine;
 		internal object m_Waiting;
 		internal float m_WaitUntil;
+		internal int m_Frame;
 		internal bool m_Done;
 	}
 

@@ -46,8 +46,6 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		private Color[] m_Pixels;
-
 		internal Texture2D() { }
 
 		public Texture2D(int width, int height)
@@ -56,26 +54,9 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public void SetPixel(int x, int y, Color color)
-		{
-			if (m_Pixels == null) m_Pixels = new Color[m_Width * m_Height];
-			if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = color;
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			if (m_Pixels == null || x < 0 || y < 0 || x >= m_Width || y >= m_Height) return Color.clear;
-			return m_Pixels[y * m_Width + x];
-		}
-
+		// Nothing is drawn, so pixels are not kept.
+		public void SetPixel(int x, int y, Color color) { }
 		public void Apply() { }
-
-		internal override Object Clone()
-		{
-			Texture2D t = (Texture2D)base.Clone();
-			if (m_Pixels != null) t.m_Pixels = (Color[])m_Pixels.Clone();
-			return t;
-		}
 	}
 
 	public class Material : Object
