@@ -64,7 +64,7 @@ namespace UnityEngine
 			foreach (Component c in go.m_Components.ToArray())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b != null && b.m_Awoken && !b.m_Destroyed) Send(b, message);
+				if (b != null && b.m_Awoken && b.enabled && !b.m_Destroyed) Send(b, message);
 			}
 			foreach (Transform child in go.m_Transform.m_Children.ToArray()) SendToTree(child.m_GameObject, message);
 		}
@@ -157,7 +157,7 @@ namespace UnityEngine
 			else if (c != null)
 			{
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b != null && b.m_Awoken && c.m_GameObject.activeInHierarchy) Send(b, "OnDisable");
+				if (b != null && b.m_Awoken && b.enabled && c.m_GameObject.activeInHierarchy) Send(b, "OnDisable");
 				c.m_GameObject.m_Components.Remove(c);
 				c.m_Destroyed = true;
 			}
