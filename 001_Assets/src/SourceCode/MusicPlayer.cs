@@ -11,7 +11,7 @@ public class MusicPlayer : UnityEngine.MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if (!MVG_Only || Build.IsMVG())
+		if (!MVG_Only || Game.IsMVG())
 		{
 			if (s_MusicPlayer != null)
 			{

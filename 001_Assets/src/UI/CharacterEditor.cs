@@ -58,11 +58,11 @@ public class CharacterEditor : MonoBehaviour
 		CharacterEditorMode_Basic basic = new CharacterEditorMode_Basic();
 		basic.editor = this;
 		basic.Initialise();
-		m_StateMachine.RegisterState(basic.OnStart, basic.OnEnd, basic.Update, 0);
+		m_StateMachine.RegisterState(s => basic.OnStart(), s => basic.OnEnd(), basic.Update, 0);
 		CharacterEditorMode_Photo photo = new CharacterEditorMode_Photo();
 		photo.editor = this;
 		photo.Initialise();
-		m_StateMachine.RegisterState(photo.OnStart, photo.OnEnd, photo.Update, 1);
+		m_StateMachine.RegisterState(s => photo.OnStart(), s => photo.OnEnd(), photo.Update, 1);
 		m_StateMachine.SetState(0);
 		Analytics.LogEvent("characterEditor", "visit", "visit");
 	}

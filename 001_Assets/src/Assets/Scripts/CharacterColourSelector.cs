@@ -1,4 +1,5 @@
 using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
 using Boo.Lang.Runtime;
 using System;
 using UnityEngine;

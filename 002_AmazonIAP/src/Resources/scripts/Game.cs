@@ -38,6 +38,16 @@ public class Game {
 		return Game.config.GetInt("celebrity_reskin", 0) == 1;
 	}
 
+	public static bool IsMelnotra()
+	{
+		return Game.config.GetInt("celebrity_reskin", 0) == 2;
+	}
+
+	public static bool IsCALROLIN()
+	{
+		return Game.config.GetInt("celebrity_reskin", 0) == 3;
+	}
+
 	public static bool IsMVG()
 	{
 		return Game.config.GetInt("game_type", 0) == GAME_MVG;

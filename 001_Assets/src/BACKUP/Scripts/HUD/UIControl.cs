@@ -266,7 +266,7 @@ public class UIControl
 		m_Dimensions.y = m_Dimensions.y + v.y;
 	}
 
-	protected virtual void NotifyChanged()
+	public virtual void NotifyChanged()
 	{
 		UISystem.NotifyContentsChanged();
 	}
