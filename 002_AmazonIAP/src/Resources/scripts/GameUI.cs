@@ -21,13 +21,13 @@ public class GameUI : MonoBehaviour {
 	
 	private void Start() 
 	{
-		UIText.Init(Spreadsheet.FromResourcePath("shared/config/SharedText"), delegate() { return "English"; });
-		UIText.LoadAdditionalText(Spreadsheet.FromResourcePath("specific/config/SpecificText"));
+		UIText.Init(Priralin.Spreadsheet.FromResourcePath("shared/config/SharedText"), delegate() { return "English"; });
+		UIText.LoadAdditionalText(Priralin.Spreadsheet.FromResourcePath("specific/config/SpecificText"));
 
 		ReadUIConfigFiles();
 		
 		GameUI.uiRoot = new UI();
-		GameUI._uiDrawCall = UISystem.CreateControl<UIControl_DrawCall>("ui0DrawCall");
+		GameUI._uiDrawCall = Priralin.UISystem.CreateControl<UIControl_DrawCall>("ui0DrawCall");
 		GameUI.uiRoot.Add(GameUI._uiDrawCall);
 
 		GameUI._uiDrawCall.GetGameObject().layer = 5;
@@ -38,7 +38,7 @@ public class GameUI : MonoBehaviour {
 	private void ReadUIConfigFiles()
 	{
 		
-		UISystem.RegisterConfig("shared/config/NewUI");
+		Priralin.UISystem.RegisterConfig("shared/config/NewUI");
 	}
 		
 	public void Update() {

@@ -187,7 +187,7 @@ static private bool loadedRemainingConfig;
 					{
 						// Update version
 						if (RuntimeServices.EqualityOperator(GameUI.drawCall.FindControl<UIControl_Container>("updateScreen", true), null))
-							GameUI.drawCall.Add(UISystem.CreateControl<UIControl_Container>("updateScreen"), true, -1);
+							GameUI.drawCall.Add(Priralin.UISystem.CreateControl<UIControl_Container>("updateScreen"), true, -1);
 
 						return false;
 					}

@@ -12,29 +12,29 @@ public class UIHandler_RateUsPage : UIControlHandler
     void Setup() {
         UIControl_Container container = owner as UIControl_Container;
         for (int i = 0; i < 5; i++) {
-            UIControl_Button b = container.FindControl<UIControl_Button>("star_" + i);
+            Priralin.UIControl_Button b = container.FindControl<Priralin.UIControl_Button>("star_" + i);
             int index = i;
-            b.AddHandler(null, delegate(UIControl btn) {
+            b.AddHandler(null, delegate(Priralin.UIControl btn) {
                 for (int j = 0; j < 5; j++) {
                     string spriteName = "star_empty";
                     if (j <= index) {
                         spriteName = "star_full";
                     }
-                    UIControl_Button b2 = container.FindControl<UIControl_Button>("star_" + j);
-                    b2.FindControl<UIControl_Sprite>("normal").MakeInfoUnique().spriteId = spriteName;
+                    Priralin.UIControl_Button b2 = container.FindControl<Priralin.UIControl_Button>("star_" + j);
+                    b2.FindControl<Priralin.UIControl_Sprite>("normal").MakeInfoUnique().spriteId = spriteName;
                     b2.DrawCallChanged();
                 }
 
-                UIControl_Button action = container.FindControl<UIControl_Button>("btn_action");
+                Priralin.UIControl_Button action = container.FindControl<Priralin.UIControl_Button>("btn_action");
                 action.RemoveAllHandlers();
                 if (index < 3) {
-                    action.AddHandler(null, delegate(UIControl btn2) {
+                    action.AddHandler(null, delegate(Priralin.UIControl btn2) {
                         Application.OpenURL(Game.config.GetString("url_send_us_feedback"));
                         container.RemoveFromTree();
                     });
                     action.SetTextInChildLabels(UIText.Get("rate_us_send_us_feedback"));
                 } else {
-                    action.AddHandler(null, delegate(UIControl btn2) {
+                    action.AddHandler(null, delegate(Priralin.UIControl btn2) {
                         string urlName = "url_recommend";
                         if (Middleware.GetAppStore() == AppStore.Amazon)
                             urlName = "url_recommend_amazon";
@@ -51,16 +51,16 @@ public class UIHandler_RateUsPage : UIControlHandler
             });
             
         }
-     container.FindControl<UIControl_Button>("btn_action").enabled = false;
+     container.FindControl<Priralin.UIControl_Button>("btn_action").enabled = false;
 	 string storeName = "app_store_apple";
 	 if (Middleware.GetAppStore() == AppStore.Amazon)
 		 storeName = "app_store_amazon";
 	 if (Middleware.GetAppStore() == AppStore.GooglePlay)
 		 storeName = "app_store_google";
 	 container.FindControl<UIControl_Label>("recommend_label").text = UIText.Get("rate_us_text", Game.IsMVY() ? UIText.Get("virtual_gay_boyfriend") : (Game.IsMVB() ? UIText.Get("virtual_boyfriend") : UIText.Get("virtual_girlfriend")), UIText.Get(storeName));
-        container.FindControl<UIControl_Button>("btn_later").AddHandler(
+        container.FindControl<Priralin.UIControl_Button>("btn_later").AddHandler(
             null,
-            delegate(UIControl c) {
+            delegate(Priralin.UIControl c) {
                 container.RemoveFromTree();
             }
         );
