@@ -45,7 +45,8 @@ public enum AppStore
   Invalid = 0,
   GooglePlay,
   Amazon,
-  iTunes
+  iTunes,
+  ANDROID_SLICONE
 }
 
 
