@@ -54,6 +54,7 @@ public class InAppPurchaseManager_AndroidAmazon : InAppPurchaseManager
 					Middleware.Log(productList[i].itemId + " Updated item from: " + storedCount + " to " + count);
 					PersistentData.SetInt(iapKeyPrefix + productList[i].itemId, count);
 					pendingReceipts = null;
+					break;
 				}
 			}		
 		}
