@@ -35,7 +35,7 @@ static private bool loadedRemainingConfig;
 			PlayerPrefs.SetInt("GTA_Complexion", 3);
 			PlayerPrefs.SetInt("GTA_PersonalityType", 3);
 		}
-		AppStore appStore = AppStore.AppleAppStore;
+		AppStore appStore = AppStore.iTunes;
 		if (Application.platform == RuntimePlatform.Android)
 			appStore = AppStore.GooglePlay;
 		Middleware.Init("title/config/MWConfig", appStore);
