@@ -87,6 +87,27 @@ namespace Priralin
 			return null;
 		}
 
+		public VisitResult VisitControls(UIControlVisitor visitor, int depth)
+		{
+			UIControl[] visited = this.children.ToArray();
+			for (int i = 0; i < visited.Length; ++i)
+			{
+				VisitResult result = visitor.Visit(visited[i], depth);
+				if (result == VisitResult.Abort)
+				{
+					return result;
+				}
+
+				UIControl_Container container = visited[i] as UIControl_Container;
+				if (result == VisitResult.Continue && container != null &&
+				    container.VisitControls(visitor, depth + 1) == VisitResult.Abort)
+				{
+					return VisitResult.Abort;
+				}
+			}
+			return VisitResult.Continue;
+		}
+
 		internal UIControl_Button FindButtonAt(Vector2 point)
 		{
 			for (int i = this.children.Count - 1; i >= 0; --i)
