@@ -1,5 +1,5 @@
 // The player's scene table for the Unity engine stand-in: each Loader scene number (Loader.cs) and what its
-// scene holds (shared/inventory/jobs_map.md section 1). Entries join as their controllers come into the build.
+// scene holds (shared/inventory/jobs_map.md section 1).
 using System;
 using UnityEngine;
 
@@ -7,6 +7,35 @@ public static class Scenes
 {
 	public static void Register()
 	{
+		PriralinView.Register();
+		OldUIView.Register();
+		// 0 SCENE_BOOT: the boot controller, and the Priralin UI kept across scenes (its root under an orthographic camera).
+		EngineHost.RegisterScene(0, null, delegate {
+			Add("Boot", null, typeof(BootController));
+			GameObject ui = Add("GameUI", null, typeof(GameUI));
+			GameObject camera = Add("UICamera", ui.transform, typeof(Camera));
+			camera.camera.orthographic = true;
+			Add("UIRoot", camera.transform, typeof(UISystemRoot));
+		});
+		EngineHost.RegisterScene(1, null, delegate { Add("Loader", null, typeof(LoaderController), typeof(LoaderBackgroundImage)); });
+		EngineHost.RegisterScene(2, null, delegate { Add("MatchMaking", null, typeof(MatchMakingController)); });
+		EngineHost.RegisterScene(3, null, delegate {
+			Add("GirlGeneration", null, typeof(GirlGenerationController), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp));
+		});
+		EngineHost.RegisterScene(4, null, delegate { Add("Game", null, typeof(GameController)); });
+		EngineHost.RegisterScene(5, null, delegate { Add("Cutscene", null, typeof(CutsceneManager), typeof(ImageScroller), typeof(CutsceneHud)); });
+		EngineHost.RegisterScene(6, null, delegate { Add("CharacterEditor", null, typeof(CharacterEditor)); });
+		EngineHost.RegisterScene(7, null, delegate { Add("UISystemTest", null, typeof(UISystemTest)); });
+		EngineHost.RegisterScene(8, null, delegate { Add("Stats", null, typeof(StatsScreenController)); });
+		EngineHost.RegisterScene(9, null, delegate { Add("BuyMeMoreInfo", null, typeof(BuyMeMoreInfoScreenController)); });
+		EngineHost.RegisterScene(10, "Main Menu", delegate {
+			Add("MainMenu", null, typeof(MainScreenController));
+			Add("MusicPlayer", null, typeof(AudioSource), typeof(MusicPlayerJ));
+		});
+		EngineHost.RegisterScene(11, null, delegate { Add("Achievements", null, typeof(AchievementsController)); });
+		EngineHost.RegisterScene(12, null, delegate { Add("Debug", null, typeof(DebugController)); });
+		EngineHost.RegisterScene(13, null, delegate { Add("DialogDebugger", null, typeof(DialogDebugger)); });
+		EngineHost.RegisterScene(14, null, delegate { Add("Store", null, typeof(StoreController)); });
 		// 15 SCENE_MOREGAMES: no controller in the tree; the scene stays empty.
 		EngineHost.RegisterScene(15, null, delegate { });
 	}

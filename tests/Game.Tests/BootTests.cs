@@ -1,10 +1,18 @@
+using UnityEngine;
 using Xunit;
 
 public class BootTests
 {
 	[Fact]
-	public void Placeholder()
+	public void BootParsesTheConfigAndReachesTheMainMenu()
 	{
-		Assert.True(true);
+		GameRun.Start(Loader.SCENE_BOOT);
+		EngineHost.Frames(30);
+
+		Assert.Equal(Loader.SCENE_MAINMENU, EngineHost.LoadedScene);
+		Assert.True(Game.IsMVG());
+		Assert.Equal(200, PlayerAttributes.GetMoney());
+		Assert.True(DialogueSheet.Instance().CountEntries() > 0);
+		Assert.IsType<InAppPurchaseManager_AndroidAmazon>(InAppPurchaseManager.Get());
 	}
 }

@@ -1,0 +1,23 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game the way the player does: the scene table, the Resources folders, a fresh prefs file.
+public static class GameRun
+{
+	public static void Start(int scene)
+	{
+		string root = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
+		EngineHost.ResourceRoots = new string[] { Path.Combine(root, "001_Assets", "src"), Path.Combine(root, "002_AmazonIAP", "src") };
+		EngineHost.PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId + ".prefs");
+		File.Delete(EngineHost.PrefsPath);
+		EngineHost.Log = delegate { };
+		EngineHost.Reset();
+		Scenes.Register();
+		EngineHost.LoadScene(scene);
+	}
+}
