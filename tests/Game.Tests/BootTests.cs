@@ -6,8 +6,7 @@ public class BootTests
 	[Fact]
 	public void BootParsesTheConfigAndReachesTheMainMenu()
 	{
-		GameRun.Start(Loader.SCENE_BOOT);
-		EngineHost.Frames(30);
+		GameRun.Boot();
 
 		Assert.Equal(Loader.SCENE_MAINMENU, EngineHost.LoadedScene);
 		Assert.True(Game.IsMVG());

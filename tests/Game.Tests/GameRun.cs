@@ -20,4 +20,11 @@ public static class GameRun
 		Scenes.Register();
 		EngineHost.LoadScene(scene);
 	}
+
+	// Boots (scene 0, config parsed) until the main menu is loaded.
+	public static void Boot()
+	{
+		Start(Loader.SCENE_BOOT);
+		for (int i = 0; i < 100 && EngineHost.LoadedScene != Loader.SCENE_MAINMENU; i++) EngineHost.Frame();
+	}
 }
