@@ -25,19 +25,28 @@ public static class Scenes
 		EngineHost.RegisterScene(4, null, delegate { Add("Game", null, typeof(GameController)); });
 		EngineHost.RegisterScene(5, null, delegate { Add("Cutscene", null, typeof(CutsceneManager), typeof(ImageScroller), typeof(CutsceneHud)); });
 		EngineHost.RegisterScene(6, null, delegate { Add("CharacterEditor", null, typeof(CharacterEditor)); });
-		EngineHost.RegisterScene(7, null, delegate { Add("UISystemTest", null, typeof(UISystemTest)); });
+		EngineHost.RegisterScene(7, null, delegate { AsAfterBoot(); Add("UISystemTest", null, typeof(UISystemTest)); });
 		EngineHost.RegisterScene(8, null, delegate { Add("Stats", null, typeof(StatsScreenController)); });
-		EngineHost.RegisterScene(9, null, delegate { Add("BuyMeMoreInfo", null, typeof(BuyMeMoreInfoScreenController)); });
+		EngineHost.RegisterScene(9, null, delegate { AsAfterBoot(); Add("BuyMeMoreInfo", null, typeof(BuyMeMoreInfoScreenController)); });
 		EngineHost.RegisterScene(10, "Main Menu", delegate {
 			Add("MainMenu", null, typeof(MainScreenController));
 			Add("MusicPlayer", null, typeof(AudioSource), typeof(MusicPlayerJ));
 		});
 		EngineHost.RegisterScene(11, null, delegate { Add("Achievements", null, typeof(AchievementsController)); });
-		EngineHost.RegisterScene(12, null, delegate { Add("Debug", null, typeof(DebugController)); });
-		EngineHost.RegisterScene(13, null, delegate { Add("DialogDebugger", null, typeof(DialogDebugger)); });
+		EngineHost.RegisterScene(12, null, delegate { AsAfterBoot(); Add("Debug", null, typeof(DebugController)); });
+		EngineHost.RegisterScene(13, null, delegate { AsAfterBoot(); Add("DialogDebugger", null, typeof(DialogDebugger)); });
 		EngineHost.RegisterScene(14, null, delegate { Add("Store", null, typeof(StoreController)); });
 		// 15 SCENE_MOREGAMES: no controller in the tree; the scene stays empty.
 		EngineHost.RegisterScene(15, null, delegate { });
+	}
+
+	// Scenes 7, 9, 12, 13 (the debug scenes and the orphan buy-me scene, reached with --scene N): the middleware
+	// and config as a boot leaves them (CharacterEditor does the config itself), and the scene's main camera.
+	private static void AsAfterBoot()
+	{
+		if (Middleware.GetAppStore() == AppStore.Invalid) Middleware.Init("title/config/MWConfig", AppStore.GooglePlay);
+		BootController.EnsureConfigIsLoaded();
+		Add("Main Camera", null, typeof(Camera)).tag = "MainCamera";
 	}
 
 	// A scene object named `name` under `parent` (null: a root) with the given components.

@@ -1,0 +1,54 @@
+using UnityEngine;
+using Xunit;
+
+// The debug menu (scene 12) and the dialogue debugger (13), reached after a boot as from the main menu's Debug button.
+public class DebugTests
+{
+	private static void Open(int scene)
+	{
+		GameRun.Boot();
+		GirlAttributes.SetString("Name", "Jessica");
+		GirlAttributes.SetInt("Score", 200);
+		GirlAttributes.UpdateLevel();
+		EngineHost.LoadScene(scene);
+		EngineHost.Frames(2);
+	}
+
+	private static void Tap(string name)
+	{
+		Rect r = ScreenView.Find(name).Value;
+		EngineHost.Tap(r.x + r.width / 2, r.y + r.height / 2);
+	}
+
+	[Fact]
+	public void ResetClearsTheSavedGirlAndBootsAgain()
+	{
+		Open(Loader.SCENE_DEBUG);
+		Assert.True(GirlAttributes.CanResumeGame());
+
+		Tap("Reset");
+		for (int i = 0; i < 100 && EngineHost.LoadedScene != Loader.SCENE_MAINMENU; i++) EngineHost.Frame();
+
+		Assert.Equal(Loader.SCENE_MAINMENU, EngineHost.LoadedScene);
+		Assert.False(GirlAttributes.CanResumeGame());
+	}
+
+	[Fact]
+	public void LevelUpAndDownMoveTheScoreAndTheLevelShown()
+	{
+		Open(Loader.SCENE_DEBUG);
+		int before = GirlAttributes.GetLevel();
+
+		Tap("Level up (" + before + ")");
+		int up = GirlAttributes.GetLevel();
+		Assert.Equal(300, GirlAttributes.GetInt("Score"));
+		Assert.Equal(GirlAttributes.ComputeTargetLevel(300), up);
+		Assert.NotNull(ScreenView.Find("Level down (" + up + ")"));
+
+		Tap("Level down (" + up + ")");
+		Tap("Level down (" + GirlAttributes.GetLevel() + ")");
+		Assert.Equal(100, GirlAttributes.GetInt("Score"));
+		Assert.True(GirlAttributes.GetLevel() < up);
+		Assert.NotNull(ScreenView.Find("Level up (" + GirlAttributes.GetLevel() + ")"));
+	}
+}
