@@ -87,7 +87,7 @@ public class DialogDebugger : MonoBehaviour
 			m_CurrentLine -= 10;
 		}
 		
-		if (m_CurrentLine > DialogueSheet.Instance().CountEntries())
+		if (m_CurrentLine >= DialogueSheet.Instance().CountEntries())
 		{
 			m_CurrentLine -= DialogueSheet.Instance().CountEntries();
 		}
