@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW. A real HTTP GET on a background task (through the proxy named by the
+// Stand-in for the Unity engine: WWW. A real HTTP GET on a background thread (through the proxy named by the
 // `http_proxy` environment variable, read at each request); `file://` URLs read the file. So that runs repeat,
 // the engine waits at the end of each frame for the requests in flight: a request made in one frame is done
 // in the next.
@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Threading.Tasks;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -17,7 +17,7 @@ namespace UnityEngine
 		private static readonly TimeSpan s_Timeout = TimeSpan.FromSeconds(10);
 
 		private string m_Url;
-		private Task m_Task;
+		private Thread m_Thread;
 		private bool m_Done;
 		private byte[] m_Bytes = new byte[0];
 		private string m_Error;
@@ -26,7 +26,9 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			m_Url = url;
-			m_Task = Task.Run(() => Fetch());
+			m_Thread = new Thread(Fetch);
+			m_Thread.IsBackground = true;
+			m_Thread.Start();
 			lock (s_Pending) s_Pending.Add(this);
 		}
 
@@ -75,9 +77,11 @@ namespace UnityEngine
 				using (HttpClient client = new HttpClient(handler))
 				{
 					client.Timeout = s_Timeout;
-					using (HttpResponseMessage response = client.GetAsync(m_Url).GetAwaiter().GetResult())
+					using (HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Get, m_Url)))
+					using (MemoryStream body = new MemoryStream())
 					{
-						m_Bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+						response.Content.ReadAsStream().CopyTo(body);
+						m_Bytes = body.ToArray();
 						if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
 					}
 				}
@@ -101,7 +105,7 @@ namespace UnityEngine
 			}
 			foreach (WWW w in pending)
 			{
-				if (!w.m_Task.Wait(s_Timeout + TimeSpan.FromSeconds(1)))
+				if (!w.m_Thread.Join(s_Timeout + TimeSpan.FromSeconds(1)))
 				{
 					w.m_Bytes = new byte[0];
 					w.m_Error = "Request timeout";
