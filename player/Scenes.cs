@@ -18,9 +18,14 @@ public static class Scenes
 			Add("UIRoot", camera.transform, typeof(UISystemRoot));
 		});
 		EngineHost.RegisterScene(1, null, delegate { Add("Loader", null, typeof(LoaderController), typeof(LoaderBackgroundImage)); });
-		EngineHost.RegisterScene(2, null, delegate { Add("MatchMaking", null, typeof(MatchMakingController)); });
+		EngineHost.RegisterScene(2, null, delegate {
+			Add("MatchMaking", null, typeof(MatchMakingController));
+			Add("audio__fx_cheat_enabled", null, typeof(AudioSource));
+		});
+		// 3: five candidates, HudIndex 0..4 (set in the scene in Unity).
 		EngineHost.RegisterScene(3, null, delegate {
-			Add("GirlGeneration", null, typeof(GirlGenerationController), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp));
+			GameObject go = Add("GirlGeneration", null, typeof(GirlGenerationController));
+			for (int i = 0; i < 5; i++) ((GirlAttribTmp)go.AddComponent(typeof(GirlAttribTmp))).HudIndex = i;
 		});
 		EngineHost.RegisterScene(4, null, delegate { Add("Game", null, typeof(GameController)); });
 		EngineHost.RegisterScene(5, null, delegate { Add("Cutscene", null, typeof(CutsceneManager), typeof(ImageScroller), typeof(CutsceneHud)); });

@@ -14,7 +14,7 @@ public static class OldUIView
 		});
 		ScreenView.ScreenListers.Add(delegate(List<string> lines) {
 			foreach (UIControl c in Visible())
-				lines.Add("ui " + c.GetName() + " " + ScreenView.Format(c.GetDimensions()) + (Text(c) != null ? " \"" + Text(c).Replace("\n", "\\n") + "\"" : "") + (c.IsEnabled() ? "" : " (disabled)"));
+				lines.Add("ui " + c.GetName() + " " + ScreenView.Format(c.GetDimensions()) + (Text(c) != null ? " \"" + Text(c).Replace("\n", "\\n") + "\"" : "") + (c is UIControl_Sprite ? Uv(c) : "") + (c.IsEnabled() ? "" : " (disabled)"));
 		});
 	}
 
@@ -28,6 +28,13 @@ public static class OldUIView
 			if (c != null && c.IsVisible()) list.Add(c);
 		}
 		return list;
+	}
+
+	// A sprite's frame: the top-left texel of its UVs.
+	private static string Uv(UIControl c)
+	{
+		Vector2 t = UIControlFactory.Instance().TexSize();
+		return " uv " + Mathf.RoundToInt(c.UVMin().x * t.x) + "," + Mathf.RoundToInt(c.UVMin().y * t.y);
 	}
 
 	private static string Text(UIControl c)
