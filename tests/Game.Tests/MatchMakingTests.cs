@@ -40,6 +40,19 @@ public class MatchMakingTests
 	}
 
 	[Fact]
+	public void EscapeOnTheNamePageReturnsToTheMenuWithTheDefaultName()
+	{
+		OpenMatchMaking();
+
+		EngineHost.Type("\b\b\b\b\b\b");
+		EngineHost.Key(KeyCode.Escape);
+		EngineHost.Frames(20);
+
+		Assert.Equal(Loader.SCENE_MAINMENU, EngineHost.LoadedScene);
+		Assert.Equal("Player", PlayerAttributes.GetFirstName());
+	}
+
+	[Fact]
 	public void ACheatNameIsRefusedInTheFreeVersion()
 	{
 		OpenMatchMaking();
