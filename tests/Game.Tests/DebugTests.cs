@@ -51,4 +51,34 @@ public class DebugTests
 		Assert.True(GirlAttributes.GetLevel() < up);
 		Assert.NotNull(ScreenView.Find("Level up (" + GirlAttributes.GetLevel() + ")"));
 	}
+
+	[Fact]
+	public void TheDialogueDebuggerPlaysTheChosenLine()
+	{
+		Open(Loader.SCENE_DIALOGDEBUGGER);
+		Tap("DialogDebugger_Plus1");
+		Tap("DialogDebugger_Plus1");
+		Tap("DialogDebugger_Less1");
+		Tap("Play 1");
+
+		DialogueEntry line = DialogueSheet.Instance().GetEntryByIndex(1);
+		Assert.Same(line, MotorTasks.LastGirlStatement);
+		Assert.Equal(line.Statement, MotorTasks.Speak);
+		EngineHost.Frame();
+		Assert.False(UISystem.GetControlByName("DialogDebugger_Play").IsEnabled());
+		EngineHost.Wait(10);
+		Assert.True(UISystem.GetControlByName("DialogDebugger_Play").IsEnabled());
+	}
+
+	[Fact]
+	public void TheLineChoiceWrapsAroundTheSheet()
+	{
+		Open(Loader.SCENE_DIALOGDEBUGGER);
+		int last = DialogueSheet.Instance().CountEntries() - 1;
+
+		Tap("DialogDebugger_Less1");
+		Assert.NotNull(ScreenView.Find("Play " + last));
+		Tap("DialogDebugger_Plus1");
+		Assert.NotNull(ScreenView.Find("Play 0"));
+	}
 }
