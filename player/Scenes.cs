@@ -22,7 +22,13 @@ public static class Scenes
 		EngineHost.RegisterScene(3, null, delegate {
 			Add("GirlGeneration", null, typeof(GirlGenerationController), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp));
 		});
-		EngineHost.RegisterScene(4, null, delegate { Add("Game", null, typeof(GameController)); });
+		// 4 SCENE_GAME: the game controller, the main camera the girl is seen through, the scene's sounds and songs.
+		EngineHost.RegisterScene(4, null, delegate {
+			Add("Game", null, typeof(GameController));
+			Add("Main Camera", null, typeof(Camera)).tag = "MainCamera";
+			foreach (string sound in new string[] { "game_over", "_fx_earned_money", "_fx_level_up", "_budspeaker_level20", "_fx_love_reached", "_fx_achievement_awarded", "music_00", "music_01", "vo_celebrate", "vo_laugh_00", "vo_laugh_01" })
+				Add("audio_" + sound, null, typeof(AudioSource));
+		});
 		EngineHost.RegisterScene(5, null, delegate { Add("Cutscene", null, typeof(CutsceneManager), typeof(ImageScroller), typeof(CutsceneHud)); });
 		EngineHost.RegisterScene(6, null, delegate { Add("CharacterEditor", null, typeof(CharacterEditor)); });
 		EngineHost.RegisterScene(7, null, delegate { Add("UISystemTest", null, typeof(UISystemTest)); });

@@ -144,7 +144,7 @@ public class ActivityDef
 	private int ComputeDialogueTypePoints(int type)
 	{
 		int value;
-		if (type == DialogueType.Mask_Average)
+		if (type == DialogueType.Index_Average)
 		{
 			value = 0;
 		}

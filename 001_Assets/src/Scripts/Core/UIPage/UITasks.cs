@@ -59,7 +59,7 @@ public static void  Reset() {
 	TalkBubble = null;
 	TextToAccept = null;
 	ShowGirlInfo = false;
-	GetFullVersion = true;
+	GetFullVersion = false;
 	Plead = false;
 	PleadNextGameMode = (-1);
 	DoGetFullVersion = 1;
