@@ -18,9 +18,14 @@ public static class Scenes
 			Add("UIRoot", camera.transform, typeof(UISystemRoot));
 		});
 		EngineHost.RegisterScene(1, null, delegate { Add("Loader", null, typeof(LoaderController), typeof(LoaderBackgroundImage)); });
-		EngineHost.RegisterScene(2, null, delegate { Add("MatchMaking", null, typeof(MatchMakingController)); });
+		EngineHost.RegisterScene(2, null, delegate {
+			Add("MatchMaking", null, typeof(MatchMakingController));
+			Add("audio__fx_cheat_enabled", null, typeof(AudioSource));
+		});
+		// 3: five candidates, HudIndex 0..4 (set in the scene in Unity).
 		EngineHost.RegisterScene(3, null, delegate {
-			Add("GirlGeneration", null, typeof(GirlGenerationController), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp), typeof(GirlAttribTmp));
+			GameObject go = Add("GirlGeneration", null, typeof(GirlGenerationController));
+			for (int i = 0; i < 5; i++) ((GirlAttribTmp)go.AddComponent(typeof(GirlAttribTmp))).HudIndex = i;
 		});
 		// 4 SCENE_GAME: the game controller, the main camera the girl is seen through, the scene's sounds and songs.
 		EngineHost.RegisterScene(4, null, delegate {
