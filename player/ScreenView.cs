@@ -38,6 +38,14 @@ public static class ScreenView
 		}
 		foreach (GUIRecord g in EngineHost.LastGUI)
 			lines.Add(string.Format("gui {0} {1} {2}", g.Kind, Format(g.Rect), Quote(g.Text)));
+		// the animations playing (the girl's motor functions)
+		foreach (GameObject go in EngineHost.Objects())
+		{
+			Animation a = go.activeInHierarchy ? go.GetComponent<Animation>() : null;
+			if (a != null)
+				foreach (AnimationState s in a)
+					if (s.enabled) lines.Add(string.Format("anim {0} {1} {2:0.0}/{3:0.0} s", go.name, s.name, s.time, s.length));
+		}
 		return lines;
 	}
 
