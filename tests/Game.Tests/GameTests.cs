@@ -74,6 +74,7 @@ public class GameTests
 		Answer("Agree");
 
 		Assert.Equal(30, GirlAttributes.GetInt("Score"));
+		Assert.Equal(1, GirlAttributes.GetLevel());
 		Assert.Equal(1, GirlAttributes.GetInt("DoneGreeting"));
 		Assert.Equal(GameModes.ActivitySelect, GameLogicController.CurrentModeIdS());
 	}
