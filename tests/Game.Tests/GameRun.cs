@@ -16,6 +16,9 @@ public static class GameRun
 		EngineHost.PrefsPath = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId + ".prefs");
 		File.Delete(EngineHost.PrefsPath);
 		EngineHost.Log = delegate { };
+		// No test reaches the game's hosts: without a server stand-in of the test's own, requests go to a closed local port.
+		if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("http_proxy")))
+			System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
 		EngineHost.Reset();
 		Scenes.Register();
 		EngineHost.LoadScene(scene);
