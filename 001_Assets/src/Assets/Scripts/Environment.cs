@@ -107,7 +107,7 @@ public class Environment
 
 	public static void Initialise()
   {
-    if (LoadEnvironmentByDialogType())
+    if (LoadEnvironmentByDialogType() && Environment.m_Environment != null)
     {
       Vector3 NewScale = new Vector3(10, 10, 10);
       Environment.m_Environment.transform.localScale = NewScale;
