@@ -29,7 +29,10 @@ public static class Scenes
 		});
 		EngineHost.RegisterScene(4, null, delegate { Add("Game", null, typeof(GameController)); });
 		EngineHost.RegisterScene(5, null, delegate { Add("Cutscene", null, typeof(CutsceneManager), typeof(ImageScroller), typeof(CutsceneHud)); });
-		EngineHost.RegisterScene(6, null, delegate { Add("CharacterEditor", null, typeof(CharacterEditor)); });
+		EngineHost.RegisterScene(6, null, delegate {
+			Add("CharacterEditor", null, typeof(CharacterEditor));
+			Add("Main Camera", null, typeof(Camera)).tag = "MainCamera";
+		});
 		EngineHost.RegisterScene(7, null, delegate { Add("UISystemTest", null, typeof(UISystemTest)); });
 		EngineHost.RegisterScene(8, null, delegate { Add("Stats", null, typeof(StatsScreenController)); });
 		EngineHost.RegisterScene(9, null, delegate { Add("BuyMeMoreInfo", null, typeof(BuyMeMoreInfoScreenController)); });

@@ -118,4 +118,24 @@ public class StoreTests
 		Assert.Equal(200 + 1000 * bought, PlayerAttributes.GetMoney());
 		Assert.True(PlayerPrefs.HasKey("2xcurr"));
 	}
+
+	[Fact]
+	public void AfterTheUnlockTheMenuSaysStoreAndCustomiseOpensTheEditor()
+	{
+		OpenStore();
+		GirlAttributes.SetString("Name", "Anna");
+		AmazonIapV2Impl.GrantNextPurchaseForTest();
+		TapItem("Unlock Full Game");
+		EngineHost.Wait(5);
+		Rect r = UISystem.GetControlByName("Store_Back").GetDimensions();
+		EngineHost.Tap(r.x + r.width / 2, r.y + r.height / 2);
+		EngineHost.Frames(10);
+
+		Assert.Equal("Store", ((UIControl_TextButton)UISystem.GetControlByName("Title_Screen_Store")).GetText());
+		Assert.Null(UISystem.GetControlByName("Title_Screen_Lite_Button"));
+		r = UISystem.GetControlByName("Title_Screen_Customise").GetDimensions();
+		EngineHost.Tap(r.x + r.width / 2, r.y + r.height / 2);
+		EngineHost.Frames(10);
+		Assert.Equal(Loader.SCENE_CHARACTEREDITOR, EngineHost.LoadedScene);
+	}
 }
