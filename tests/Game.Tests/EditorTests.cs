@@ -39,8 +39,10 @@ public class EditorTests
 		for (int i = 0; i < 100 && EngineHost.LoadedScene != Loader.SCENE_GAME; i++) EngineHost.Frame();
 		Assert.Equal(Loader.SCENE_GAME, EngineHost.LoadedScene);
 		Assert.Equal("Mia", GirlAttributes.GetString("Name"));
-		Assert.Equal((style + 1) % Config.GetInt("BodyPartCount_0"), GirlAttributes.GetMeshIndex(0));
-		Assert.Equal(breasts - 10, GirlAttributes.GetBoneMod("Breasts"));
+		EngineHost.Frames(2);
+		Transform girl = GameController.GetCharacter().GetTransform();
+		Assert.True(girl.Find("Hair_0" + ((style + 1) % Config.GetInt("BodyPartCount_0"))).GetComponent<SkinnedMeshRenderer>().enabled);
+		Assert.Equal(0.7f + 0.6f * (breasts - 10) / 100, girl.Find("B_Pelvis/B_Abs/B_Chest/B_Boob_L").GetComponent<CharacterBoneMod>().mScale.x, 4);
 	}
 
 	[Fact]
