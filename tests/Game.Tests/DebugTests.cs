@@ -10,7 +10,8 @@ public class DebugTests
 		GirlAttributes.SetString("Name", "Jessica");
 		GirlAttributes.SetInt("Score", 200);
 		GirlAttributes.UpdateLevel();
-		// No game played since launch: the debugger's GameLogicController runs no leftover game modes.
+		// No game played since launch: no line left for her to speak, no leftover game modes in the debugger.
+		MotorTasks.Speak = null;
 		GameLogicController.s_Instance = null;
 		EngineHost.LoadScene(scene);
 		EngineHost.Frames(2);
