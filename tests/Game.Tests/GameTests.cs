@@ -265,4 +265,25 @@ public class GameTests
 		Assert.Equal(money, PlayerAttributes.GetMoney());
 		Assert.Equal(score, GirlAttributes.GetInt("Score"));
 	}
+
+	[Fact]
+	public void TheMakeoverOffersTheFullVersionWhenFreeAndOpensTheEditorWhenPaid()
+	{
+		Resume(50, 2, 2);
+		Answer("Agree");
+		Tap("Activities");
+		Tap("Down");
+		Tap("Give her a makeover");
+		Tap("Later");
+		Assert.Equal(Loader.SCENE_GAME, EngineHost.LoadedScene);
+
+		com.amazon.device.iap.cpt.AmazonIapV2Impl.GrantNextPurchaseForTest();
+		InAppPurchaseManager.Get().RequestPurchase(Config.GetString("iap_itemid_prefix_android") + "unlockfullgame");
+		Answer("Agree");
+		Tap("Activities");
+		Tap("Down");
+		Tap("Give her a makeover");
+		for (int i = 0; i < 100 && EngineHost.LoadedScene != Loader.SCENE_CHARACTEREDITOR; i++) EngineHost.Frame();
+		Assert.Equal(Loader.SCENE_CHARACTEREDITOR, EngineHost.LoadedScene);
+	}
 }
