@@ -286,4 +286,20 @@ public class GameTests
 		for (int i = 0; i < 100 && EngineHost.LoadedScene != Loader.SCENE_CHARACTEREDITOR; i++) EngineHost.Frame();
 		Assert.Equal(Loader.SCENE_CHARACTEREDITOR, EngineHost.LoadedScene);
 	}
+
+	[Fact]
+	public void TurnedAwayFromTheCameraSheTurnsBackAfterTenSeconds()
+	{
+		Resume(20, 1, 0);
+		Answer("Agree");
+		Transform girl = GameController.GetCharacter().GetGameObject().transform;
+		girl.rotation = girl.rotation * Quaternion.Euler(0, 180, 0);
+		EngineHost.Wait(9);
+		Assert.NotEqual("turn_ccw_quarter", Anim());
+		EngineHost.Wait(1.5f);
+		Assert.Equal("turn_ccw_quarter", Anim());
+		Vector3 camera = Camera.main.transform.position;
+		camera.y = 0;
+		Assert.True(Vector3.Dot(camera.normalized, girl.rotation * Vector3.forward) > 0.7f);
+	}
 }
