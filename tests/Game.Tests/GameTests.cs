@@ -265,4 +265,41 @@ public class GameTests
 		Assert.Equal(money, PlayerAttributes.GetMoney());
 		Assert.Equal(score, GirlAttributes.GetInt("Score"));
 	}
+
+	[Fact]
+	public void TheMakeoverOffersTheFullVersionWhenFreeAndOpensTheEditorWhenPaid()
+	{
+		Resume(50, 2, 2);
+		Answer("Agree");
+		Tap("Activities");
+		Tap("Down");
+		Tap("Give her a makeover");
+		Tap("Later");
+		Assert.Equal(Loader.SCENE_GAME, EngineHost.LoadedScene);
+
+		com.amazon.device.iap.cpt.AmazonIapV2Impl.GrantNextPurchaseForTest();
+		InAppPurchaseManager.Get().RequestPurchase(Config.GetString("iap_itemid_prefix_android") + "unlockfullgame");
+		Answer("Agree");
+		Tap("Activities");
+		Tap("Down");
+		Tap("Give her a makeover");
+		for (int i = 0; i < 100 && EngineHost.LoadedScene != Loader.SCENE_CHARACTEREDITOR; i++) EngineHost.Frame();
+		Assert.Equal(Loader.SCENE_CHARACTEREDITOR, EngineHost.LoadedScene);
+	}
+
+	[Fact]
+	public void TurnedAwayFromTheCameraSheTurnsBackAfterTenSeconds()
+	{
+		Resume(20, 1, 0);
+		Answer("Agree");
+		Transform girl = GameController.GetCharacter().GetGameObject().transform;
+		girl.rotation = girl.rotation * Quaternion.Euler(0, 180, 0);
+		EngineHost.Wait(9);
+		Assert.NotEqual("turn_ccw_quarter", Anim());
+		EngineHost.Wait(1.5f);
+		Assert.Equal("turn_ccw_quarter", Anim());
+		Vector3 camera = Camera.main.transform.position;
+		camera.y = 0;
+		Assert.True(Vector3.Dot(camera.normalized, girl.rotation * Vector3.forward) > 0.7f);
+	}
 }
