@@ -29,7 +29,13 @@ public static class Program
 		EngineHost.SceneLoaded = delegate(int n) { Console.WriteLine("[scene] " + n); };
 		EngineHost.Reset();
 		Scenes.Register();
-		EngineHost.LoadScene(scene);
+		EngineHost.LoadScene(0);
+		if (scene != 0)
+		{
+			// Any other scene starts as the game reaches it: after boot (config parsed, the Priralin UI kept).
+			for (int i = 0; i < 300 && EngineHost.LoadedScene != 10; i++) EngineHost.Frame();
+			EngineHost.LoadScene(scene);
+		}
 		TextReader input = script != null ? new StreamReader(script) : Console.In;
 		string line;
 		while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)

@@ -39,36 +39,22 @@ public static class Scenes
 			Add("CharacterEditor", null, typeof(CharacterEditor));
 			Add("Main Camera", null, typeof(Camera)).tag = "MainCamera";
 		});
-		EngineHost.RegisterScene(7, null, delegate { AsAfterBoot(); Add("UISystemTest", null, typeof(UISystemTest)); });
+		EngineHost.RegisterScene(7, null, delegate { Add("UISystemTest", null, typeof(UISystemTest)); });
 		EngineHost.RegisterScene(8, null, delegate { Add("Stats", null, typeof(StatsScreenController)); });
-		EngineHost.RegisterScene(9, null, delegate { AsAfterBoot(); Add("BuyMeMoreInfo", null, typeof(BuyMeMoreInfoScreenController)); });
+		EngineHost.RegisterScene(9, null, delegate { Add("BuyMeMoreInfo", null, typeof(BuyMeMoreInfoScreenController)); });
 		EngineHost.RegisterScene(10, "Main Menu", delegate {
 			Add("MainMenu", null, typeof(MainScreenController));
 			Add("MusicPlayer", null, typeof(AudioSource), typeof(MusicPlayerJ));
 		});
 		EngineHost.RegisterScene(11, null, delegate { Add("Achievements", null, typeof(AchievementsController)); });
-		EngineHost.RegisterScene(12, null, delegate { AsAfterBoot(); Add("Debug", null, typeof(DebugController)); });
+		EngineHost.RegisterScene(12, null, delegate { Add("Debug", null, typeof(DebugController)); });
 		EngineHost.RegisterScene(13, null, delegate {
-			AsAfterBoot();
 			Add("DialogDebugger", null, typeof(DialogDebugger));
 			Add("Main Camera", null, typeof(Camera)).tag = "MainCamera";
 		});
 		EngineHost.RegisterScene(14, null, delegate { Add("Store", null, typeof(StoreController)); });
 		// 15 SCENE_MOREGAMES: no controller in the tree; the scene stays empty.
 		EngineHost.RegisterScene(15, null, delegate { });
-	}
-
-	// Scenes 7, 9, 12, 13 (the debug scenes and the orphan buy-me scene) are reached with --scene N: when no boot
-	// ran before, what a boot leaves is made first (middleware, config, the kept Priralin UI and its camera).
-	private static void AsAfterBoot()
-	{
-		if (Middleware.GetAppStore() == AppStore.Invalid) Middleware.Init("title/config/MWConfig", AppStore.GooglePlay);
-		BootController.EnsureConfigIsLoaded();
-		if (GameObject.Find("GameUI") != null) return;
-		GameObject ui = Add("GameUI", null, typeof(GameUI));
-		GameObject camera = Add("UICamera", ui.transform, typeof(Camera));
-		camera.camera.orthographic = true;
-		Add("UIRoot", camera.transform, typeof(UISystemRoot));
 	}
 
 	// A scene object named `name` under `parent` (null: a root) with the given components.

@@ -102,12 +102,12 @@ public class Environment
         return LoadEnvironment(Config.GetString("room_average"));
       }
     }
-    return true;
+    return false;
   }
 
 	public static void Initialise()
   {
-    if (LoadEnvironmentByDialogType() && Environment.m_Environment != null)
+    if (LoadEnvironmentByDialogType())
     {
       Vector3 NewScale = new Vector3(10, 10, 10);
       Environment.m_Environment.transform.localScale = NewScale;
