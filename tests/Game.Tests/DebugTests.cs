@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 // The debug menu (scene 12) and the dialogue debugger (13), reached after a boot as from the main menu's Debug button.
 public class DebugTests
@@ -15,12 +16,6 @@ public class DebugTests
 		GameLogicController.s_Instance = null;
 		EngineHost.LoadScene(scene);
 		EngineHost.Frames(2);
-	}
-
-	private static void Tap(string name)
-	{
-		Rect r = ScreenView.Find(name).Value;
-		EngineHost.Tap(r.x + r.width / 2, r.y + r.height / 2);
 	}
 
 	[Fact]

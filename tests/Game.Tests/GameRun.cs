@@ -30,4 +30,13 @@ public static class GameRun
 		Start(Loader.SCENE_BOOT);
 		for (int i = 0; i < 100 && EngineHost.LoadedScene != Loader.SCENE_MAINMENU; i++) EngineHost.Frame();
 	}
+
+	// Taps a control by name or text once it is on screen (after a speech, a reaction or an advert).
+	public static void Tap(string name)
+	{
+		for (int i = 0; i < 60 && ScreenView.Find(name) == null; i++) EngineHost.Wait(0.25f);
+		Rect? r = ScreenView.Find(name);
+		Assert.True(r != null, name + " is not on screen");
+		EngineHost.Tap(r.Value.x + r.Value.width / 2, r.Value.y + r.Value.height / 2);
+	}
 }

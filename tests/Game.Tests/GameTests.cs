@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 // The game scene (4), reached as a user does: a girl saved by girl generation, Resume on the main menu.
 // Her attributes are all 2 and she is a hippie, so the sheets' scores can be worked out by hand; the build is
@@ -27,15 +28,6 @@ public class GameTests
 		Tap("Title_Screen_Resume");
 		for (int i = 0; i < 100 && EngineHost.LoadedScene != Loader.SCENE_GAME; i++) EngineHost.Frame();
 		EngineHost.Wait(1);
-	}
-
-	// Taps a control once it is on screen (after a speech, a reaction or an advert).
-	static void Tap(string name)
-	{
-		for (int i = 0; i < 60 && ScreenView.Find(name) == null; i++) EngineHost.Wait(0.25f);
-		Rect? r = ScreenView.Find(name);
-		Assert.True(r != null, name + " is not on screen");
-		EngineHost.Tap(r.Value.x + r.Value.width / 2, r.Value.y + r.Value.height / 2);
 	}
 
 	// Answers her statement and waits for her reaction to end.

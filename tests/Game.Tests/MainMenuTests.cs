@@ -142,11 +142,9 @@ public class MainMenuTests
 		EngineHost.Frames(2);
 	}
 
-	// Taps the visible control of either UI by name, as the player's `tap NAME`.
 	static void Tap(string name)
 	{
-		Rect r = ScreenView.Find(name).Value;
-		EngineHost.Tap(r.x + r.width / 2, r.y + r.height / 2);
+		GameRun.Tap(name);
 		EngineHost.Frame();
 	}
 

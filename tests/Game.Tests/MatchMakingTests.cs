@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using com.amazon.device.iap.cpt;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 public class MatchMakingTests
 {
@@ -166,9 +167,4 @@ public class MatchMakingTests
 
 	static string Text(string name) { return ((UIControl_Text)UISystem.GetControlByName(name)).GetText(); }
 
-	static void Tap(string name)
-	{
-		Rect r = ScreenView.Find(name).Value;
-		EngineHost.Tap(r.x + r.width / 2, r.y + r.height / 2);
-	}
 }

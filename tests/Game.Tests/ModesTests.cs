@@ -33,13 +33,9 @@ public class ModesTests
 		EngineHost.Wait(1);
 	}
 
-	// Taps a control once it is on screen (after a speech, a celebration or a video).
 	static void Tap(string name)
 	{
-		for (int i = 0; i < 60 && ScreenView.Find(name) == null; i++) EngineHost.Wait(0.25f);
-		Rect? r = ScreenView.Find(name);
-		Assert.True(r != null, name + " is not on screen");
-		EngineHost.Tap(r.Value.x + r.Value.width / 2, r.Value.y + r.Value.height / 2);
+		GameRun.Tap(name);
 		EngineHost.Frame();
 	}
 
