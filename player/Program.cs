@@ -1,6 +1,6 @@
 // The player: the host for the Unity engine stand-in. It loads a scene from the scene table (Scenes.cs) and runs
 // commands from a script file or standard input, printing the log, opened URLs and scene changes as they happen.
-//     dotnet run --project player -- [--scene N] [--prefs FILE] [SCRIPT]
+//     dotnet run --project player -- [--scene 7|9|12|13] [--prefs FILE] [SCRIPT]
 // Commands, one a line (# starts a comment): frames N | wait SECONDS | tap X Y | tap NAME | swipe X1 Y1 X2 Y2 |
 // key KEYCODE | type TEXT ("\b" deletes a character) | shake | screen | quit
 using System;
@@ -30,9 +30,12 @@ public static class Program
 		EngineHost.Reset();
 		Scenes.Register();
 		EngineHost.LoadScene(0);
-		if (scene != 0)
+		if (scene != 0 && Array.IndexOf(new int[] { 7, 9, 12, 13 }, scene) < 0)
+			Console.WriteLine("[player] the game reaches scene " + scene + " itself; starting at boot");
+		else if (scene != 0)
 		{
-			// Any other scene starts as the game reaches it: after boot (config parsed, the Priralin UI kept).
+			// Only the scenes that the game's own menus never load start this way, after boot (config parsed, the
+			// Priralin UI kept); any other is reached through the game, behind its checks.
 			for (int i = 0; i < 300 && EngineHost.LoadedScene != 10; i++) EngineHost.Frame();
 			EngineHost.LoadScene(scene);
 		}

@@ -1,4 +1,3 @@
-using com.amazon.device.iap.cpt;
 using UnityEngine;
 using Xunit;
 
@@ -73,9 +72,7 @@ public class EditorTests
 	static void OpenEditor()
 	{
 		GameRun.Boot();
-		AmazonIapV2Impl.GrantNextPurchaseForTest();
-		InAppPurchaseManager.Get().RequestPurchase(Config.GetString("iap_itemid_prefix_android") + "unlockfullgame");
-		EngineHost.Frames(5);
+		GameRun.Unlock();
 		EngineHost.LoadScene(Loader.SCENE_CHARACTERGENERATION);
 		EngineHost.Frames(5);
 		Tap(ScreenView.Find("CharacterInfo_ButtonCustomise").Value);

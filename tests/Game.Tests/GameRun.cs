@@ -31,6 +31,14 @@ public static class GameRun
 		for (int i = 0; i < 100 && EngineHost.LoadedScene != Loader.SCENE_MAINMENU; i++) EngineHost.Frame();
 	}
 
+	// The full game, bought through the IAP stand-in: only a test's own call makes it grant a purchase.
+	public static void Unlock()
+	{
+		com.amazon.device.iap.cpt.AmazonIapV2Impl.GrantNextPurchaseForTest();
+		InAppPurchaseManager.Get().RequestPurchase(Config.GetString("iap_itemid_prefix_android") + "unlockfullgame");
+		EngineHost.Frames(5);
+	}
+
 	// Taps a control by name or text once it is on screen (after a speech, a reaction or an advert).
 	public static void Tap(string name)
 	{

@@ -7,9 +7,10 @@ using static GameRun;
 // free, so a positive score change counts twice.
 public class GameTests
 {
-	static void Resume(int score, int level, int mood)
+	static void Resume(int score, int level, int mood, bool full = false)
 	{
 		GameRun.Boot();
+		if (full) Unlock();
 		PlayerAttributes.SetFirstName("Sam");
 		GirlAttribTmp girl = new GameObject("Girl").AddComponent<GirlAttribTmp>();
 		girl.GenerateData();
@@ -130,7 +131,7 @@ public class GameTests
 	[Fact]
 	public void AtTheTopLevelLettingHerGoEndsTheGame()
 	{
-		Resume(355, 5, 20);
+		Resume(357, 5, 20, true);
 		Assert.Equal("You're back, Sam! I missed you.", Text("TalkBubble_Text"));
 
 		Answer("Agree");
@@ -269,8 +270,7 @@ public class GameTests
 		Tap("Later");
 		Assert.Equal(Loader.SCENE_GAME, EngineHost.LoadedScene);
 
-		com.amazon.device.iap.cpt.AmazonIapV2Impl.GrantNextPurchaseForTest();
-		InAppPurchaseManager.Get().RequestPurchase(Config.GetString("iap_itemid_prefix_android") + "unlockfullgame");
+		Unlock();
 		Answer("Agree");
 		Tap("Activities");
 		Tap("Down");

@@ -66,7 +66,7 @@ public class ModesTests
 	{
 		WithServer(delegate(AppControlServer server)
 		{
-			SavedGirl(4, 190, 20);
+			SavedGirl(3, 150, 20);
 			Visit();
 			Assert.Equal(GameModes.DailyReward, Mode());
 			Tap("DailyReward_Bottom");
@@ -96,7 +96,7 @@ public class ModesTests
 	{
 		WithServer(delegate(AppControlServer server)
 		{
-			SavedGirl(4, 190, 20);
+			SavedGirl(3, 150, 20);
 			DateTime yesterday = DateTime.Now.AddDays(-1);
 			PlayerPrefs.SetString("Reward_LastAwardedTime", yesterday.Year + "-" + yesterday.Month + "-" + yesterday.Day + "-" + yesterday.Hour + "-" + yesterday.Minute);
 			PlayerPrefs.SetInt("Reward_DayNumber", 4);
@@ -137,10 +137,15 @@ public class ModesTests
 	[Fact]
 	public void AtTheUpsellLevelTheFreeVersionAsksForTheFullGameUntilAPurchase()
 	{
-		SavedGirl(LevelChecker.GetUpsellLevel(), GirlAttributes.ComputeTotalScoreForLevel(LevelChecker.GetUpsellLevel()) + 5, 20);
+		SavedGirl(3, 175, 20);
 		PlayerPrefs.SetInt("achievement_awarded_9", 1);
 		PlayerPrefs.SetInt("achievement_awarded_17", 1);
 		Visit();
+		Tap("Agree");
+		Tap("Continue");
+		EngineHost.Wait(1);
+		Assert.Equal(Config.GetInt("upsell_level"), GirlAttributes.GetLevel());
+		Assert.True(GirlAttributes.GetLevel() < ActivitySheet.GetMaxLevel());
 		Assert.Equal(GameModes.GetFullVersion, Mode());
 
 		Tap("View advert");
@@ -166,7 +171,7 @@ public class ModesTests
 	[Fact]
 	public void BreakingUpSheFirstPleadsThenLeavingEndsTheGame()
 	{
-		SavedGirl(4, 190, 20);
+		SavedGirl(3, 150, 20);
 		Visit();
 		Tap("Agree");
 		Tap("Actions");
