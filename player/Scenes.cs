@@ -1,5 +1,5 @@
-// The player's scene table for the Unity engine stand-in: each Loader scene number (Loader.cs) and what its
-// scene holds (shared/inventory/jobs_map.md section 1).
+// The player's scene table for the Unity engine stand-in: each Loader scene number (Loader.cs) and the objects
+// that its scene holds in Unity, as the scene's scripts look them up (the README's scene table).
 using System;
 using UnityEngine;
 
@@ -48,9 +48,12 @@ public static class Scenes
 		});
 		EngineHost.RegisterScene(11, null, delegate { Add("Achievements", null, typeof(AchievementsController)); });
 		EngineHost.RegisterScene(12, null, delegate { Add("Debug", null, typeof(DebugController)); });
+		// 13: the dialogue debugger's girl, with the voice-over sounds that her VOPlayer finds by name.
 		EngineHost.RegisterScene(13, null, delegate {
 			Add("DialogDebugger", null, typeof(DialogDebugger));
 			Add("Main Camera", null, typeof(Camera)).tag = "MainCamera";
+			foreach (string sound in new string[] { "vo_celebrate", "vo_laugh_00", "vo_laugh_01" })
+				Add("audio_" + sound, null, typeof(AudioSource));
 		});
 		EngineHost.RegisterScene(14, null, delegate { Add("Store", null, typeof(StoreController)); });
 		// 15 SCENE_MOREGAMES: no controller in the tree; the scene stays empty.

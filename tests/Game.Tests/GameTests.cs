@@ -43,6 +43,13 @@ public class GameTests
 		return ((UIControl_TextWithBackground)UISystem.GetControlByName(name)).GetText();
 	}
 
+	// Her statement, once its talk bubble shows.
+	static string Bubble()
+	{
+		for (int i = 0; i < 40 && ScreenView.Find("TalkBubble_Text") == null; i++) EngineHost.Wait(0.25f);
+		return Text("TalkBubble_Text");
+	}
+
 	static string Anim()
 	{
 		foreach (AnimationState s in GameController.GetCharacter().GetGameObject().animation)
@@ -62,7 +69,8 @@ public class GameTests
 	{
 		Resume(20, 1, 0);
 		EngineHost.Wait(1);
-		Assert.Equal("Hi Sam! I'm so glad we finally met.", Text("TalkBubble_Text"));
+		Assert.Equal(MoodTypes.Intro, MotorTasks.LastGirlStatement.MoodMask);
+		Assert.Contains("Sam", Text("TalkBubble_Text"));
 
 		Answer("Agree");
 
@@ -233,6 +241,21 @@ public class GameTests
 		Tap("Menu");
 		EngineHost.Wait(1);
 		Assert.Equal(Loader.SCENE_MAINMENU, EngineHost.LoadedScene);
+	}
+
+	[Fact]
+	public void ResumedBeforeHerGreetingIsAnsweredSheGreetsWithAnotherLine()
+	{
+		Resume(20, 1, 0);
+		string greeting = Bubble();
+		Tap("Menu");
+		EngineHost.Wait(1);
+		Tap("Title_Screen_Resume");
+		EngineHost.Wait(1);
+
+		Assert.Equal(MoodTypes.Intro, MotorTasks.LastGirlStatement.MoodMask);
+		Assert.NotEqual(greeting, Bubble());
+		Assert.Contains("Sam", Bubble());
 	}
 
 	[Fact]

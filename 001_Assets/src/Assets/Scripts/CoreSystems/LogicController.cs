@@ -1,5 +1,5 @@
-// The first commit uses the logic framework both with `using SummerTime;` (Assets/Scripts/UI) and without it
-// (every other file), so the namespace is imported for the whole game here.
+// The game uses the logic framework both with `using SummerTime;` (Assets/Scripts/UI) and without it (every
+// other file), so the namespace is imported for the whole game here.
 global using SummerTime;
 
 using System.Collections.Generic;
