@@ -6,9 +6,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
 
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+	public enum AnimationBlendMode { Additive = 1 }
 
 	public sealed class AnimationClip : Object
 	{
@@ -21,7 +21,6 @@ namespace UnityEngine
 	{
 		public static bool operator ==(TrackedReference x, TrackedReference y) { return ReferenceEquals(x, y); }
 		public static bool operator !=(TrackedReference x, TrackedReference y) { return !ReferenceEquals(x, y); }
-		public static implicit operator bool(TrackedReference exists) { return (object)exists != null; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 	}
@@ -43,12 +42,6 @@ namespace UnityEngine
 		public string name { get { return m_Name; } set { m_Name = value; } }
 		public AnimationClip clip { get { return m_Clip; } }
 		public float length { get { return m_Clip.length; } }
-
-		public float normalizedTime
-		{
-			get { return length > 0 ? time / length : 0; }
-			set { time = value * length; }
-		}
 
 		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 
@@ -128,24 +121,13 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool Play()
-		{
-			return clip != null && Play(clip.name);
-		}
-
 		// No blending is computed: a cross-fade switches at once.
 		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
 		public void Stop(string name)
 		{
 			AnimationState s = this[name];
 			if (s != null) { s.enabled = false; s.time = 0; }
-		}
-
-		public void Stop()
-		{
-			foreach (AnimationState s in m_States) { s.enabled = false; s.time = 0; }
 		}
 
 		public void Sample() { }

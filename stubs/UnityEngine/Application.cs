@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+		OSXEditor = 0, IPhonePlayer = 8, Android = 11
 	}
 
 	public sealed class Application
@@ -20,7 +20,6 @@ namespace UnityEngine
 		// The code is the Android (Amazon) build.
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
-		public static int loadedLevel { get { return Engine.s_LoadedLevel; } }
 		public static int targetFrameRate { get { return s_TargetFrameRate; } set { s_TargetFrameRate = value; } }
 
 		// The scene ends at the end of the frame; the next one is built from the host's scene table.
@@ -47,10 +46,8 @@ namespace UnityEngine
 
 	public sealed class Time
 	{
-		public static float time { get { return Engine.s_Time; } }
 		public static float deltaTime { get { return Engine.s_Step; } }
 		public static float realtimeSinceStartup { get { return Engine.s_Time; } }
-		public static int frameCount { get { return Engine.s_FrameCount; } }
 	}
 
 	public sealed class Screen
@@ -69,7 +66,7 @@ namespace UnityEngine
 		public static string deviceModel { get { return "Stand-in"; } }
 	}
 
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
 	public sealed class Debug
 	{
@@ -182,13 +179,12 @@ namespace UnityEngine
 	}
 
 	// There is no Java VM: calls do nothing and answer the type's default value.
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
 		public void Call(string methodName, params object[] args) { }
 		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return Default<ReturnType>(); }
 		public FieldType GetStatic<FieldType>(string fieldName) { return Default<FieldType>(); }
-		public void Dispose() { }
 
 		private static T Default<T>()
 		{

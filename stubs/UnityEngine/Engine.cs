@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the runtime behind the object model. It keeps the scene's objects, sends the
-// messages (Awake, Start, Update, LateUpdate, OnGUI, OnDisable, OnApplicationPause) by reflection, runs the
+// messages (Awake, Start, Update, LateUpdate, OnGUI, OnDisable) by reflection, runs the
 // coroutines on the simulated clock, destroys objects at the end of the frame and loads scenes from the table
 // that the host registers. The host drives it through EngineHost.
 using System;

@@ -26,13 +26,6 @@ namespace UnityEngine
 		public static Action<int> SceneLoaded;
 		public static bool QuitRequested;
 
-		public static void SetScreen(int width, int height, float dpi)
-		{
-			Screen.s_Width = width;
-			Screen.s_Height = height;
-			Screen.s_Dpi = dpi;
-		}
-
 		// ---------------------------------------------------------------- scenes
 
 		// Scene `index` (the number Application.LoadLevel takes; `name` for LoadLevel(string), may be null) is
@@ -57,16 +50,14 @@ namespace UnityEngine
 			Input.s_Down[0] = Input.s_Down[1] = Input.s_Down[2] = false;
 			Input.s_Up[0] = Input.s_Up[1] = Input.s_Up[2] = false;
 			Input.s_KeysDown.Clear();
-			Input.s_KeysUp.Clear();
 			Input.s_Typed = "";
 			for (int i = Input.s_Touches.Count - 1; i >= 0; i--)
 			{
 				Touch t = Input.s_Touches[i];
-				if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) Input.s_Touches.RemoveAt(i);
+				if (t.phase == TouchPhase.Ended) Input.s_Touches.RemoveAt(i);
 				else
 				{
 					t.phase = TouchPhase.Stationary;
-					t.deltaPosition = Vector2.zero;
 					Input.s_Touches[i] = t;
 				}
 			}
@@ -78,14 +69,6 @@ namespace UnityEngine
 		}
 
 		public static void Wait(float seconds) { Frames(Mathf.Max(1, (int)Math.Ceiling(seconds / FrameSeconds - 1E-4))); }
-
-		// Sends OnApplicationPause(paused) to every behaviour, as when the app goes to the background and back.
-		public static void Pause(bool paused)
-		{
-			foreach (GameObject go in Engine.s_Objects.ToArray())
-				foreach (Component c in go.m_Components.ToArray())
-					if (c is MonoBehaviour && ((MonoBehaviour)c).m_Awoken && !c.m_Destroyed) Engine.Send((MonoBehaviour)c, "OnApplicationPause", paused);
-		}
 
 		// ---------------------------------------------------------------- input (x, y: pixels, origin top left)
 
@@ -119,10 +102,7 @@ namespace UnityEngine
 		public static void Key(KeyCode key)
 		{
 			Input.s_KeysDown.Add(key);
-			Input.s_KeysHeld.Add(key);
 			Frame();
-			Input.s_KeysHeld.Remove(key);
-			Input.s_KeysUp.Add(key);
 			Frame();
 		}
 
@@ -146,12 +126,6 @@ namespace UnityEngine
 			Frame();
 		}
 
-		public static Vector3 Acceleration
-		{
-			get { return Input.s_Acceleration; }
-			set { Input.s_Acceleration = value; }
-		}
-
 		private static Vector3 ToInput(float x, float y) { return new Vector3(x, Screen.height - y, 0); }
 
 		private static void Press(float x, float y)
@@ -162,7 +136,6 @@ namespace UnityEngine
 			Touch t = new Touch();
 			t.position = ToInput(x, y);
 			t.phase = TouchPhase.Began;
-			t.tapCount = 1;
 			Input.s_Touches.Clear();
 			Input.s_Touches.Add(t);
 		}
@@ -173,7 +146,6 @@ namespace UnityEngine
 			if (Input.s_Touches.Count > 0)
 			{
 				Touch t = Input.s_Touches[0];
-				t.deltaPosition = (Vector2)p - t.position;
 				t.position = p;
 				t.phase = TouchPhase.Moved;
 				Input.s_Touches[0] = t;

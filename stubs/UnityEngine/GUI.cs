@@ -6,14 +6,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperCenter = 1, MiddleLeft = 3, MiddleCenter = 4 }
 
 	public sealed class GUIStyle
 	{
 		public TextAnchor alignment;
-		public int fontSize;
-		public bool wordWrap;
-		public Font font;
 	}
 
 	public sealed class GUISkin : ScriptableObject
@@ -28,15 +25,13 @@ namespace UnityEngine
 		}
 	}
 
-	// One thing an OnGUI pass drew: Kind is Label, Button, Box, TextField or Texture; Rect is in screen pixels
+	// One thing an OnGUI pass drew: Kind is Label, Button, TextField or Texture; Rect is in screen pixels
 	// (origin top left, after GUI.matrix); Text is the text, or the texture's name.
 	public sealed class GUIRecord
 	{
 		public string Kind;
 		public Rect Rect;
 		public string Text;
-
-		public override string ToString() { return Kind + " " + Rect + " \"" + Text + "\""; }
 	}
 
 	public class GUI
@@ -49,13 +44,11 @@ namespace UnityEngine
 
 		public static Color color = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
-		public static int depth;
 		public static bool enabled = true;
 		public static GUISkin skin { get { return s_Skin; } set { s_Skin = value ?? new GUISkin(); } }
 
 		public static void Label(Rect position, string text) { Record("Label", position, text); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text); }
-		public static void Box(Rect position, string text) { Record("Box", position, text); }
 		public static void DrawTexture(Rect position, Texture image) { Record("Texture", position, (object)image != null ? image.name : ""); }
 
 		public static bool Button(Rect position, string text)
@@ -81,8 +74,6 @@ namespace UnityEngine
 			Record("TextField", position, text);
 			return text;
 		}
-
-		public static string TextField(Rect position, string text) { return TextField(position, text, -1); }
 
 		private static Vector2 MouseInGUI() { return new Vector2(Input.s_MousePosition.x, Screen.height - Input.s_MousePosition.y); }
 
@@ -127,7 +118,6 @@ namespace UnityEngine
 			s_FocusedField = 0;
 			matrix = Matrix4x4.identity;
 			color = Color.white;
-			depth = 0;
 			enabled = true;
 		}
 	}

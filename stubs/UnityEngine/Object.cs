@@ -23,8 +23,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value; }
 
-		public int GetInstanceID() { return m_Id; }
-
 		// Unity: a destroyed object compares equal to null and converts to false.
 		public static implicit operator bool(Object exists) { return (object)exists != null && !exists.m_Destroyed; }
 
@@ -49,22 +47,8 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyImmediate(obj); }
 		public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object clone = Engine.Instantiate(original);
-			GameObject go = clone is GameObject ? (GameObject)clone : (clone is Component ? ((Component)clone).gameObject : null);
-			if (go != null)
-			{
-				go.transform.position = position;
-				go.transform.rotation = rotation;
-			}
-			return clone;
-		}
 
 		// A shallow copy with a fresh identity; subclasses deep-copy what must not be shared.
 		internal virtual Object Clone()
@@ -85,14 +69,9 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		public Renderer renderer { get { return m_GameObject.renderer; } }
-		public Animation animation { get { return m_GameObject.animation; } }
-		public AudioSource audio { get { return m_GameObject.audio; } }
-		public Camera camera { get { return m_GameObject.camera; } }
 
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
 
 		// Called on a fresh copy made by Instantiate, before references are remapped.
@@ -118,8 +97,6 @@ namespace UnityEngine
 
 		public MonoBehaviour() { }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-
 		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Engine.FindMessage(GetType(), methodName, 0);
@@ -130,8 +107,6 @@ namespace UnityEngine
 			}
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
 		}
-
-		public void StopAllCoroutines() { m_Coroutines.Clear(); }
 
 		internal override void OnCloned(Component original)
 		{
@@ -152,7 +127,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 
 		internal GameObject(string name, bool inScene)
@@ -166,7 +140,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_Transform; } }
-		public bool activeSelf { get { return m_ActiveSelf; } }
 
 		public bool activeInHierarchy
 		{
@@ -264,7 +237,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_Parent;
 		internal List<Transform> m_Children = new List<Transform>();
@@ -303,7 +276,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		public Transform Find(string name)
 		{
@@ -348,12 +320,8 @@ namespace UnityEngine
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 position) { return localToWorldMatrix.MultiplyPoint3x4(position); }
-		public Vector3 InverseTransformPoint(Vector3 position) { return worldToLocalMatrix.MultiplyPoint3x4(position); }
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
@@ -364,7 +332,6 @@ namespace UnityEngine
 		}
 
 		public void Rotate(Vector3 eulerAngles) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -395,6 +362,5 @@ namespace UnityEngine
 	public sealed class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1; } }
 	}
 }

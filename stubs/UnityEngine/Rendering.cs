@@ -12,8 +12,6 @@ namespace UnityEngine
 	{
 		internal string m_Text;
 		public string text { get { return m_Text; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_Text); } }
-		public override string ToString() { return m_Text; }
 	}
 
 	public sealed class Font : Object { }
@@ -88,7 +86,6 @@ namespace UnityEngine
 		public void SetTexture(string propertyName, Texture texture) { m_Properties[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { object v; return m_Properties.TryGetValue(propertyName, out v) ? v as Texture : null; }
 		public void SetMatrix(string propertyName, Matrix4x4 matrix) { m_Properties[propertyName] = matrix; }
-		public void SetFloat(string propertyName, float value) { m_Properties[propertyName] = value; }
 
 		internal override Object Clone()
 		{
@@ -101,7 +98,6 @@ namespace UnityEngine
 	public sealed class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
-		public Vector3[] normals = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
 		public Color[] colors = new Color[0];
@@ -113,7 +109,6 @@ namespace UnityEngine
 		public void Clear()
 		{
 			vertices = new Vector3[0];
-			normals = new Vector3[0];
 			uv = new Vector2[0];
 			triangles = new int[0];
 			colors = new Color[0];
@@ -145,9 +140,6 @@ namespace UnityEngine
 			set { sharedMaterial = value; }
 		}
 
-		public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = (Material[])value.Clone(); } }
-		public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
-
 		internal override void OnCloned(Component original) { m_Materials = (Material[])m_Materials.Clone(); }
 	}
 
@@ -176,8 +168,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
-
 		public virtual bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
@@ -233,9 +223,6 @@ namespace UnityEngine
 			Vector3 worldPoint = transform.localToWorldMatrix.MultiplyPoint3x4(o + d * best);
 			float dist = (worldPoint - ray.origin).magnitude;
 			if (dist > distance) return false;
-			hitInfo.point = worldPoint;
-			hitInfo.distance = dist;
-			hitInfo.collider = this;
 			return true;
 		}
 	}
@@ -246,8 +233,6 @@ namespace UnityEngine
 		public float orthographicSize = 5;
 		public float fieldOfView = 60;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000;
-		public float depth;
 
 		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
@@ -314,18 +299,11 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class AudioClip : Object
-	{
-		public float length { get { return 0; } }
-	}
-
 	// Sound is not played: the source only keeps its settings and whether it was told to play.
 	public sealed class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool loop;
 		public float volume = 1;
-		public bool playOnAwake = true;
 		private bool m_Playing;
 
 		public bool isPlaying { get { return m_Playing; } }
@@ -340,10 +318,8 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public TextAnchor anchor;
-		public TextAlignment alignment;
 		public Font font;
 		public Vector2 pixelOffset;
-		public int fontSize;
 		private Material m_Material;
 
 		public Material material
@@ -354,6 +330,4 @@ namespace UnityEngine
 
 		internal override void OnCloned(Component original) { m_Material = null; }
 	}
-
-	public enum TextAlignment { Left, Center, Right }
 }

@@ -119,7 +119,7 @@ namespace UnityEngine
 			if (type == typeof(Texture) || type == typeof(Texture2D)) o = new Texture2D();
 			else if (type == typeof(Shader)) return Shader.Find(name);
 			else if (type == typeof(Material)) o = new Material(Shader.Find("Diffuse"));
-			else if (type == typeof(Font) || type == typeof(AudioClip)) o = (Object)Activator.CreateInstance(type, true);
+			else if (type == typeof(Font)) o = (Object)Activator.CreateInstance(type, true);
 			else return null;
 			o.name = name;
 			return o;

@@ -14,11 +14,6 @@ namespace UnityScript.Lang
 	{
 		public Array() { }
 
-		public Array(params object[] items)
-		{
-			foreach (object o in items) InnerList.Add(o);
-		}
-
 		public static implicit operator Array(System.Array a)
 		{
 			Array result = new Array();

@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace UnityEngine
 {
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		private static List<WWW> s_Pending = new List<WWW>();
 		private static readonly TimeSpan s_Timeout = TimeSpan.FromSeconds(10);
@@ -32,9 +32,7 @@ namespace UnityEngine
 			lock (s_Pending) s_Pending.Add(this);
 		}
 
-		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1 : 0; } }
 		public string error { get { return m_Done ? m_Error : null; } }
 		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
 		public int bytesDownloaded { get { return bytes.Length; } }
@@ -53,8 +51,6 @@ namespace UnityEngine
 				return m_Texture;
 			}
 		}
-
-		public void Dispose() { }
 
 		private void Fetch()
 		{
