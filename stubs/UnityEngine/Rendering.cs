@@ -162,8 +162,6 @@ namespace UnityEngine
 			get { if (m_Mesh == null) m_Mesh = new Mesh(); return m_Mesh; }
 			set { m_Mesh = value; }
 		}
-
-		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
 	}
 
 	public class Collider : Component

@@ -17,7 +17,7 @@
 // node (optional local position); `component X` adds an engine component or a game MonoBehaviour found by type
 // name; `clip NAME SECONDS` adds a clip to the node's Animation (added if missing); `texture NAME` names the
 // placeholder texture of the node's renderer material (default: the node's name). Renderers get a blank
-// material with a placeholder texture, SkinnedMeshRenderer a blank shared mesh, MeshFilter a blank mesh.
+// material with a placeholder texture, SkinnedMeshRenderer a blank shared mesh.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -195,7 +195,6 @@ namespace UnityEngine
 				r.sharedMaterial = m;
 			}
 			if (c is SkinnedMeshRenderer) ((SkinnedMeshRenderer)c).sharedMesh = new Mesh();
-			if (c is MeshFilter) ((MeshFilter)c).sharedMesh = new Mesh();
 		}
 
 		private static float ParseFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
