@@ -20,6 +20,8 @@ public static class GameRun
 		if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("http_proxy")))
 			System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
 		EngineHost.Reset();
+		// A fresh start of the app: boot loads the dialogue sheet once, as on a device (a second boot appends its lines).
+		typeof(DialogueSheet).GetField("s_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		Scenes.Register();
 		EngineHost.LoadScene(scene);
 	}
