@@ -7,10 +7,9 @@ using static GameRun;
 // free, so a positive score change counts twice.
 public class GameTests
 {
-	static void Resume(int score, int level, int mood, bool full = false)
+	static void Resume(int score, int level, int mood)
 	{
 		GameRun.Boot();
-		if (full) Unlock();
 		PlayerAttributes.SetFirstName("Sam");
 		GirlAttribTmp girl = new GameObject("Girl").AddComponent<GirlAttribTmp>();
 		girl.GenerateData();
@@ -139,7 +138,7 @@ public class GameTests
 	[Fact]
 	public void AtTheTopLevelLettingHerGoEndsTheGame()
 	{
-		Resume(357, 5, 20, true);
+		Resume(355, 5, 20);
 		Assert.Equal("You're back, Sam! I missed you.", Text("TalkBubble_Text"));
 
 		Answer("Agree");

@@ -137,15 +137,15 @@ public class ModesTests
 	[Fact]
 	public void AtTheUpsellLevelTheFreeVersionAsksForTheFullGameUntilAPurchase()
 	{
-		SavedGirl(3, 175, 20);
+		SavedGirl(9, 755, 20);
 		PlayerPrefs.SetInt("achievement_awarded_9", 1);
 		PlayerPrefs.SetInt("achievement_awarded_17", 1);
 		Visit();
 		Tap("Agree");
 		Tap("Continue");
+		Tap("Later");
 		EngineHost.Wait(1);
 		Assert.Equal(Config.GetInt("upsell_level"), GirlAttributes.GetLevel());
-		Assert.True(GirlAttributes.GetLevel() < ActivitySheet.GetMaxLevel());
 		Assert.Equal(GameModes.GetFullVersion, Mode());
 
 		Tap("View advert");
@@ -166,6 +166,22 @@ public class ModesTests
 		Assert.Equal(GameModes.GirlStatement, Mode());
 		Tap("Agree");
 		Assert.Equal(GameModes.EmoteFeedback, Mode());
+	}
+
+	[Fact]
+	public void TheFreeVersionShowsTheIAPAdvertOnEvery7thStatementFromLevel6()
+	{
+		SavedGirl(5, 355, 20);
+		PlayerPrefs.SetInt("IAPAdvertLogicCounter", 6);
+		Visit();
+		Assert.Equal(GameModes.GirlStatement, Mode());
+
+		SavedGirl(7, 480, 20);
+		PlayerPrefs.SetInt("IAPAdvertLogicCounter", 6);
+		Visit();
+		Assert.Equal(GameModes.IAPAdvert, Mode());
+		Tap("Later");
+		Assert.Equal(GameModes.GirlStatement, Mode());
 	}
 
 	[Fact]
