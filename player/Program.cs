@@ -62,6 +62,10 @@ public static class Program
 			{
 				Console.WriteLine("[player] cannot read: " + line);
 			}
+			catch (OverflowException)
+			{
+				Console.WriteLine("[player] cannot read: " + line);
+			}
 		}
 		return 0;
 	}

@@ -184,6 +184,9 @@ public class GameInAppPurchases {
         if ((! PlayerPrefs.HasKey(saveKey))) {
             PlayerPrefs.SetInt(saveKey, 0);
         }
+        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(InAppPurchaseManager.Get(), null)) {
+            return false;
+        }
         int purchasedItemCount = InAppPurchaseManager.Get().GetTotalNumberOfPurchasedItems();
         if ((PlayerPrefs.GetInt(saveKey) < purchasedItemCount)) {
             deliveredItemTitles = new Array();

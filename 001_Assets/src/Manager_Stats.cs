@@ -142,6 +142,8 @@ public class Stats {
         SetInt("VolunteerWorks", 0);
         SetInt("Shaken", 0);
         SetInt("BlondesInARow", 0);
+        SetInt("BrunettesInARow", 0);
+        SetInt("RedHairInARow", 0);
         SetInt("Breakups", 0);
     }
     

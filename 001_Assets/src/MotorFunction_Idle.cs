@@ -70,7 +70,7 @@ public class MFModeIdle_Active : MotorFunctionMode
 				}
 			}
 		}
-		max = (int)((float)max * UnityEngine.Random.value);
+		max = UnityEngine.Random.Range(0, max);
 		string animName = text + max;
 		this.SetAnim(animName);
 	}

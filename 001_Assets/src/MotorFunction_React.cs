@@ -63,17 +63,17 @@ public class MFModeReact_Active : MotorFunctionMode
 		{
 			if (MotorTasks.ScoreChange > 0)
 			{
-				text = (string)this.m_PosAnims[(int)((float)this.m_PosAnims.length * UnityEngine.Random.value)];
+				text = (string)this.m_PosAnims[UnityEngine.Random.Range(0, this.m_PosAnims.length)];
 			}
 			else
 			{
 				if (MotorTasks.ScoreChange < 0)
 				{
-					text = (string)this.m_NegAnims[(int)((float)this.m_NegAnims.length * UnityEngine.Random.value)];
+					text = (string)this.m_NegAnims[UnityEngine.Random.Range(0, this.m_NegAnims.length)];
 				}
 				else
 				{
-					text = (string)this.m_NeutralAnims[(int)((float)this.m_NeutralAnims.length * UnityEngine.Random.value)];
+					text = (string)this.m_NeutralAnims[UnityEngine.Random.Range(0, this.m_NeutralAnims.length)];
 				}
 			}
 		}

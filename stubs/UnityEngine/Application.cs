@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, IPhonePlayer = 8, Android = 11
+		OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11
 	}
 
 	public sealed class Application

@@ -11,6 +11,9 @@ namespace UnityEngine
 	public sealed class GUIStyle
 	{
 		public TextAnchor alignment;
+
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other) { alignment = other.alignment; }
 	}
 
 	public sealed class GUISkin : ScriptableObject

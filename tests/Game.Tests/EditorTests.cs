@@ -68,6 +68,37 @@ public class EditorTests
 		Assert.True(GirlAttributes.GetVampireEnabled());
 	}
 
+	[Fact]
+	public void AnItemLineWithTooFewFieldsIsSkippedAndTheLinesAfterItWork()
+	{
+		OpenEditor();
+		Config.SetString("custom_char_page_1_item_0", "Skin,Colour");
+
+		Arrow("Hair", true);
+
+		Assert.Equal("Face", Text(0));
+		Assert.StartsWith("Eyes: ", Text(1));
+		Assert.Equal("Human", Text(2));
+		Arrow("Human", true);
+		Assert.True(GirlAttributes.GetUseZVirus());
+	}
+
+	[Fact]
+	public void PhotoAsksForAPhotoAndACancelledPromptReturnsToTheItems()
+	{
+		OpenEditor();
+		System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+		EngineHost.Log = delegate(LogType type, string text) { log.Add(text); };
+
+		Tap(ScreenView.Find("Photo").Value);
+		EngineHost.Frames(2);
+
+		Assert.Contains("PicturePickingCancelled()", log);
+		Assert.False(GirlAttributes.GetFacialMapping());
+		Assert.Equal(0, GameObject.Find("CharacterEditor").GetComponent<CharacterEditor>().m_StateMachine.GetStateId());
+		Assert.Equal("Hair", Text(0));
+	}
+
 	// The unlock granted by the IAP stand-in, then girl generation's Customise on the first candidate.
 	static void OpenEditor()
 	{

@@ -49,4 +49,21 @@ public static class GameRun
 		Assert.True(r != null, name + " is not on screen");
 		EngineHost.Tap(r.Value.x + r.Value.width / 2, r.Value.y + r.Value.height / 2);
 	}
+
+	// Runs the game with the app-control server stand-in, reporting version 4.0 with its clock today (a test may change either).
+	public static void WithServer(Action<AppControlServer> run)
+	{
+		AppControlServer server = new AppControlServer(0, "4.0", 0);
+		server.Start();
+		System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+		try
+		{
+			run(server);
+		}
+		finally
+		{
+			System.Environment.SetEnvironmentVariable("http_proxy", null);
+			server.Stop();
+		}
+	}
 }

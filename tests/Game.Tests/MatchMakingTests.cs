@@ -123,11 +123,15 @@ public class MatchMakingTests
 		EngineHost.LoadScene(Loader.SCENE_CHARACTERGENERATION);
 		EngineHost.Frames(5);
 		string names = Names();
+		List<Color> eyes = EyeColours();
 
 		Tap("CharacterInfo_ButtonRematch");
 		EngineHost.Frames(5);
 		Assert.Equal(Loader.SCENE_CHARACTERGENERATION, EngineHost.LoadedScene);
 		Assert.NotEqual(names, Names());
+		// the eye colours are picked from their whole row, its last colour too
+		eyes.AddRange(EyeColours());
+		Assert.Contains(new Color(60f / 255, 130f / 255, 80f / 255), eyes);
 
 		Tap("CharacterInfo_ButtonCustomise");
 		EngineHost.Frames(20);
@@ -163,6 +167,13 @@ public class MatchMakingTests
 		string names = "";
 		foreach (GirlAttribTmp g in GameObject.Find("GirlGeneration").GetComponents(typeof(GirlAttribTmp))) names += g.Name + ",";
 		return names;
+	}
+
+	static List<Color> EyeColours()
+	{
+		List<Color> eyes = new List<Color>();
+		foreach (GirlAttribTmp g in GameObject.Find("GirlGeneration").GetComponents(typeof(GirlAttribTmp))) eyes.Add(g.EyesColorRGB);
+		return eyes;
 	}
 
 	static string Text(string name) { return ((UIControl_Text)UISystem.GetControlByName(name)).GetText(); }

@@ -44,27 +44,10 @@ public class ModesTests
 		return GameLogicController.CurrentModeIdS();
 	}
 
-	// Runs the game with the app-control server stand-in, its clock `daysAhead` days on.
-	static void WithServer(Action<AppControlServer> run)
-	{
-		AppControlServer server = new AppControlServer(0, "4.0", 0);
-		server.Start();
-		System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
-		try
-		{
-			run(server);
-		}
-		finally
-		{
-			System.Environment.SetEnvironmentVariable("http_proxy", null);
-			server.Stop();
-		}
-	}
-
 	[Fact]
 	public void TheDailyRewardClimbsADayLaterAndStartsAgainAfterALongerGap()
 	{
-		WithServer(delegate(AppControlServer server)
+		GameRun.WithServer(delegate(AppControlServer server)
 		{
 			SavedGirl(3, 150, 20);
 			Visit();
@@ -94,7 +77,7 @@ public class ModesTests
 	[Fact]
 	public void AfterTheFifthDayTheLadderStartsAgainAndTheTwentyNinthDayInARowAddsAThousand()
 	{
-		WithServer(delegate(AppControlServer server)
+		GameRun.WithServer(delegate(AppControlServer server)
 		{
 			SavedGirl(3, 150, 20);
 			DateTime yesterday = DateTime.Now.AddDays(-1);

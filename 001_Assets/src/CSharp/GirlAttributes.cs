@@ -173,6 +173,9 @@ public class GirlAttribTmp : MonoBehaviour {
 		SkinColor = LoadInt ("SkinColor"); 					
 		HairColorRGB = LoadCol ("HairColorRGB");
 		SkinColorRGB = LoadCol ("SkinColorRGB");
+		ClothesColorRGB = LoadCol ("ClothesColorRGB");
+		LowerClothesColorRGB = LoadCol ("LowerClothesColorRGB");
+		EyesColorRGB = LoadCol ("EyesColorRGB");
 		
 		Naughty			=LoadInt ("Naughty");				
 		Funny			=LoadInt ("Funny");

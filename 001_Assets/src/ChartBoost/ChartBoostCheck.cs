@@ -38,6 +38,7 @@ public class ChartBoostCheck
 					}
 
 				}
+				s_WWW = null;
 
 			}
 

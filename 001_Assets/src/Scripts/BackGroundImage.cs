@@ -31,7 +31,7 @@ public class BackGroundImage : MonoBehaviour
 	{
 		int x = (Screen.width / 2);
 		int y = (Screen.height / 2);
-		return new Rect(x, y, Screen.width, Screen.height);
+		return new Rect(x - Screen.width / 2, y - Screen.height / 2, Screen.width, Screen.height);
 	}
 
 	public virtual Rect CenterTextureOnScreen(Texture2D tex)

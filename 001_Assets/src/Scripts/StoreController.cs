@@ -69,7 +69,7 @@ public class StoreController : MonoBehaviour
 		firstTimeAround = true;
 
         var scale = ComputeUIScale();
-        Mathf.Clamp(scale, 0.5f, 1.0f);
+        scale = Mathf.Clamp(scale, 0.5f, 1.0f);
 		
 		UIControl topBox = AddControl("Store_Topbox");
 		topBox.SetDimensions(new Rect(0, 0, Screen.width, topBox.GetDimensions().height * scale));
@@ -302,7 +302,9 @@ public class StoreController : MonoBehaviour
         
         if(InAppPurchaseManager.Get().CountPendingTransactions() > 0) {
             RecreateUI();
-            _waitTimer = 0;
+            if(!_shouldRecreateUI) {
+                _waitTimer = 0;
+            }
             AnimateWaitMessage(transactionInProgressMessage);
             _shouldRecreateUI = true;
         } else {

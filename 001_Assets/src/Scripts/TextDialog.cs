@@ -33,7 +33,7 @@ public class TextDialog
             GUI.matrix = Matrix4x4.Scale(scale) * GUI.matrix;
 
             Rect r = AdjustedRect(new Vector2(0.1f, 0.3f), new Vector2(0.8f, 1.0f), scale);
-            GUIStyle style = GUI.skin.GetStyle("Label");
+            GUIStyle style = new GUIStyle(GUI.skin.GetStyle("Label"));
             style.alignment = TextAnchor.UpperCenter;
             MYGUI.Label(r, UITasks.TextToAccept, style); MYGUI.Label(r, UITasks.TextToAccept, style); MYGUI.Label(r, UITasks.TextToAccept, style);
             

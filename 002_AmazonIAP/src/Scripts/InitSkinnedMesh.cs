@@ -29,7 +29,8 @@ public class InitSkinnedMesh : MonoBehaviour {
 		}		
 		
 		skin.bones = boneTransforms;
-		skin.rootBone = GameObject.Find(rootBoneName).transform;
+		GameObject rootBoneObject = GameObject.Find(rootBoneName);
+		skin.rootBone = rootBoneObject != null ? rootBoneObject.transform : null;
 		
 		SetupMaterial();
 		

@@ -96,7 +96,7 @@ public class CharacterColourSelector
 		if (idx > Colours.length - 1)
 		{
 			// for some reason we're outside the range of our arrays. we shouldn't be!
-			idx = Mathf.RoundToInt(UnityEngine.Random.Range(0, Colours.length - 1));
+			idx = Mathf.RoundToInt(UnityEngine.Random.Range(0, Colours.length));
 		}
 		if (Game.IsMelnotra())
 		{
@@ -106,7 +106,7 @@ public class CharacterColourSelector
 			}
 		}
 		Array JaggedArrayRow = Colours[idx] as Array;
-		int r = Mathf.RoundToInt(UnityEngine.Random.Range(0, JaggedArrayRow.length - 1));
+		int r = Mathf.RoundToInt(UnityEngine.Random.Range(0, JaggedArrayRow.length));
 		Color Col = (Color)JaggedArrayRow[r];
 		return Col;
 	}

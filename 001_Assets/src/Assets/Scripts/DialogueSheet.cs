@@ -121,7 +121,7 @@ public class DialogueSheet : Spreadsheet
 				+ "  Level=" + Level + " TypeMask=" + TypeMask);
 				return null;
 		}
-		return GetNthEntryWithParameters((int)( num * UnityEngine.Random.value + 1), MoodMask, TypeMask, Level, IgnoreRenewTurns);
+		return GetNthEntryWithParameters(UnityEngine.Random.Range(1, num + 1), MoodMask, TypeMask, Level, IgnoreRenewTurns);
 	}
 	
 	public virtual void UpdateRenewTurns()

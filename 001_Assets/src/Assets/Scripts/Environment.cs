@@ -40,6 +40,7 @@ public class Environment
     int DialogTypeMask = GirlAttributes.GetDialogueTypeMask();
     string FileName = null;
     Environment.IsHauntedHouse = false;
+    Environment.IsPartierHouse = false;
     if (Environment.UseHauntedHouse)
     {
       FileName = Config.GetString("room_haunted");

@@ -110,6 +110,6 @@ public class Spreadsheet : LineProcessor
   	
   	public virtual object GetEntry()
   	{
-  		return m_Entries[ (int)(Count() * UnityEngine.Random.value) ];
+  		return m_Entries[ UnityEngine.Random.Range(0, Count()) ];
   	}
 }

@@ -48,6 +48,10 @@ public class UIControl_Scroller : UIControl_Button
 
 	public virtual void DragElements(Vector2 delta)
 	{
+		if (m_ControlsToScroll.length == 0)
+		{
+			return;
+		}
 		object firstItem = m_ControlsToScroll[0];
 		if (!(firstItem is UIControl))
 		{
@@ -55,7 +59,7 @@ public class UIControl_Scroller : UIControl_Button
 		}
 		UIControl firstControl = (UIControl)firstItem;
 		Vector2 firstPos = firstControl._GetPos();
-		object lastItem = m_ControlsToScroll[m_ControlsToScroll.length - 3];
+		object lastItem = m_ControlsToScroll[Mathf.Max(0, m_ControlsToScroll.length - 3)];
 		if (!(lastItem is UIControl))
 		{
 			lastItem = Boo.Lang.Runtime.RuntimeServices.Coerce(lastItem, typeof(UIControl));

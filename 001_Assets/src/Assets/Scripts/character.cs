@@ -447,10 +447,11 @@ public class Character
 			Debug.Log(RuntimeServices.op_Addition("WWW Error loading image: ", m_ImageLoader.error));
 		  } else
 		  {
-			if (m_ImageLoader.texture != null)
+			Texture2D faceTexture = m_ImageLoader.texture;
+			if (faceTexture != null)
 			{
 			  m_FacialMappingMat.shader = Shader.Find("FacialMapping");
-			  m_FacialMappingMat.SetTexture("_FaceTex", m_ImageLoader.texture);
+			  m_FacialMappingMat.SetTexture("_FaceTex", faceTexture);
 			}
 		  }
 

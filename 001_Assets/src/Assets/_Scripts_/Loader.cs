@@ -61,6 +61,7 @@ public class Loader
 		case 12: result = "SCENE_DEBUG"; break; 
 		case 13: result = "SCENE_DIALOGDEBUGGER"; break; 
 		case 14: result = "SCENE_STORE"; break; 
+		case 15: result = "SCENE_MOREGAMES"; break; 
 		default: break;
 		}
 

@@ -102,7 +102,7 @@ public partial class NameSelector
 		
 		if(numValid > 0)
 		{
-			var name = (int)(UnityEngine.Random.value * numValid);
+			var name = UnityEngine.Random.Range(0, numValid);
 				
 			return (GetNthNameWithMask(name + 1, e));
 		}

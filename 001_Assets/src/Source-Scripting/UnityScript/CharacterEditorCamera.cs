@@ -234,7 +234,7 @@ public class CharacterEditorCamera : BaseCamera {
             m_PreviousPinchDistance = PinchDistance();
         }
         float dx;
-        if((Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXEditor) && Input.GetMouseButton(1)) {
+        if((Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor) && Input.GetMouseButton(1)) {
             dx = (BaseCamera.DeltaTouch()).y / 100.0f;
         } else {
             dx = PinchDistance() - m_PreviousPinchDistance;

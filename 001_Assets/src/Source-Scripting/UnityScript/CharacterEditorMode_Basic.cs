@@ -38,6 +38,7 @@ public class CharacterEditorMode_Basic {
         UISystem.AddControl(m_PageButtonL);
         UISystem.AddControl(m_PageButtonR);
         UISystem.AddControl(m_DoneButton);
+        UISystem.AddControl(m_FaceCaptureButton);
         while(Config.HasKey((("custom_char_page_"+m_TotalPages)+"_name"))) {
             m_TotalPages++;
         }
@@ -138,7 +139,7 @@ public class CharacterEditorMode_Basic {
                     item.cam = Cam;
                 }
                 m_CurrentItems.push(item);
-                CycleItem(idx,0);
+                CycleItem(m_CurrentItems.length - 1,0);
             } else {
                 Debug.LogError((((("Invalid character configuration for page"+Name)+": ")+itemConfig)));
             }

@@ -6,7 +6,7 @@ public static class CurrentBundleVersionAsFloat {
 	public static float value {
 		get {
 			float floatVersion;
-			if (float.TryParse(CurrentBundleVersion.version, out floatVersion)) {
+			if (float.TryParse(CurrentBundleVersion.version, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out floatVersion)) {
 				return floatVersion;
 			}
 

@@ -20,7 +20,7 @@ public class UISystemRoot : MonoBehaviour {
 		{
 			_camera = transform.parent.gameObject.camera;
 
-			if (_camera.isOrthoGraphic == false) 
+			if (_camera != null && _camera.isOrthoGraphic == false) 
 			{
 				_camera = null;
 				Debug.LogError("Camera is not orthographic!");

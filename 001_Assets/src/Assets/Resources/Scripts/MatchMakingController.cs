@@ -80,6 +80,7 @@ public class MatchMakingController : UnityEngine.MonoBehaviour
 		catch (System.Exception)
 		{
 			Loader.DoLoad(Loader.SCENE_BOOT);
+			return;
 		}
 		m_Bottom = (((UIControl_TextureRegion)UIControlFactory.Instance().CreateControl("MatchMaking_BackgroundBottom")));
 		UISystem.AddControl(m_Bottom);

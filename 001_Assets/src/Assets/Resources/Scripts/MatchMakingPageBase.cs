@@ -59,7 +59,7 @@ public class MatchMakingPageBase
 	public virtual void SetEnabled(bool b)
 	{
 		m_Enabled = b;
-		if (m_Enabled && null == m_Texture)
+		if (m_Enabled)
 		{
 			if (null == m_Texture)
 			{

@@ -29,7 +29,7 @@ public class FreeCamera : BaseCamera {
     Vector2 Delta = BaseCamera.DeltaTouch() * s_MetersPerPixel;
 
     // This is to emulate the inertial system when the user take aways the finger.
-    if (Input.touchCount == 0 || !Input.GetMouseButton(0)) {
+    if (Input.touchCount == 0 && !Input.GetMouseButton(0)) {
       s_PreviousDelta *= 0.85f;
       Delta = s_PreviousDelta;
     }
@@ -138,9 +138,9 @@ public class FreeCamera : BaseCamera {
         d3v.Normalize();
         Vector3 d3tv = new Vector3(Distance1.x, Distance1.y, 0);
         d3tv.Normalize();
-        float _c = Mathf.Acos(Vector3.Dot(d3v, new Vector3(1,0,0))) * 57.29578f;
-        float _c2 = Mathf.Acos(Vector3.Dot(d3tv, new Vector3(1,0,0))) * 57.29578f;
-        Quaternion q = Quaternion.AngleAxis((_c-_c2)*1.8f, Vector3.up);
+        float _c = Mathf.Atan2(d3v.y, d3v.x) * 57.29578f;
+        float _c2 = Mathf.Atan2(d3tv.y, d3tv.x) * 57.29578f;
+        Quaternion q = Quaternion.AngleAxis(Mathf.DeltaAngle(_c2, _c)*1.8f, Vector3.up);
         Vector3 vv = q*s_Camera.transform.position;
         s_Camera.transform.position = vv;
 

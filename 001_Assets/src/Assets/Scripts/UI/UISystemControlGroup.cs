@@ -116,8 +116,10 @@ public class UISystemControlGroup {
 		if (m_GameObject != null) {
 			Object.Destroy(m_GameObject);
 			m_GameObject = null;
+			Object.Destroy(m_Mesh);
 			m_Mesh = null;
 		}
+		Object.Destroy(m_Material);
 		m_Material = null;
 	}
 	

@@ -60,6 +60,7 @@ public class AchievementMode_ShowItem : LogicMode
 		catch(Exception)
 		{
 			Loader.DoLoad(Loader.SCENE_BOOT);
+			return;
 		}
 
 		EnableControls(false);
@@ -181,6 +182,7 @@ public class AchievementMode_Board : LogicMode
 		catch(Exception)
 		{
 			Loader.DoLoad(Loader.SCENE_BOOT);
+			return;
 		}
 		
 		UISystem.AddControl(m_AchievementsBackgrnd);

@@ -162,6 +162,7 @@ public virtual  void  UpdateMusicButton() {
 		if(MusicJukebox.GetActive()) {
 			m_MusicDisabledButton.SetVisible(false);
 			m_MusicEnabledButton.SetVisible(true);
+			m_MusicEnabledButton.SetEnabled(true);
 		
 			if(m_MusicEnabledButton.Clicked()) {
 				MusicJukebox.SetActive(false);

@@ -181,7 +181,7 @@ static private bool loadedRemainingConfig;
 			if (checkVersionWWW.text != null)
 			{
 				float latestVersion = 0;
-				if (float.TryParse(checkVersionWWW.text.Trim(), out latestVersion))
+				if (float.TryParse(checkVersionWWW.text.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out latestVersion))
 				{
 					if (CurrentBundleVersionAsFloat.value + 0.00001f < latestVersion)
 					{
@@ -195,6 +195,10 @@ static private bool loadedRemainingConfig;
 					{
 						return true;
 					}
+				}
+				else
+				{
+					finishedUpdating = true;
 				}
 			}
 			

@@ -217,8 +217,9 @@ public class GameMode_IAPAdvert : GameLogicMode
 			darkTexture.Apply();
 			
 			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), darkTexture);
+			Object.Destroy(darkTexture);
 			
-			var style = GUI.skin.GetStyle("Label");
+			var style = new GUIStyle(GUI.skin.GetStyle("Label"));
 			style.alignment = UnityEngine.TextAnchor.UpperCenter;
 			
 			GUI.Label(new Rect(0, Screen.height / 2 - 25, Screen.width, 50),

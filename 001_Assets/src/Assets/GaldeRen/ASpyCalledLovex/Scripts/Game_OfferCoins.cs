@@ -70,7 +70,7 @@ public class GameMode_OfferCoins : GameLogicMode
 		string textOut;
 		if (valid_strings.length > 0)
 		{
-			var stringPicked = valid_strings[(int)(valid_strings.length * Random.value)];
+			var stringPicked = valid_strings[Random.Range(0, valid_strings.length)];
 			textOut = stringPicked as string;
 		}
 		else

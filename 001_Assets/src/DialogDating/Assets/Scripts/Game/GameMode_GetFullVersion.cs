@@ -38,7 +38,7 @@ public class GameMode_GetFullVersion : GameLogicMode
 		if(texts.length > 0)
 		{
 			// Now select 1
-			returnString = (string)(texts[(int)(texts.length*UnityEngine.Random.value)]);
+			returnString = (string)(texts[UnityEngine.Random.Range(0, texts.length)]);
 		}
 		else
 		{

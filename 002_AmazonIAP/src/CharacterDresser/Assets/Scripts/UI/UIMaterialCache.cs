@@ -33,7 +33,7 @@ namespace Priralin
 
 			if (material != null)
 			{
-				UIMaterialCache.cachedMaterials.Add(materialPath, material);
+				UIMaterialCache.cachedMaterials[materialPath] = material;
 				return material;
 			}
 
