@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -87,7 +88,7 @@ public class EditorTests
 	public void PhotoAsksForAPhotoAndACancelledPromptReturnsToTheItems()
 	{
 		OpenEditor();
-		System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+		List<string> log = new List<string>();
 		EngineHost.Log = delegate(LogType type, string text) { log.Add(text); };
 
 		Tap(ScreenView.Find("Photo").Value);
