@@ -92,9 +92,9 @@ public class EditorTests
 		EngineHost.Log = delegate(LogType type, string text) { log.Add(text); };
 
 		Tap(ScreenView.Find("Photo").Value);
-		EngineHost.Frames(2);
+		EngineHost.Frames(30);
 
-		Assert.Contains("PicturePickingCancelled()", log);
+		Assert.Single(log, "PicturePickingCancelled()");
 		Assert.False(GirlAttributes.GetFacialMapping());
 		Assert.Equal(0, GameObject.Find("CharacterEditor").GetComponent<CharacterEditor>().m_StateMachine.GetStateId());
 		Assert.Equal("Hair", Text(0));

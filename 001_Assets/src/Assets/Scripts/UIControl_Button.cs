@@ -83,6 +83,12 @@ public class UIControl_Button : UIControl
 		}
 	}
 
+	public override void OnRemove()
+	{
+		base.OnRemove();
+		this.m_WasPressed = false;
+	}
+
 	public virtual void SetUpUVs(Vector2 min, Vector2 max)
 	{
 		UIControl_Button uIControlButton = this;
