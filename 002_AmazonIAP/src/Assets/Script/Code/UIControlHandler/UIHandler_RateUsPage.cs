@@ -12,17 +12,17 @@ public class UIHandler_RateUsPage : UIControlHandler
     void Setup() {
         UIControl_Container container = owner as UIControl_Container;
         for (int i = 0; i < 5; i++) {
-            Priralin.UIControl_Button b = container.FindControl<Priralin.UIControl_Button>("star_" + i);
+            Priralin.UIControl_Button starButton = container.FindControl<Priralin.UIControl_Button>("star_" + i);
             int index = i;
-            b.AddHandler(null, delegate(Priralin.UIControl btn) {
+            starButton.AddHandler(null, delegate(Priralin.UIControl btn) {
                 for (int j = 0; j < 5; j++) {
                     string spriteName = "star_empty";
                     if (j <= index) {
                         spriteName = "star_full";
                     }
-                    Priralin.UIControl_Button b2 = container.FindControl<Priralin.UIControl_Button>("star_" + j);
-                    b2.FindControl<Priralin.UIControl_Sprite>("normal").MakeInfoUnique().spriteId = spriteName;
-                    b2.DrawCallChanged();
+                    Priralin.UIControl_Button star = container.FindControl<Priralin.UIControl_Button>("star_" + j);
+                    star.FindControl<Priralin.UIControl_Sprite>("normal").MakeInfoUnique().spriteId = spriteName;
+                    star.DrawCallChanged();
                 }
 
                 Priralin.UIControl_Button action = container.FindControl<Priralin.UIControl_Button>("btn_action");
