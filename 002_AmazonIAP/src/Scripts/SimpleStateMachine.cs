@@ -46,9 +46,9 @@ public class SimpleStateMachine {
                 currentState.OnEnd(stateId);
             }
 
-            int currentStateId = currentState != null ? currentState.GetStateId() : -1;
+            int previousStateId = currentState != null ? currentState.GetStateId() : -1;
             currentState = newState;
-            currentState.OnStart(currentStateId);
+            currentState.OnStart(previousStateId);
 
             return true;
         }
