@@ -32,10 +32,10 @@ public class BreastPhysics : MonoBehaviour {
     public bool debugRender;
 
     private Vector3 CalcPointInOriginalTransform(Vector3 point) {
-        MTransform transform = new MTransform(this.transform);
+        MTransform currentTransform = new MTransform(this.transform);
         initialTransform.RestoreTo(this.transform);
         Vector3 position = this.transform.TransformPoint(point);
-        transform.RestoreTo(this.transform);
+        currentTransform.RestoreTo(this.transform);
         return position;
     }
 
