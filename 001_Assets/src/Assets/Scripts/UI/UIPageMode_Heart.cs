@@ -10,19 +10,19 @@ public class UIPageMode_Heart : UIPageMode
 	}
 
 	public virtual bool ShouldBeInactive(){
-		bool a = UITasks.ShowGirlInfo;
-		if ( !a ) {
-			a = UITasks.TextToAccept != null;
+		bool inactive = UITasks.ShowGirlInfo;
+		if ( !inactive ) {
+			inactive = UITasks.TextToAccept != null;
 		}
-		if ( !a ) {
-			a = GameLogicController.CurrentModeIdS() == GameModes.AwardAchievement;
+		if ( !inactive ) {
+			inactive = GameLogicController.CurrentModeIdS() == GameModes.AwardAchievement;
 		}
-		if ( !a ) {
-			a = GameLogicController.CurrentModeIdS() == GameModes.DailyReward;
+		if ( !inactive ) {
+			inactive = GameLogicController.CurrentModeIdS() == GameModes.DailyReward;
 		}
-		if ( !a ) {
-			a = GameLogicController.CurrentModeIdS() == GameModes.IAPAdvert;
+		if ( !inactive ) {
+			inactive = GameLogicController.CurrentModeIdS() == GameModes.IAPAdvert;
 		}
-		return a;
+		return inactive;
 	}
 }

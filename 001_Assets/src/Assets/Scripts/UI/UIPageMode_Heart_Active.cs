@@ -21,9 +21,6 @@ public class UIPageMode_Heart_Active : UIPageMode_Heart
 	}
 
 	public override void Begin(int PreviousMode){
-		UIPageMode_Heart_Active self;
-		self = this;
-		
 		GetUIPage().SetControlsVisible(true);
 		GetUIPage().SetControlsEnabled(true);
 		m_HeartFullRed = (UIControl_TextureRegion)(GetUIPage().GetControlByName("Heart_FullRed"));
@@ -43,7 +40,7 @@ public class UIPageMode_Heart_Active : UIPageMode_Heart
 			
 		m_Coin.SetDimensions(new Rect(Screen.width + pos.x, pos.y ,size.x ,size.y));
 			
-		self.UpdateControls();
+		UpdateControls();
 	}
 
 	public virtual void UpdateLevelText(){
@@ -73,15 +70,15 @@ public class UIPageMode_Heart_Active : UIPageMode_Heart
 		float unit = 1f / UIControlFactory.Instance().TexSize().y;
 		float xInc = 1f / UIControlFactory.Instance().TexSize().x;
 		if ( GirlAttributes.GetInt("Mood") < 0 ) {
-			( m_HeartFullRed ).SetVisible(false);
-			( m_HeartFullBlue ).SetVisible(true);
+			m_HeartFullRed.SetVisible(false);
+			m_HeartFullBlue.SetVisible(true);
 			heartObj = m_HeartFullBlue;
 			u = 149; // in pixel so compute accordingly to scale and texture
 			uv2 = new Vector2(222f * xInc, 431f * unit);
 		}
 		else {
-			( m_HeartFullRed ).SetVisible(true);
-			( m_HeartFullBlue ).SetVisible(false);
+			m_HeartFullRed.SetVisible(true);
+			m_HeartFullBlue.SetVisible(false);
 			heartObj = m_HeartFullRed;
 			u = 0;
 			uv2 = new Vector2(73f * xInc, 431f * unit);
@@ -90,21 +87,20 @@ public class UIPageMode_Heart_Active : UIPageMode_Heart
 		float heart_size = 73f * (!Build.IsHighDensityScreen() ? 1 : 2);
 		heartObj.SetSize( new Vector2(heart_size, heart_size * levelPercentage) );
 
-		Vector2 shift = ( m_HeartEmpty )._GetPos();
+		Vector2 shift = m_HeartEmpty._GetPos();
 		int shift_factor = (!Build.IsHighDensityScreen() ? 73 : 73 * 2);
 		shift.y += (shift_factor - shift_factor * levelPercentage);
-		( heartObj )._SetPos(shift);
+		heartObj._SetPos(shift);
 
-		Vector2 uv1 = new Vector2(((u * xInc)), ((431f - 73f * levelPercentage) * unit));
-		( heartObj ).SetUVs(uv1, uv2);
+		Vector2 uv1 = new Vector2(u * xInc, (431f - 73f * levelPercentage) * unit);
+		heartObj.SetUVs(uv1, uv2);
 		UpdateLevelText();
 		UpdateMoneyText();
 	}
 
 	public override void Update(){
-		UIPageMode_Heart_Active self = this;
 		if ( !ShouldBeInactive() )
-			self.UpdateControls();
+			UpdateControls();
 		else SetLogicMode(LogicModeID.Inactive);
 	}
 }
