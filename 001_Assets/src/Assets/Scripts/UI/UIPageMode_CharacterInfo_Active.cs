@@ -10,16 +10,15 @@ public class UIPageMode_CharacterInfo_Active : UIPageMode
 	}
 
 	public virtual void UpdateControls(){
-		var a = (UIControl_Text)(GetUIPage().GetControlByName("GirlSelect_GirlName"));
-		a.SetText(GirlAttributes.GetString("Name"));
-		a = (UIControl_Text)(GetUIPage().GetControlByName("GirlSelect_LikesDislikes_InGame"));
-		String str = GirlAttributes.GetLikesDislikesString(", dating you for " + GirlAttributes.GetInt("TotalTurns") + " days", true);
-		a.SetText(str);
-		a = (UIControl_Text)(GetUIPage().GetControlByName("GirlSelect_Attributes_Left"));
-		a.SetText(GirlAttributes.GirlInfoLeftString());
+		var label = (UIControl_Text)GetUIPage().GetControlByName("GirlSelect_GirlName");
+		label.SetText(GirlAttributes.GetString("Name"));
+		label = (UIControl_Text)GetUIPage().GetControlByName("GirlSelect_LikesDislikes_InGame");
+		label.SetText(GirlAttributes.GetLikesDislikesString(", dating you for " + GirlAttributes.GetInt("TotalTurns") + " days", true));
+		label = (UIControl_Text)GetUIPage().GetControlByName("GirlSelect_Attributes_Left");
+		label.SetText(GirlAttributes.GirlInfoLeftString());
 		
-		a = (UIControl_Text)((GetUIPage().GetControlByName("GirlSelect_Attributes_Right")));
-		a.SetText(GirlAttributes.GirlInfoRightString());
+		label = (UIControl_Text)GetUIPage().GetControlByName("GirlSelect_Attributes_Right");
+		label.SetText(GirlAttributes.GirlInfoRightString());
 	}
 
 	public override void Begin(int PreviousMode){

@@ -15,8 +15,8 @@ public class UIPage_GirlInfo : UIPage
 		UnityScript.Lang.Array gauges = new UnityScript.Lang.Array();
 		// Create gauges.
 		for ( int i = 0; i < 10; i++ ) {
-			UIControl_Sprite a = ((UIControl_Sprite)(UIControlFactory.Instance().CreateControl("CharacterInfo_Gauge")));
-			gauges.Add(a);
+			UIControl_Sprite gauge = (UIControl_Sprite)UIControlFactory.Instance().CreateControl("CharacterInfo_Gauge");
+			gauges.Add(gauge);
 			int x = 110;
 			int y = 313;
 			if ( i < 5 )
@@ -25,13 +25,13 @@ public class UIPage_GirlInfo : UIPage
 				y += ((i - 5) * 17);
 				x = (x+142);
 			}
-			a._SetPos(new Vector2(x, y));
+			gauge._SetPos(new Vector2(x, y));
 		}
 		return gauges;
 	}
 
 	private static UIControl_Sprite Gauge(UnityScript.Lang.Array Gauges, int i){
-		return ((UIControl_Sprite)(Gauges[i]));
+		return (UIControl_Sprite)Gauges[i];
 	}
 
 	public static void UpdateGauges(UnityScript.Lang.Array Gauges){
@@ -59,7 +59,7 @@ public class UIPage_GirlInfo : UIPage
 			m_Gauges = CreateGauges();
 			UpdateGauges(m_Gauges);
 			for ( int i = 0; i < m_Gauges.length; i++ ) 
-				RegisterControl(((UIControl)(m_Gauges[i])));
+				RegisterControl((UIControl)m_Gauges[i]);
 			this.RegisterMode(new UIPageMode_CharacterInfo_Inactive(), LogicModeID.Inactive);
 			this.RegisterMode(new UIPageMode_CharacterInfo_Active(), LogicModeID.Active);
 			SetLogicMode(LogicModeID.Inactive);
