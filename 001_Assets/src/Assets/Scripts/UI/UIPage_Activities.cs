@@ -49,8 +49,7 @@ public class UIPage_Activities : UIPage
 	}
 
 	public virtual  void SelectOptions(int TypeFilter){
-		ActivitySheet a = ActivitySheet.Instance();
-		m_ListedActivities = a.ListAvailable(TypeFilter);
+		m_ListedActivities = ActivitySheet.Instance().ListAvailable(TypeFilter);
 	}
 
 	public virtual  void BuildOptions(){
@@ -64,7 +63,7 @@ public class UIPage_Activities : UIPage
 				ActivityDef a = (ActivityDef)m_ListedActivities[i + m_FirstActivity];
 				if (a != null)
                 {
-					UIControl_TextButton b = ((UIControl_TextButton)(OptionButton(j)));
+					UIControl_TextButton b = (UIControl_TextButton)OptionButton(j);
 					Rect dim = b.GetDimensions();
 					dim.y = y;
 					b.SetDimensions(dim);
@@ -99,9 +98,9 @@ public class UIPage_Activities : UIPage
                     {
 						float w = 0f;
 						if ( a.RenewTurns > 0) {
-							float t = (float)a.GetTurnsToGo();
-							float s = (float)a.RenewTurns;
-							w = 1f - t / s;
+							float turnsToGo = a.GetTurnsToGo();
+							float renewTurns = a.RenewTurns;
+							w = 1f - turnsToGo / renewTurns;
 						}
 						b.SetEnabled(false);
 						b.SetAltPercentage(w);
@@ -128,12 +127,12 @@ public class UIPage_Activities : UIPage
 		
 
 		Rect vDimension = GetControlByName("Activities_ScrollDown").GetDimensions();
-		vDimension.y = (float)(y);
+		vDimension.y = y;
 		GetControlByName("Activities_ScrollDown").SetDimensions(vDimension);
-		(((System.Object)GetControlByName("Activities_ScrollDown")) as UIControl_TextButton).UpdateGUIText();
+		(GetControlByName("Activities_ScrollDown") as UIControl_TextButton).UpdateGUIText();
 		
 		for ( ; j < m_NumMenuOptions; j++ ) 
-			( OptionButton(j) ).SetVisible(false);
+			OptionButton(j).SetVisible(false);
 	}
 
 	public virtual  ActivityDef SelectedDef(){
@@ -151,11 +150,10 @@ public class UIPage_Activities : UIPage
 	public virtual  void HideOptions(){
 		int i = 0;
 		for ( int j = 0; j < m_NumMenuOptions; j++ ) {
-			var tmpcontrol = (UIControl_TextButton)(OptionButton(j));
-			tmpcontrol.SetVisible(false);
+			((UIControl_TextButton)OptionButton(j)).SetVisible(false);
 		}
 		for ( ; i < m_NumMenuOptions; i++ ) 
-			( OptionButton(i) ).SetVisible(false);
+			OptionButton(i).SetVisible(false);
 	}
 
 	public virtual  void ShowUpDown(bool b){
@@ -164,11 +162,11 @@ public class UIPage_Activities : UIPage
 	}
 
 	public virtual  UIControl_Button OptionButton(int i){
-		return ((UIControl_Button)(m_Controls[i + ButtonID.TOTAL]));
+		return (UIControl_Button)m_Controls[i + ButtonID.TOTAL];
 	}
 
 	public virtual  UIControl_Button Button(int i){
-		return ((UIControl_Button)(m_Controls[i]));
+		return (UIControl_Button)m_Controls[i];
 	}
 
 	public override bool Initialise(){
@@ -199,7 +197,7 @@ public class UIPage_Activities : UIPage
 		RegisterControl(UIControlFactory.Instance().CreateControl("Activities_ScrollUp"));
 		RegisterControl(UIControlFactory.Instance().CreateControl("Activities_ScrollDown"));
 		
-		int g = 55;
+		int spacing = 55;
 		int y = 0;
 		m_NumMenuOptions = 0;
 		
@@ -208,20 +206,20 @@ public class UIPage_Activities : UIPage
 		
 		int height = Screen.height;
 		
-		// added this to calculate the location of the down UI element
+		// used to calculate the location of the down UI element
 		if (Build.IsHighDensityScreen())
 			height /= 2;
 		
 		while ( y < height - ((!Build.IsHighDensityScreen())?200:100) ) 
         {
-			UIControl a = UIControlFactory.Instance().CreateControl("Activities_Options");
-			RegisterControl(a);
+			UIControl option = UIControlFactory.Instance().CreateControl("Activities_Options");
+			RegisterControl(option);
 			
 			if ( m_NumMenuOptions > 0 ) {
-				dim = a.GetDimensions();
-				dim.y = dim.y + g * m_NumMenuOptions;
+				dim = option.GetDimensions();
+				dim.y = dim.y + spacing * m_NumMenuOptions;
 				y = (int)dim.y;
-				a.SetDimensions(dim);
+				option.SetDimensions(dim);
 			}
 			m_NumMenuOptions++;
 		}
