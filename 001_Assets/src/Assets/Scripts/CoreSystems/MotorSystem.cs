@@ -16,14 +16,14 @@ public class MotorSystem
 	{
 		mf.SetPriority(priority);
 		mf.SetMotorSystem(this);
-		( (LogicController) (mf) ).Initialise();
+		mf.Initialise();
 		int count = m_MotorFunctions.length;
 		int i = 0;
 		while ( i < count )
 		{
-			object mf3 = m_MotorFunctions[ i ];
-			if ( !( mf3 is MotorFunction ) ) mf3 = Boo.Lang.Runtime.RuntimeServices.Coerce( mf3, typeof(MotorFunction) );
-			MotorFunction mfunc = ( (MotorFunction) (mf3) );
+			object entry = m_MotorFunctions[ i ];
+			if ( !( entry is MotorFunction ) ) entry = Boo.Lang.Runtime.RuntimeServices.Coerce( entry, typeof(MotorFunction) );
+			MotorFunction mfunc = (MotorFunction) entry;
 			if ( mf.Priority() < mfunc.Priority() )
 			{
 				m_MotorFunctions.Splice( i, 0, new object[]{mf} );
@@ -47,7 +47,7 @@ public class MotorSystem
 		{
 			object mf = m_MotorFunctions[ i ];
 			if ( !( mf is MotorFunction ) ) mf = Boo.Lang.Runtime.RuntimeServices.Coerce( mf, typeof(MotorFunction) );
-			MotorFunction mfunc = ( (MotorFunction) (mf) );
+			MotorFunction mfunc = (MotorFunction) mf;
 			mfunc.Update();
 			i += -1;
 		}
@@ -66,8 +66,8 @@ public class MotorSystem
 		{
 			object mf = m_MotorFunctions[ i ];
 			if ( !( mf is MotorFunction ) ) mf = Boo.Lang.Runtime.RuntimeServices.Coerce( mf, typeof(MotorFunction) );
-			MotorFunction mfunc = ( (MotorFunction) (mf) );
-			if ( (mfunc.Resources() & ResourceMask) != 0 && ( ( (LogicController) (mfunc) ).CurrentModeId() != LogicModeID.Inactive ) )
+			MotorFunction mfunc = (MotorFunction) mf;
+			if ( (mfunc.Resources() & ResourceMask) != 0 && mfunc.CurrentModeId() != LogicModeID.Inactive )
 			{
 				return mfunc;
 			}
@@ -84,8 +84,8 @@ public class MotorSystem
 		{
 			object mf = m_MotorFunctions[ i ];
 			if ( !( mf is MotorFunction ) ) mf = Boo.Lang.Runtime.RuntimeServices.Coerce( mf, typeof(MotorFunction) );
-			MotorFunction mft = ( (MotorFunction) (mf) );
-			mft.DebugLog();
+			MotorFunction mfunc = (MotorFunction) mf;
+			mfunc.DebugLog();
 			i += 1;
 		}
 	}
