@@ -22,7 +22,7 @@ public class UIPage : LogicController
 	{
 		object c = m_Controls[ idx ];
 		if ( !( c is UIControl ) ) c = Boo.Lang.Runtime.RuntimeServices.Coerce( c, typeof(UIControl) );
-		return ( (UIControl) (c) );
+		return (UIControl) c;
 	}
 
 	public virtual UIControl GetControlByName( string name )
@@ -35,7 +35,7 @@ public class UIPage : LogicController
 			{
 				object c = m_Controls[ i ];
 				if ( !( c is UIControl ) ) c = Boo.Lang.Runtime.RuntimeServices.Coerce( c, typeof(UIControl) );
-				UIControl ctrl = ( (UIControl) (c) );
+				UIControl ctrl = (UIControl) c;
 				if ( ctrl.GetName() == name )
 				{
 					return ctrl;
@@ -51,9 +51,7 @@ public class UIPage : LogicController
 		if ( !Boo.Lang.Runtime.RuntimeServices.EqualityOperator( c, null ) )
 		{
 			m_Controls.Add(c);
-			object c2 = m_Controls[ m_Controls.length - 1 ];
-			if ( !( c2 is UIControl ) ) c2 = Boo.Lang.Runtime.RuntimeServices.Coerce( c2, typeof(UIControl) );
-			UISystem.AddControl( ( (UIControl) (c2) ) );
+			UISystem.AddControl( c );
 		}
 		else
 		{
@@ -63,22 +61,22 @@ public class UIPage : LogicController
 	
 	public virtual int GetClickedButtonIndex()
 	{
-		int cbi = 0;
+		int buttonIndex = 0;
 		int count = m_Controls.length;
 		int i = 0;
 		while ( i < count )
 		{
 			object c = m_Controls[ i ];
 			if ( !( c is UIControl ) ) c = Boo.Lang.Runtime.RuntimeServices.Coerce( c, typeof(UIControl) );
-			UIControl ctrl = ( (UIControl) (c) );
+			UIControl ctrl = (UIControl) c;
 			if ( ctrl is UIControl_Button )
 			{
 				UIControl_Button b = (UIControl_Button) ctrl;
 				if ( b.Clicked() )
 				{
-					return cbi;
+					return buttonIndex;
 				}
-				cbi += 1;
+				buttonIndex += 1;
 			}
 			i += 1;
 		}
@@ -103,7 +101,7 @@ public class UIPage : LogicController
 		{
 			object c = m_Controls[ i ];
 			if ( !( c is UIControl ) ) c = Boo.Lang.Runtime.RuntimeServices.Coerce( c, typeof(UIControl) );
-			UISystem.RemoveControl( ( (UIControl) (c) ) );
+			UISystem.RemoveControl( (UIControl) c );
 			i += 1;
 		}
 		m_Controls = new UnityScript.Lang.Array();
@@ -117,7 +115,7 @@ public class UIPage : LogicController
 		{
 			object c = m_Controls[ i ];
 			if ( !( c is UIControl ) ) c = Boo.Lang.Runtime.RuntimeServices.Coerce( c, typeof(UIControl) );
-			UIControl ctrl = ( (UIControl) (c) );
+			UIControl ctrl = (UIControl) c;
 			ctrl.SetVisible(v);
 			i += 1;
 		}
@@ -131,7 +129,7 @@ public class UIPage : LogicController
 		{
 			object c = m_Controls[ i ];
 			if ( !( c is UIControl ) ) c = Boo.Lang.Runtime.RuntimeServices.Coerce( c, typeof(UIControl) );
-			UIControl ctrl = ( (UIControl) (c) );
+			UIControl ctrl = (UIControl) c;
 			ctrl.SetEnabled(e);
 			i += 1;
 		}

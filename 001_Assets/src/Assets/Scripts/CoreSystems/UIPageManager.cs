@@ -24,7 +24,7 @@ public class UIPageManager
 		{
 			object c = m_Pages[ i ];
 			if ( !( c is UIPage ) ) c = Boo.Lang.Runtime.RuntimeServices.Coerce( c, typeof(UIPage) );
-			UIPage p = ( (UIPage) (c) );
+			UIPage p = (UIPage) c;
 			p.Initialise();
 			i += 1;
 		}
@@ -38,11 +38,11 @@ public class UIPageManager
 		{
 			object c = m_Pages[ i ];
 			if ( !( c is UIPage ) ) c = Boo.Lang.Runtime.RuntimeServices.Coerce( c, typeof(UIPage) );
-			UIPage p = ( (UIPage) (c) );
+			UIPage p = (UIPage) c;
 			p.Shutdown();
 			i += 1;
 		}
-		((System.Collections.CollectionBase)m_Pages).Clear();
+		m_Pages.Clear();
 	}
 
 	public virtual void Update()
@@ -53,7 +53,7 @@ public class UIPageManager
 		{
 			object c = m_Pages[ i ];
 			if ( !( c is UIPage ) ) c = Boo.Lang.Runtime.RuntimeServices.Coerce( c, typeof(UIPage) );
-			UIPage p = ( (UIPage) (c) );
+			UIPage p = (UIPage) c;
 			p.Update();
 			i += 1;
 		}
