@@ -134,15 +134,14 @@ public class FreeCamera : BaseCamera {
                                       s_Camera.transform.localRotation *
                                       new Vector3( 0, 0, dist * s_MetersPerPixel );       
 
-        Vector3 d3v = new Vector3(Distance0.x, Distance0.y, 0);
-        d3v.Normalize();
-        Vector3 d3tv = new Vector3(Distance1.x, Distance1.y, 0);
-        d3tv.Normalize();
-        float _c = Mathf.Atan2(d3v.y, d3v.x) * 57.29578f;
-        float _c2 = Mathf.Atan2(d3tv.y, d3tv.x) * 57.29578f;
-        Quaternion q = Quaternion.AngleAxis(Mathf.DeltaAngle(_c2, _c)*1.8f, Vector3.up);
-        Vector3 vv = q*s_Camera.transform.position;
-        s_Camera.transform.position = vv;
+        Vector3 direction = new Vector3(Distance0.x, Distance0.y, 0);
+        direction.Normalize();
+        Vector3 previousDirection = new Vector3(Distance1.x, Distance1.y, 0);
+        previousDirection.Normalize();
+        float angle = Mathf.Atan2(direction.y, direction.x) * 57.29578f;
+        float previousAngle = Mathf.Atan2(previousDirection.y, previousDirection.x) * 57.29578f;
+        Quaternion q = Quaternion.AngleAxis(Mathf.DeltaAngle(previousAngle, angle)*1.8f, Vector3.up);
+        s_Camera.transform.position = q*s_Camera.transform.position;
 
         BaseCamera.StoreTouchPositions();
       }
@@ -160,8 +159,8 @@ public class FreeCamera : BaseCamera {
 
   static public void Update() {
     int count = Input.touches.Length;
-    for( int epd=0; epd < count; epd++ ) {
-      if( Input.touches[epd].phase == TouchPhase.Ended ) {
+    for( int i=0; i < count; i++ ) {
+      if( Input.touches[i].phase == TouchPhase.Ended ) {
         BaseCamera.UpdateDeltaTouch();
         return;
       }
