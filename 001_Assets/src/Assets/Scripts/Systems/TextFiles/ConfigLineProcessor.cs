@@ -3,8 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class ConfigLineProcessor : LineProcessor {
 	public override bool ProcessFloat(string key, float number)	{
-		int num = Mathf.RoundToInt(number);	
-		Config.SetInt(key, num);
+		Config.SetInt(key, Mathf.RoundToInt(number));
 		return true;
 	}
 	
