@@ -203,17 +203,17 @@ public class AchievementMode_Board : LogicMode
 		
 		for(int i=0; i<m_AchievementCount; i++)
 		{
-			UIControl obj = (UIControl)m_AchievementIcons[i];
+			UIControl icon = (UIControl)m_AchievementIcons[i];
 
 			if(Achievements.IsAwarded(i))
 			{
-				obj.SetVisible(true);
-				obj.SetEnabled(true);
+				icon.SetVisible(true);
+				icon.SetEnabled(true);
 			}
 			else
 			{
-				obj.SetVisible(false);
-				obj.SetEnabled(false);
+				icon.SetVisible(false);
+				icon.SetEnabled(false);
 			}
 		}		
 	}
@@ -250,13 +250,13 @@ public class AchievementMode_Board : LogicMode
 	{
 		for(int i=0; i<m_AchievementCount; i++)
 		{
-			UIControl obj = (UIControl)m_AchievementButtons[i];
-			obj.SetEnabled(enabled);
-			obj.SetVisible(enabled);
+			UIControl control = (UIControl)m_AchievementButtons[i];
+			control.SetEnabled(enabled);
+			control.SetVisible(enabled);
 
-			obj = (UIControl)m_AchievementIcons[i];
-			obj.SetEnabled(enabled);
-			obj.SetVisible(enabled);
+			control = (UIControl)m_AchievementIcons[i];
+			control.SetEnabled(enabled);
+			control.SetVisible(enabled);
 		}
 		
 		m_AchievementsBackgrnd.SetEnabled(enabled);
@@ -458,8 +458,8 @@ public class Achievement_ShesAKeeper : Achievement
 	public override bool Update()
 	{
 		int max_level = ActivitySheet.GetMaxLevel();
-		bool lowest_level_and_leveldif = (max_level != -1) && (GirlAttributes.GetLevel() >= max_level + 5);
-		return lowest_level_and_leveldif;
+		bool five_past_max_level = (max_level != -1) && (GirlAttributes.GetLevel() >= max_level + 5);
+		return five_past_max_level;
 	}
 }
 
@@ -526,8 +526,8 @@ public class Achievement_LaborOfLove : Achievement
 	public override bool Update()
 	{
 		int max_level = ActivitySheet.GetMaxLevel();
-		bool max_level_lost = (max_level != -1) && (GirlAttributes.GetLevel() >= max_level);
-		return max_level_lost;
+		bool max_level_reached = (max_level != -1) && (GirlAttributes.GetLevel() >= max_level);
+		return max_level_reached;
 	}
 }
 
@@ -657,10 +657,10 @@ public class Achievements
 	
 	public static int PopAwardedAchievement()
 	{
-		int o = (int)s_AwardedAchievements[0];
+		int index = (int)s_AwardedAchievements[0];
 		s_AwardedAchievements.RemoveAt(0);
 		
-		return o;
+		return index;
 	}
 	
 	public static bool Update()
