@@ -5,9 +5,7 @@ using SummerTime;
 [System.Serializable]
 public class UIPageMode_GameOver_Inactive : UIPageMode
 {
-	// Declarations
 		public float m_Timer;
-	// Statements
 	public UIPageMode_GameOver_Inactive() : base()
 	{
 	}

@@ -4,7 +4,6 @@ using SummerTime;
 [System.Serializable]
 public class UIPageMode_Heart_Active : UIPageMode_Heart
 {
-	// Declarations
 		private UIControl_TextureRegion m_HeartFullRed;
 		private UIControl_TextureRegion m_HeartFullBlue;
 		private UIControl_TextureRegion m_HeartEmpty;
@@ -13,7 +12,6 @@ public class UIPageMode_Heart_Active : UIPageMode_Heart
 		private UIControl_TextureRegion m_Coin;
 		private int m_LastLevel;
 		private int m_LastMoney;
-	// Statements
 	public UIPageMode_Heart_Active() : base()
 	{
 		m_LastLevel = -10;

@@ -4,8 +4,6 @@ using SummerTime;
 [System.Serializable]
 public class UIPage_GameOver : UIPage
 {
-	// Declarations
-	// Statements
 	public UIPage_GameOver() : base()
 	{
 	}
