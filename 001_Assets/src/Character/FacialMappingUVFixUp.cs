@@ -54,8 +54,7 @@ public class FacialMappingUVFixUp
 		int i = 0;
 		while(i < boneMatrices.Length)
 		{
-			ref Matrix4x4 matrix4x = ref boneMatrices[i];
-			matrix4x = skin.bones[i].localToWorldMatrix*mesh.bindposes[i];
+			boneMatrices[i] = skin.bones[i].localToWorldMatrix*mesh.bindposes[i];
 			i++;
 		}
 		Vector3[] result = new Vector3[mesh.vertexCount];
@@ -64,17 +63,16 @@ public class FacialMappingUVFixUp
 		{
 			BoneWeight boneWeight = mesh.boneWeights[i];
 			Matrix4x4 bone0 = GetMatrix(boneMatrices, boneWeight.boneIndex0);
-			Matrix4x4 bone = GetMatrix(boneMatrices, boneWeight.boneIndex1);
+			Matrix4x4 bone1 = GetMatrix(boneMatrices, boneWeight.boneIndex1);
 			Matrix4x4 bone2 = GetMatrix(boneMatrices, boneWeight.boneIndex2);
 			Matrix4x4 bone3 = GetMatrix(boneMatrices, boneWeight.boneIndex3);
 			Matrix4x4 m = default(Matrix4x4);
 			int k;
 			for(k = 0; k < 16; k++)
 			{
-				m[k] = bone0[k]*boneWeight.weight0 + bone[k]*boneWeight.weight1 + bone2[k]*boneWeight.weight2 + bone3[k]*boneWeight.weight3;
+				m[k] = bone0[k]*boneWeight.weight0 + bone1[k]*boneWeight.weight1 + bone2[k]*boneWeight.weight2 + bone3[k]*boneWeight.weight3;
 			}
-			ref Vector3 vector = ref result[i];
-			vector = m.MultiplyPoint3x4(mesh.vertices[i]);
+			result[i] = m.MultiplyPoint3x4(mesh.vertices[i]);
 			i++;
 		}
 		return result;
@@ -108,15 +106,14 @@ public class FacialMappingUVFixUp
 			Vector2 coordinates = new Vector2((xy.x - bounds[0].x)/xLength, (xy.y - bounds[0].y)/yLength);
 			Vector2 transformedCoordinates = new Vector2((1.0f - boxDimensions.x)*0.5f + coordinates.x*boxDimensions.x, (1.0f - boxDimensions.y)*0.5f + coordinates.y*boxDimensions.y);
 			transformedCoordinates.x = 1.0f - transformedCoordinates.x;
-			ref Vector2 vector = ref tcs[i];
-			vector = transformedCoordinates;
+			tcs[i] = transformedCoordinates;
 		}
 		return tcs;
 	}
 
 	public virtual Color[] ComputeVertexColors(Vector3[] vertices, Vector3[] bounds, Color[] inputColors)
 	{
-		if(RuntimeServices.op_Equality(inputColors, null))
+		if(inputColors == null)
 		{
 			return null;
 		}
@@ -125,14 +122,13 @@ public class FacialMappingUVFixUp
 		for(int i = 0; i < vertices.Length; i++)
 		{
 			float zCoordinate = (vertices[i].z - bounds[0].z)/zLength;
-			Color color = inputColors.get_length() <= i ? Color.white : inputColors[i];
+			Color color = inputColors.Length <= i ? Color.white : inputColors[i];
 			float nearnessFactor = Mathf.Pow(2*(Mathf.Min(zCoordinate + 0.25f, 1) - 0.25f), 2f);
 			color.a = color.a*nearnessFactor;
 			color.r = 0.88235295f;
 			color.g = 0.75686276f;
 			color.b = 0.6901961f;
-			ref Color colour = ref colours[i];
-			colour = color;
+			colours[i] = color;
 		}
 		return colours;
 	}
@@ -195,7 +191,7 @@ public class FacialMappingUVFixUp
 
 	public virtual void RestoreAnimationStates(AnimationStateData[] dataArray)
 	{
-		for(int i = 0; i < dataArray.get_length(); i++)
+		for(int i = 0; i < dataArray.Length; i++)
 		{
 			AnimationStateData data = dataArray[i];
 			character.GetGameObject().animation[data.name].weight = !data.enabled ? data.weight : 1;
@@ -212,25 +208,25 @@ public class FacialMappingUVFixUp
 	{
 		this.character = character;
 		AnimationStateData[] states = SaveAnimationStates();
-		if(!RuntimeServices.EqualityOperator(character, null))
+		if(character != null)
 		{
 			character.SetAnim("bind_pose", false);
 			character.GetGameObject().animation["bind_pose"].time = 0;
 			character.GetGameObject().animation.Sample();
 		}
 		vertices = ComputeSkinnedPositions();
-		if(!RuntimeServices.EqualityOperator(vertices, null))
+		if(vertices != null)
 		{
 			Vector3[] bounds = ComputeBounds(vertices);
 			Vector3 boxDimensions = new Vector3(0.67f, 0.97f);
 			Vector2[] tcs = ComputeTCs(vertices, bounds, boxDimensions);
 			Color[] colours = null;
-			if(!RuntimeServices.EqualityOperator(tcs, null))
+			if(tcs != null)
 			{
 				SkinnedMeshRenderer skin = GetSkinnedMeshRenderer();
 				Mesh mesh = skin.sharedMesh;
 				mesh.uv = tcs;
-				if(!RuntimeServices.EqualityOperator(colours, null))
+				if(colours != null)
 				{
 					mesh.colors = colours;
 				}

@@ -12,7 +12,6 @@ public class SkinningResultDebug : MonoBehaviour
 		for(int v = 0; !RuntimeServices.EqualityOperator(fixup, null) && (!RuntimeServices.EqualityOperator(fixup.vertices, null) && v < fixup.vertices.Length); v++)
 		{
 			Vector3 pos = fixup.vertices[v];
-			Color color = Color.green;
 			Debug.DrawLine(pos - Vector3.right*0.001f, pos + Vector3.right*0.001f, Color.green, 0, false);
 			Debug.DrawLine(pos - Vector3.up*0.001f, pos + Vector3.up*0.001f, Color.green, 0, false);
 		}
