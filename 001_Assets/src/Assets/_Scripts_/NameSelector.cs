@@ -13,9 +13,9 @@ public class GirlName
 		m_Bitmask = bitmask;
 	}
 	
-	public virtual bool CompareMask(int m)
+	public virtual bool CompareMask(int mask)
 	{
-		return (m_Bitmask & m) > 0;
+		return (m_Bitmask & mask) > 0;
 	}
 }
 
@@ -75,14 +75,14 @@ public partial class NameSelector
 		return numNames;
 	}
 
-	public virtual string GetNthNameWithMask(int n, int m)
+	public virtual string GetNthNameWithMask(int n, int mask)
 	{
 		var count = 0;
 		
 		for(var i = 0; i < m_Names.length; i++)
 		{
 			var girlName = (GirlName)m_Names[i];
-			if(girlName.CompareMask(m))
+			if(girlName.CompareMask(mask))
 			{
 				count += 1;
 				if(count == n)
@@ -93,18 +93,18 @@ public partial class NameSelector
 		return ""; // should not be reached
 	}
 	
-	public virtual string PickName(int e)
+	public virtual string PickName(int mask)
 	{
 		if(m_Names == null)
 			Initialise();
 		
-		var numValid = CountNames(e);
+		var numValid = CountNames(mask);
 		
 		if(numValid > 0)
 		{
-			var name = UnityEngine.Random.Range(0, numValid);
+			var index = UnityEngine.Random.Range(0, numValid);
 				
-			return (GetNthNameWithMask(name + 1, e));
+			return (GetNthNameWithMask(index + 1, mask));
 		}
 		else
 		{
