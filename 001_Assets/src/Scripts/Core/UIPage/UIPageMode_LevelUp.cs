@@ -23,29 +23,29 @@ public bool m_WasJukeboxPaused = false;
 public float m_Timer = 0;
 
 public virtual  string LevelUpText() {
-	int currentlevel = (int)GirlAttributes.GetLevel();
+	int currentlevel = GirlAttributes.GetLevel();
 	string desc = string.Empty;
 	UnityScript.Lang.Array newlyavail = ActivitySheet.Instance().ListAvailableForLevel(currentlevel);
 	int MaxLevel = ActivitySheet.GetMaxLevel();
 	if(currentlevel != MaxLevel)
 	{
 		if(newlyavail.length > 0) {
-			desc = Boo.Lang.Runtime.RuntimeServices.op_Addition(desc , "You have unlocked\n");
+			desc += "You have unlocked\n";
 			
 			for(int i = 0; i < newlyavail.length && i < 5; ++i) {
 				object item = newlyavail[i];
 				if (!(item is ActivityDef)) item = Boo.Lang.Runtime.RuntimeServices.Coerce(item,typeof(ActivityDef));
 				ActivityDef activity = (ActivityDef)item;
-				desc = Boo.Lang.Runtime.RuntimeServices.op_Addition(desc , Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("- " , activity.Title) , ((i != (newlyavail.length - 1)) ? "\n" : string.Empty)));
+				desc += "- " + activity.Title + ((i != (newlyavail.length - 1)) ? "\n" : string.Empty);
 			}
 		}
 	} else {
 		if (Game.IsMVB())
-			desc = Boo.Lang.Runtime.RuntimeServices.op_Addition(desc , Priralin.UIText.Get("ending_mvb"));
+			desc += Priralin.UIText.Get("ending_mvb");
 		else if (Game.IsMVY())
-				desc = Boo.Lang.Runtime.RuntimeServices.op_Addition(desc , Priralin.UIText.Get("ending_mvy"));
+				desc += Priralin.UIText.Get("ending_mvy");
 			else
-				desc = Boo.Lang.Runtime.RuntimeServices.op_Addition(desc , Priralin.UIText.Get("ending_mvg"));
+				desc += Priralin.UIText.Get("ending_mvg");
 	}
 	
 	return desc;
@@ -53,7 +53,7 @@ public virtual  string LevelUpText() {
 public override void  Begin(int PreviousMode) {
 	// Set up text for this level
 	UIControl_Text control_text = UISystem.GetControlByName("LvlUp_Text") as UIControl_Text;
-	if(!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(control_text, null)) {
+	if(control_text != null) {
 		control_text.SetText(LevelUpText(), false);
 		control_text.SetEnabled(true);
 		control_text.SetVisible(true);

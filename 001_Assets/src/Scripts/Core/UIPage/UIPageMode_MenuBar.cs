@@ -5,7 +5,7 @@ public class UIPageMode_MenuBar : UIPageMode
 {
 public virtual  bool ShouldBeInactive() {
 	bool inactive = UITasks.ShowGirlInfo;
-	if(!inactive) inactive = ((object)UITasks.TextToAccept) != null;
+	if(!inactive) inactive = UITasks.TextToAccept != null;
 	if(!inactive) inactive = UITasks.GetFullVersion;
 	if(!inactive) inactive = UITasks.Plead;
 	if(!inactive) inactive = (GameLogicController.CurrentModeIdS() == GameModes.LevelUp);
@@ -75,7 +75,7 @@ public override void  Begin(int PreviousMode) {
 	m_FacebookCoin = GetUIPage().GetControlByName("MenuBar_FacebookShareCoin");
 	GetUIPage().SetControlsVisible(true);
 	GetUIPage().SetControlsEnabled(true);
-	if(!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(m_FacebookCoin, null))
+	if(m_FacebookCoin != null)
 		m_FacebookCoin.SetVisible(ShouldFacebookCoinBeVisible());
 	UpdateIPodMusicActive();
 }
@@ -94,7 +94,7 @@ public override void  Update() {
 	
 	UpdateMusicButton();
 	
-	if(!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(m_FacebookCoin, null))
+	if(m_FacebookCoin != null)
 		m_FacebookCoin.SetVisible(ShouldFacebookCoinBeVisible());
 	
 	if(ShouldBeInactive()) {
@@ -110,7 +110,7 @@ public override void  Update() {
 			Loader.DoLoad(Loader.SCENE_STORE);
 		}
 	}
-	if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(m_FacebookShareButton, null) && m_FacebookShareButton.Clicked()) {
+	if (m_FacebookShareButton != null && m_FacebookShareButton.Clicked()) {
 		Priralin.FacebookImageSharing.Start(GetRandomSharingText(), Game.IsMVG() ? "http://www.app-g.example/" : "http://www.app-b.example/", FacebookSharingSuceeded);
 	}
 }
@@ -139,7 +139,7 @@ public virtual  bool ShouldFacebookCoinBeVisible() {
 	try {
 		prefsTime = DateTime.Parse(lasttime);
 	} catch (Exception) {
-		UnityEngine.Debug.LogError(Boo.Lang.Runtime.RuntimeServices.op_Addition("Unable to convert string to date: " , lasttime));
+		UnityEngine.Debug.LogError("Unable to convert string to date: " + lasttime);
 	}
 	DateTime serverTime = new DateTime();
 	if (Priralin.ServerTime.Get(ref serverTime)) {

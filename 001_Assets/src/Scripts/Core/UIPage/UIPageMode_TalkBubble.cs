@@ -6,7 +6,7 @@ public override void  Begin(int PreviousMode) {
 	GetUIPage().SetControlsVisible(false);
 }
 public override void  Update() {
-	if(MotorTasks.Celebrate == false && UITasks.ShowGirlInfo == false && !string.IsNullOrEmpty(UITasks.TalkBubble) && UnityScript.Lang.Extensions.get_length(UITasks.TalkBubble) > 0)
+	if(MotorTasks.Celebrate == false && UITasks.ShowGirlInfo == false && !string.IsNullOrEmpty(UITasks.TalkBubble) && UITasks.TalkBubble.Length > 0)
 		SetLogicMode(LogicModeID.Active);
 }
 public UIPageMode_TalkBubble_Inactive() {
@@ -21,7 +21,7 @@ public override void  Begin(int PreviousMode) {
 	GetUIPage().SetControlsVisible(true);
 	
 	UIControl_Text bubble_text = (UIControl_Text) GetUIPage().GetControl(1);
-	if(!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(bubble_text, null)) {
+	if(bubble_text != null) {
 		m_Text = UITasks.TalkBubble;
 		string processed_text = StringProcessor.ProcessString(UITasks.TalkBubble);
 		bubble_text.SetText(processed_text);
@@ -31,9 +31,8 @@ public override void  Begin(int PreviousMode) {
 }
 public override void  Update() {
 
-	bool temp = true;
-	if(UITasks.ShowGirlInfo || ((object)UITasks.TalkBubble) == null || UnityScript.Lang.Extensions.get_length(UITasks.TalkBubble) == 0 || UITasks.TalkBubble != m_Text
-	|| (MotorTasks.Celebrate == temp))
+	if(UITasks.ShowGirlInfo || UITasks.TalkBubble == null || UITasks.TalkBubble.Length == 0 || UITasks.TalkBubble != m_Text
+	|| (MotorTasks.Celebrate == true))
 		SetLogicMode(LogicModeID.Inactive);
 }
 public UIPageMode_TalkBubble_Active() {
