@@ -329,11 +329,11 @@ public class StoreController : MonoBehaviour
             AnimateWaitMessage(storeWaitMessage);
             
             // if stuff is bought when we're on the page,
-            int count = InAppPurchaseManager.Get().GetTotalNumberOfPurchasedItems();
-            int count2 = InAppPurchaseManager.Get().GetAvailableItemCount();
-            if(lastPurchasedItemCount != count || lastAvailableItemCount != count2) {
-                lastPurchasedItemCount = count;
-                lastAvailableItemCount = count2;
+            int purchasedCount = InAppPurchaseManager.Get().GetTotalNumberOfPurchasedItems();
+            int availableCount = InAppPurchaseManager.Get().GetAvailableItemCount();
+            if(lastPurchasedItemCount != purchasedCount || lastAvailableItemCount != availableCount) {
+                lastPurchasedItemCount = purchasedCount;
+                lastAvailableItemCount = availableCount;
                 RecreateUI();
                 return;
             }
