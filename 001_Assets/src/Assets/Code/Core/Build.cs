@@ -136,16 +136,16 @@ public class Build
 	}
 	
 	public static Rect RescaleFrom1024x768(Rect r) {
-		float scale_x = Screen.width;
-		float scale_y = Screen.height;
+		float screen_width = Screen.width;
+		float screen_height = Screen.height;
 		
-		float scale = scale_x / 768.0f;
+		float scale = screen_width / 768.0f;
 		
 		float width = r.width * scale;
 		float height = r.height * scale;
 		
 		float x = r.x * scale;
-		float y = (r.y * scale) + (scale_y - (4.0f/3.0f) * scale_x) * 0.5f;
+		float y = (r.y * scale) + (screen_height - (4.0f/3.0f) * screen_width) * 0.5f;
 		
 		return new Rect(x, y, width, height);
 	}
