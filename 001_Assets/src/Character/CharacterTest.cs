@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -24,21 +23,21 @@ public class CharacterTest : MonoBehaviour
 		{
 			if(t < 20)
 			{
-				if(RuntimeServices.EqualityOperator(m_Character, null))
+				if(m_Character == null)
 				{
 					m_Character = new Character(new CharacterAttributes(), MotorTasks.OutfitIndex);
 				}
 			}
 			else
 			{
-				if(!RuntimeServices.EqualityOperator(m_Character, null))
+				if(m_Character != null)
 				{
 					m_Character.Shutdown();
 					m_Character = null;
 				}
 			}
 		}
-		if(!RuntimeServices.EqualityOperator(m_Character, null))
+		if(m_Character != null)
 		{
 			Debug.Log("Updating character");
 			m_Character.Update();

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -9,7 +8,7 @@ public class SkinningResultDebug : MonoBehaviour
 	public new virtual void Update()
 	{
 		FacialMappingUVFixUp fixup = (FacialMappingUVFixUp)(object)GetComponent(typeof(FacialMappingUVFixUp));
-		for(int v = 0; !RuntimeServices.EqualityOperator(fixup, null) && (!RuntimeServices.EqualityOperator(fixup.vertices, null) && v < fixup.vertices.Length); v++)
+		for(int v = 0; fixup != null && (fixup.vertices != null && v < fixup.vertices.Length); v++)
 		{
 			Vector3 pos = fixup.vertices[v];
 			Debug.DrawLine(pos - Vector3.right*0.001f, pos + Vector3.right*0.001f, Color.green, 0, false);
