@@ -136,9 +136,9 @@ public class ActivityDef
 
 	private int MultiplyAdd(int currentPoints, int points, string attributeName)
 	{
-		int replacement = (int)(points * (GirlAttributes.GetInt(attributeName) / 4.0f));
-		replacement += currentPoints;
-		return replacement;
+		int total = (int)(points * (GirlAttributes.GetInt(attributeName) / 4.0f));
+		total += currentPoints;
+		return total;
 	}
 
 	private int ComputeDialogueTypePoints(int type)
@@ -150,26 +150,26 @@ public class ActivityDef
 		}
 		else
 		{
-			int Index = 0;
+			int pointsIndex = 0;
 			if (type == DialogueType.Index_Hippie)
 			{
-				Index = 0;
+				pointsIndex = 0;
 			}
 			else if (type == DialogueType.Index_Diva)
 			{
-				Index = 1;
+				pointsIndex = 1;
 			}
 			else if (type == DialogueType.Index_Ghetto)
 			{
-				Index = 2;
+				pointsIndex = 2;
 			}
 			else if (type == DialogueType.Index_PrudeGeek)
 			{
-				Index = 3;
+				pointsIndex = 3;
 			}
 			else if (type == DialogueType.Index_Alpha)
 			{
-				Index = 4;
+				pointsIndex = 4;
 			}
 			else
 			{
@@ -177,45 +177,43 @@ public class ActivityDef
 				value = 0;
 				return value;
 			}
-			int points = ((int)DialoguePoints[Index]);
-			value = points;
+			value = (int)DialoguePoints[pointsIndex];
 		}
 		return value;
 	}
 	
 	public virtual int ComputeScoreChange(int CharacterDialogType, string specialField)
 	{
-		ActivityDef activityDef = this;
-		int replacement = 0;
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[0]), "Naughty");
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[1]), "Funny");
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[2]), "HealthConscious");
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[3]), "Affectionate");
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[4]), "Responsible");
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[5]), "Smart");
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[6]), "Caring");
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[7]), "Affluent");
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[8]), "Feminine");
-		replacement = activityDef.MultiplyAdd(replacement, ((int)Points[9]), "Sexy");
-		replacement += activityDef.ComputeDialogueTypePoints(CharacterDialogType);
+		int score = 0;
+		score = MultiplyAdd(score, (int)Points[0], "Naughty");
+		score = MultiplyAdd(score, (int)Points[1], "Funny");
+		score = MultiplyAdd(score, (int)Points[2], "HealthConscious");
+		score = MultiplyAdd(score, (int)Points[3], "Affectionate");
+		score = MultiplyAdd(score, (int)Points[4], "Responsible");
+		score = MultiplyAdd(score, (int)Points[5], "Smart");
+		score = MultiplyAdd(score, (int)Points[6], "Caring");
+		score = MultiplyAdd(score, (int)Points[7], "Affluent");
+		score = MultiplyAdd(score, (int)Points[8], "Feminine");
+		score = MultiplyAdd(score, (int)Points[9], "Sexy");
+		score += ComputeDialogueTypePoints(CharacterDialogType);
 		if (specialField != null && specialField.ToLower().Contains("positive"))
 		{
 			if (ActivitySheet.ArePositiveFlagsSet(specialField))
 			{
-				if (replacement < 0)
-					replacement = -replacement + 1;
+				if (score < 0)
+					score = -score + 1;
 			}
-			else if (replacement > 0)
-				replacement = -replacement - 1;
+			else if (score > 0)
+				score = -score - 1;
 		}
-		else if (GetTurnsToGo() > 0 && replacement >= 0)
+		else if (GetTurnsToGo() > 0 && score >= 0)
 		{
-			replacement = -replacement - 1;
+			score = -score - 1;
 		}
-		if (replacement > 0)
-			replacement += 10;
-		else if (replacement < 0)
-			replacement -= 7;
-		return replacement;
+		if (score > 0)
+			score += 10;
+		else if (score < 0)
+			score -= 7;
+		return score;
 	}
 }
