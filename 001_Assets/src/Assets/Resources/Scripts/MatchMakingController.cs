@@ -73,16 +73,16 @@ public class MatchMakingController : UnityEngine.MonoBehaviour
 		UISystem.Initialise();
 		try
 		{
-			m_ButtonBack = (((UIControl_Button)UIControlFactory.Instance().CreateControl("MatchMaking_ButtonBack")));
-			m_ButtonNext = (((UIControl_Button)UIControlFactory.Instance().CreateControl("MatchMaking_ButtonNext")));
-			m_CheatText = (((UIControl_Text)UIControlFactory.Instance().CreateControl("MatchMaking_CheatEnabledText")));
+			m_ButtonBack = (UIControl_Button)UIControlFactory.Instance().CreateControl("MatchMaking_ButtonBack");
+			m_ButtonNext = (UIControl_Button)UIControlFactory.Instance().CreateControl("MatchMaking_ButtonNext");
+			m_CheatText = (UIControl_Text)UIControlFactory.Instance().CreateControl("MatchMaking_CheatEnabledText");
 		}
 		catch (System.Exception)
 		{
 			Loader.DoLoad(Loader.SCENE_BOOT);
 			return;
 		}
-		m_Bottom = (((UIControl_TextureRegion)UIControlFactory.Instance().CreateControl("MatchMaking_BackgroundBottom")));
+		m_Bottom = (UIControl_TextureRegion)UIControlFactory.Instance().CreateControl("MatchMaking_BackgroundBottom");
 		UISystem.AddControl(m_Bottom);
 		UISystem.AddControl(m_ButtonBack);
 		UISystem.AddControl(m_ButtonNext);
@@ -112,7 +112,7 @@ public class MatchMakingController : UnityEngine.MonoBehaviour
 	{
 		for (int i = 0; i < m_Pages.length; i++)
 		{
-			MatchMakingPageBase page = (((MatchMakingPageBase)m_Pages[i]));
+			MatchMakingPageBase page = (MatchMakingPageBase)m_Pages[i];
 			page.SetEnabled(i == m_CurrentPage);
 		}
 	}
@@ -205,7 +205,7 @@ public class MatchMakingController : UnityEngine.MonoBehaviour
 		m_Bottom.SetDimensions(Build.RescaleFrom1024x768(new UnityEngine.Rect(0, 936, 768, 262)));
 		UISystem.Update();
 		CHK.DO(m_CurrentPage < m_Pages.length, "Invalid page index.");
-		MatchMakingPageBase page = (((MatchMakingPageBase)m_Pages[m_CurrentPage]));
+		MatchMakingPageBase page = (MatchMakingPageBase)m_Pages[m_CurrentPage];
 		page.Update();
 	}
 	
@@ -227,7 +227,7 @@ public class MatchMakingController : UnityEngine.MonoBehaviour
 	public virtual void OnGUI()
 	{
 		CHK.DO(m_CurrentPage < m_Pages.length, "Invalid page index.");
-		MatchMakingPageBase page = (((MatchMakingPageBase)m_Pages[m_CurrentPage]));
+		MatchMakingPageBase page = (MatchMakingPageBase)m_Pages[m_CurrentPage];
 		page.OnGUI();
 	}
 

@@ -21,7 +21,7 @@ public class MatchMakingPage_Sliders : MatchMakingPageBase
 		base.OnGUI();
 		for (int i = 0; i < m_Sliders.length; i++)
 		{
-			Slider slider = (((Slider)m_Sliders[i]));
+			Slider slider = (Slider)m_Sliders[i];
 			slider.OnGUI();
 		}
 	}
@@ -30,7 +30,7 @@ public class MatchMakingPage_Sliders : MatchMakingPageBase
 	{
 		for (int i = 0; i < m_Sliders.length; i++)
 		{
-			Slider slider = (((Slider)m_Sliders[i]));
+			Slider slider = (Slider)m_Sliders[i];
 			slider.Update();
 		}
 	}
