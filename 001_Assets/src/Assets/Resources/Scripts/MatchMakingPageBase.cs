@@ -88,15 +88,15 @@ public class MatchMakingPageBase
 			float startY = (UnityEngine.Screen.height - 1.3333334f * UnityEngine.Screen.width) * 0.5f;
 			float width = 640;
 			float height = 780;
-			float _size2 = UnityEngine.Screen.width;
-			_size2 /= width;
-			_size2 *= height;
-			UnityEngine.Rect r = new UnityEngine.Rect(0, startY, UnityEngine.Screen.width, _size2);
+			float scaledHeight = UnityEngine.Screen.width;
+			scaledHeight /= width;
+			scaledHeight *= height;
+			UnityEngine.Rect r = new UnityEngine.Rect(0, startY, UnityEngine.Screen.width, scaledHeight);
 			UnityEngine.GUI.DrawTexture(r, m_Texture);
-			_size2 = UnityEngine.Screen.width;
-			_size2 /= m_TopTexture.width;
-			_size2 *= m_TopTexture.height;
-			r = new UnityEngine.Rect(0, startY - _size2, UnityEngine.Screen.width, _size2);
+			scaledHeight = UnityEngine.Screen.width;
+			scaledHeight /= m_TopTexture.width;
+			scaledHeight *= m_TopTexture.height;
+			r = new UnityEngine.Rect(0, startY - scaledHeight, UnityEngine.Screen.width, scaledHeight);
 			UnityEngine.GUI.DrawTexture(r, m_TopTexture);
 		}
 	}

@@ -17,15 +17,15 @@ public class MatchMakingPage_NameEntry : MatchMakingPageBase
 	{
 		base.OnGUI();
 		float _inverseRatio = 0;
-		float _size2 = 0;
+		float screenWidth = 0;
 		UnityEngine.Vector3 _scale = default(UnityEngine.Vector3);
 		UnityEngine.Matrix4x4 existingMatrix = UnityEngine.GUI.matrix;
 		int rectwidth = 110;
 		int rectheight = 30;
 		int texturewidth = 360;
 		int textureheight = 640;
-		_size2 = UnityEngine.Screen.width;
-		_inverseRatio = _size2 / texturewidth;
+		screenWidth = UnityEngine.Screen.width;
+		_inverseRatio = screenWidth / texturewidth;
 		_scale = new UnityEngine.Vector3(_inverseRatio, _inverseRatio, 1);
 		UnityEngine.GUI.matrix = UnityEngine.Matrix4x4.TRS(new UnityEngine.Vector3(_scale.x, UnityEngine.Screen.height / 2 - rectheight * _scale.y, 0), UnityEngine.Quaternion.identity, _scale);
 		PlayerAttributes.SetFirstName(UnityEngine.GUI.TextField(new UnityEngine.Rect((texturewidth - rectwidth) / 2, -(textureheight / 9), rectwidth, rectheight), PlayerAttributes.GetFirstName(), 15));

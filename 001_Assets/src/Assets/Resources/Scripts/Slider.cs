@@ -36,10 +36,9 @@ public class Slider
 	{
 		if (null == m_Texture)
 		{
-			string tempTextureName = m_TextureName;
 			if (null == m_Texture)
 			{
-				m_Texture = Content.LoadTexture(tempTextureName);
+				m_Texture = Content.LoadTexture(m_TextureName);
 			}
 		}
 		CHK.DO(null != m_Texture, "Failed loading texture.");
