@@ -123,7 +123,7 @@ public class GameMode_IAPAdvert : GameLogicMode
 		{
 			upgradeButton = (UIControl_Button)UIControlFactory.Instance().CreateControl("IAP_Advert_Button_Upgrade");
 			upgradeButton.SetWidthUniformly(advert.Width() * 0.38f);
-			upgradeButton.SetPos(((advert.Width() - upgradeButton.Width()) / 2) - (((advert.Width())) * 0.01f), advert.Height() * 0.58f);
+			upgradeButton.SetPos(((advert.Width() - upgradeButton.Width()) / 2) - (advert.Width() * 0.01f), advert.Height() * 0.58f);
 			
 			UISystem.AddControl(upgradeButton);
 			allControls.Add(upgradeButton);

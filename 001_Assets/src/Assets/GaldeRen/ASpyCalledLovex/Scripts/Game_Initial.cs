@@ -28,28 +28,28 @@ public class GameMode_Initial : GameLogicMode
 		LocalNotifications.CancelAll();
 		
 		// Set push notifications
-		DateTime oneWeekLater = new DateTime();
+		DateTime notificationTime = new DateTime();
 		for (int i = 1; i < 30; i ++)
 		{
-			float alternatingText = UnityEngine.Random.value;
-			oneWeekLater = DateTime.Now.AddDays(i);
-			if (alternatingText < 0.25f) // watch a movie
-				LocalNotifications.Schedule(oneWeekLater, "Fancy watching a film? X " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
-			else if (alternatingText < 0.50f)
+			float textChoice = UnityEngine.Random.value;
+			notificationTime = DateTime.Now.AddDays(i);
+			if (textChoice < 0.25f) // watch a movie
+				LocalNotifications.Schedule(notificationTime, "Fancy watching a film? X " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
+			else if (textChoice < 0.50f)
 			{
-				LocalNotifications.Schedule(oneWeekLater, "hey " + PlayerAttributes.GetFirstName() + " how are you. i feel hungry and bored, let's get together for dinner and drinks x x x " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
+				LocalNotifications.Schedule(notificationTime, "hey " + PlayerAttributes.GetFirstName() + " how are you. i feel hungry and bored, let's get together for dinner and drinks x x x " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
 			}
-			else if (alternatingText < 0.75f)
+			else if (textChoice < 0.75f)
 			{
-				LocalNotifications.Schedule(oneWeekLater, "i'm bored. Xx " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
+				LocalNotifications.Schedule(notificationTime, "i'm bored. Xx " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
 			}
 			else if (Game.IsMVG())
 			{
-				LocalNotifications.Schedule(oneWeekLater, PlayerAttributes.GetFirstName() + " pick me up at 9 and lets have fun. I'll be waiting for you honey X xx " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
+				LocalNotifications.Schedule(notificationTime, PlayerAttributes.GetFirstName() + " pick me up at 9 and lets have fun. I'll be waiting for you honey X xx " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
 			}
 			else
 			{
-				LocalNotifications.Schedule(oneWeekLater, "I will pop by to pick you up at 9:30 tonight. Let's have a lot of fun. X " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
+				LocalNotifications.Schedule(notificationTime, "I will pop by to pick you up at 9:30 tonight. Let's have a lot of fun. X " + GirlAttributes.GetString("Name"), Build.GetGameTitle(), Build.GetGameTitle());
 			}
 		}
 		

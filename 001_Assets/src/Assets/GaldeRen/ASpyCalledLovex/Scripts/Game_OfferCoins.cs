@@ -97,13 +97,13 @@ public class GameMode_OfferCoins : GameLogicMode
 
 	public override void Update()
 	{
-		if (!(okButton == null) && okButton.ClickedOnce())
+		if (okButton != null && okButton.ClickedOnce())
 		{
 			GirlAttributes.SetMoodValue(previousMood);
 			
 			Loader.DoLoad(Loader.SCENE_STORE);
 		}
-		else if (!(cancelButton == null) && cancelButton.ClickedOnce())
+		else if (cancelButton != null && cancelButton.ClickedOnce())
 		{
 			SetLogicMode(GameModes.ActivitySelect);
 		}

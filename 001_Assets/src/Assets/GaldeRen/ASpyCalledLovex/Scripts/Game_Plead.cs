@@ -10,19 +10,19 @@ public class GameMode_Plead : GameLogicMode
 
 	public virtual string SelectPleadText()
 	{
-		DialogueEntry d = null;
+		DialogueEntry entry = null;
 
-		d = DialogueSheet.Instance().GetEntryWithParameters(MoodTypes.Plead, 
+		entry = DialogueSheet.Instance().GetEntryWithParameters(MoodTypes.Plead, 
 			GirlAttributes.GetDialogueTypeMask(), 
 			GirlAttributes.GetLevel(), true);
 
 		string text;
-		if(d == null)
+		if(entry == null)
 		{
 			Debug.LogError("Error: couldn't find breakup dialog line.");
 			text = "Please don't break up with me!";
 		}
-		else text = d.Statement;
+		else text = entry.Statement;
 
 		return text;
 	}
