@@ -274,10 +274,10 @@ public class GirlGenerationController : MonoBehaviour
 				}
 				break;
 			case 1:
-				var maxx =  -m_GirlInitialXPos;
-				if ((m_Character != null) && (Mathf.Abs(m_Character.GetGameObject().transform.position.x - maxx) > 0))
+				var targetX =  -m_GirlInitialXPos;
+				if ((m_Character != null) && (Mathf.Abs(m_Character.GetGameObject().transform.position.x - targetX) > 0))
 				{
-					if (m_Character.GetGameObject().transform.position.x > maxx)
+					if (m_Character.GetGameObject().transform.position.x > targetX)
 					{
 						tempPosX = m_Character.GetGameObject().transform.position.x - m_GirlMovingSpeed * Time.deltaTime; 
 						m_Character.GetGameObject().transform.position = new Vector3(tempPosX,
@@ -290,10 +290,10 @@ public class GirlGenerationController : MonoBehaviour
 					                                                              m_Character.GetGameObject().transform.position.z);
 					}
 
-					var dist = m_Character.GetGameObject().transform.position.x - maxx;
+					var dist = m_Character.GetGameObject().transform.position.x - targetX;
 
 					if ((m_GirlInitialXPos < 0 && dist > 0) || (m_GirlInitialXPos > 0 && dist < 0)) {
-						m_Character.GetGameObject().transform.position = new Vector3(maxx,
+						m_Character.GetGameObject().transform.position = new Vector3(targetX,
 						                                                             m_Character.GetGameObject().transform.position.y,
 						                                                             m_Character.GetGameObject().transform.position.z);
 					}

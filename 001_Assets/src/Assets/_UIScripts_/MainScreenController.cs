@@ -145,7 +145,7 @@ public class MainScreenController : MonoBehaviour
 	{
 		UISystem.RemoveAllControls();
 		
-		var title = AddMainControl("Title_Screen");
+		AddMainControl("Title_Screen");
 		
 		if(Game.GetDebugMenuEnabled())
 			 AddMainControl("Debug_Options");
@@ -157,7 +157,7 @@ public class MainScreenController : MonoBehaviour
 		if(!Game.IsMVY() && !Game.IsChantel() && Game.IsMVB() && !Build.IsAndroidBuild())
 			AddMainControl("Title_GetSong");
 		
-		var btn = AddMainButton("Title_Screen_MatchMaking");
+		AddMainButton("Title_Screen_MatchMaking");
 		if (GirlAttributes.CanResumeGame())
 		{
 			AddMainButton("Title_Screen_Resume");
@@ -177,9 +177,9 @@ public class MainScreenController : MonoBehaviour
 			
 			var rateus = UISystem.GetControlByName("Title_Screen_Rate_Us");
 			if (rateus != null) {
-				var temp = rateus.GetDimensions();
-				temp.y += temp.height;
-				rateus.SetDimensions(temp);
+				var dimensions = rateus.GetDimensions();
+				dimensions.y += dimensions.height;
+				rateus.SetDimensions(dimensions);
 			}
 		}
 		else
@@ -188,14 +188,14 @@ public class MainScreenController : MonoBehaviour
 		}
 		if (GirlAttributes.CanResumeGame() || Build.IsFreeVersion())
 		{
-			var gender = (UIControl_TextButton)AddMainButton("Title_Screen_Customise");
+			var customiseButton = (UIControl_TextButton)AddMainButton("Title_Screen_Customise");
 			
 			if(Game.IsChantel())
-				gender.SetText("Customise Chantel");
+				customiseButton.SetText("Customise Chantel");
 			else if(Game.IsMVG())
-				gender.SetText(gender.GetText() + " Girlfriend");
+				customiseButton.SetText(customiseButton.GetText() + " Girlfriend");
 			else
-				gender.SetText(gender.GetText() + " Boyfriend");
+				customiseButton.SetText(customiseButton.GetText() + " Boyfriend");
 		}
 		
 		if (Build.IsFreeVersion())
