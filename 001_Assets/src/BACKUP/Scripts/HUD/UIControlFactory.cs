@@ -60,7 +60,7 @@ public class UIControlFactory : LineProcessor
 		int result;
 		if (m_Entries.length == 0)
 		{
-			Debug.LogError((object)("Error: we still don't have an element, cannot process '" + key + "'"));
+			Debug.LogError("Error: we still don't have an element, cannot process '" + key + "'");
 			result = 0;
 		}
 		else
@@ -116,7 +116,7 @@ public class UIControlFactory : LineProcessor
 		}
 		else if (m_Entries.length == 0)
 		{
-			Debug.LogError((object)("Error: we still don't have an element, cannot process '" + key + "'"));
+			Debug.LogError("Error: we still don't have an element, cannot process '" + key + "'");
 			result = 0;
 		}
 		else
@@ -223,7 +223,7 @@ public class UIControlFactory : LineProcessor
 				}
 				else
 				{
-					Debug.Log((object)"Invalid alignment string");
+					Debug.Log("Invalid alignment string");
 					result = 0;
 				}
 			}
@@ -237,7 +237,7 @@ public class UIControlFactory : LineProcessor
 				}
 				else
 				{
-					Debug.Log((object)"Invalid alignment string");
+					Debug.Log("Invalid alignment string");
 					result = 0;
 				}
 			}
@@ -251,7 +251,7 @@ public class UIControlFactory : LineProcessor
 				}
 				else
 				{
-					Debug.Log((object)"Invalid alignment string");
+					Debug.Log("Invalid alignment string");
 					result = 0;
 				}
 			}
@@ -291,19 +291,17 @@ public class UIControlFactory : LineProcessor
 
 	public virtual UIControl CreateControl(String Name)
 	{
-		UIControlFactory self = this;
 		UIControlDef def = FindDefByName(Name);
 		if (RuntimeServices.EqualityOperator(def, null))
 		{
-			Debug.LogError((object)("Error: Could not create hud element '" + Name + "' because it's definition has not been found."));
+			Debug.LogError("Error: Could not create hud element '" + Name + "' because it's definition has not been found.");
 			return null;
 		}
-		return self.CreateControlFromDef(def);
+		return CreateControlFromDef(def);
 	}
 
 	private UIControl CreateControlFromDef(UIControlDef def)
 	{
-		UIControlFactory self = this;
 		UIControl result = null;
 		if (def.Type == "Button")
 		{
@@ -338,7 +336,7 @@ public class UIControlFactory : LineProcessor
 			UIControlDef overriddenControl = FindDefByName(def.Type);
 			if (!RuntimeServices.EqualityOperator(overriddenControl, null))
 			{
-				result = self.CreateControlFromDef(overriddenControl);
+				result = CreateControlFromDef(overriddenControl);
 			}
 		}
 		if (!RuntimeServices.EqualityOperator(result, null))
