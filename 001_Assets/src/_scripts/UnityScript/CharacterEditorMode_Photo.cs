@@ -9,7 +9,6 @@ public class CharacterEditorMode_Photo
 	
 	public  virtual  void  Initialise()
 	{
-		CharacterEditorMode_Photo photoMode = this;
 		m_DoneButton = ((UIControl_Button)(UIControlFactory.Instance().CreateControl("Editor_Done_Button")));
 		m_BreakButton = ((UIControl_Button)(UIControlFactory.Instance().CreateControl("Editor_Break_Button")));
 		m_RemoveButton = ((UIControl_Button)(UIControlFactory.Instance().CreateControl("Editor_RemovePhoto_Button")));
@@ -26,7 +25,7 @@ public class CharacterEditorMode_Photo
 		UISystem.AddControl(m_Photo);
 		UIControl control = UIControlFactory.Instance().CreateControl("FaceMapping_Background");
 		UISystem.AddControl(control);
-		photoMode.SaveAndRemoveUI();
+		SaveAndRemoveUI();
 	}
 	
 
@@ -62,8 +61,7 @@ public class CharacterEditorMode_Photo
 	
 	public  virtual  void  OnEnd()
 	{
-		CharacterEditorMode_Photo photoMode = this;
-		photoMode.SaveAndRemoveUI();
+		SaveAndRemoveUI();
 		CharacterEditorCamera.RestoreTargets();
 		CharacterEditorCamera.StartInterpolating();
 		editor.m_Character.GetGameObject().transform.position = new Vector3(0f, 0f, 0f);
