@@ -85,7 +85,7 @@ public class CharacterEditorMode_Basic {
             }
         }
         if(m_FaceCaptureButton.Clicked()) {
-            editor.m_StateMachine.SetState(1);
+            editor.m_StateMachine.SetState((int)CharacterEditor.CharacterEditorState.Photo);
         }
     }
     

@@ -92,7 +92,7 @@ public class CharacterEditorMode_Photo
 		if ((originalSize.x <= 0) || (!(originalSize.y > 0)))
 		{
 			editor.ReloadCharacter(false);
-			editor.m_StateMachine.SetState(0);
+			editor.m_StateMachine.SetState((int)CharacterEditor.CharacterEditorState.Basic);
 		}
 		else
 		{
@@ -158,7 +158,7 @@ public class CharacterEditorMode_Photo
 		Debug.Log("PicturePickingCancelled()");
 		GirlAttributes.SetFacialMapping(false);
 		editor.ReloadCharacter(false);
-		editor.m_StateMachine.SetState(0);
+		editor.m_StateMachine.SetState((int)CharacterEditor.CharacterEditorState.Basic);
 	}
 	
 
@@ -183,13 +183,13 @@ public class CharacterEditorMode_Photo
 			if (!RuntimeServices.EqualityOperator(m_DoneButton, null) && m_DoneButton.Clicked())
 			{
 				editor.ReloadCharacter(false);
-				editor.m_StateMachine.SetState(0);
+				editor.m_StateMachine.SetState((int)CharacterEditor.CharacterEditorState.Basic);
 			}
 			else if (!RuntimeServices.EqualityOperator(m_RemoveButton, null) && m_RemoveButton.Clicked())
 			{
 				GirlAttributes.SetFacialMapping(false);
 				editor.ReloadCharacter(false);
-				editor.m_StateMachine.SetState(0);
+				editor.m_StateMachine.SetState((int)CharacterEditor.CharacterEditorState.Basic);
 			}
 			else
 			{
