@@ -210,14 +210,14 @@ public class CharacterEditorCamera : BaseCamera {
         Vector2 smoothedDelta = m_SmoothDelta;
         smoothedDelta *= 0.2f;
         m_TargetPosition.y = m_TargetPosition.y + smoothedDelta.y * Time.deltaTime;
-        Transform temp = Camera.main.transform;
-        Vector3 oldPos = temp.position;
-        Quaternion oldRot = temp.rotation;
-        temp.RotateAround(m_TargetLookAt,Vector3.up,-smoothedDelta.x * Time.deltaTime * 32.0f);
-        Vector3 offsetA = (temp.position - oldPos);
-        temp.rotation = oldRot;
-        temp.position = oldPos;
-        m_TargetPosition = m_TargetPosition + offsetA;
+        Transform cameraTransform = Camera.main.transform;
+        Vector3 oldPos = cameraTransform.position;
+        Quaternion oldRot = cameraTransform.rotation;
+        cameraTransform.RotateAround(m_TargetLookAt,Vector3.up,-smoothedDelta.x * Time.deltaTime * 32.0f);
+        Vector3 offset = (cameraTransform.position - oldPos);
+        cameraTransform.rotation = oldRot;
+        cameraTransform.position = oldPos;
+        m_TargetPosition = m_TargetPosition + offset;
     }
     
     public static void UpdateSmoothDelta() {
@@ -240,12 +240,12 @@ public class CharacterEditorCamera : BaseCamera {
             dx = PinchDistance() - m_PreviousPinchDistance;
             dx *= 0.015f;
         }
-        Vector3 temp = (Camera.main.transform.localRotation) * new Vector3(0,0,dx);
-        if(!(temp.magnitude <= 0.2f)) {
-            temp.Normalize();
-            temp *= 0.2f;
+        Vector3 step = (Camera.main.transform.localRotation) * new Vector3(0,0,dx);
+        if(!(step.magnitude <= 0.2f)) {
+            step.Normalize();
+            step *= 0.2f;
         }
-        m_TargetPosition = m_TargetPosition + temp;
+        m_TargetPosition = m_TargetPosition + step;
         m_PreviousPinchDistance = PinchDistance();
     }
     
