@@ -149,8 +149,8 @@ public class CharacterEditorMode_Basic {
     public virtual int GetBodyPartCount(int index) {
         int result = -1;
         if(Config.GetInt("BodyPartUseBuild_"+index) == 1) {
-            string hash = (((("BodyPartCount_"+GirlAttributes.GetInt("BuildIndex"))+"_")+index));
-            result = Config.GetInt(hash);
+            string key = (((("BodyPartCount_"+GirlAttributes.GetInt("BuildIndex"))+"_")+index));
+            result = Config.GetInt(key);
         } else {
             result = Config.GetInt(("BodyPartCount_"+index));
         }
