@@ -67,8 +67,8 @@ public class UIControl
 		}
 		else
 		{
-			Rect rect = new Rect(m_Parent.ComputeFinalDimensions());
-			result = new Rect(rect.x + m_Dimensions.x, rect.y + m_Dimensions.y, m_Dimensions.width, m_Dimensions.height);
+			Rect parentRect = new Rect(m_Parent.ComputeFinalDimensions());
+			result = new Rect(parentRect.x + m_Dimensions.x, parentRect.y + m_Dimensions.y, m_Dimensions.width, m_Dimensions.height);
 		}
 		return result;
 	}
@@ -459,13 +459,12 @@ public class UIControl
 		m_Dimensions.width = m_Dimensions.width * factor;
 	}
 
-	public virtual Vector3 GetAbsoluteCoordinates(int c, float z)
+	public virtual Vector3 GetAbsoluteCoordinates(int corner, float z)
 	{
 		Vector3 finalCoords = default(Vector3);
 		float screenWidth = Screen.width;
 		float screenHeight = Screen.height;
 		Rect dimensions = ComputeFinalDimensions();
-		int corner = c;
 		if (corner == 0)
 		{
 			finalCoords.x = dimensions.x / screenWidth;
@@ -504,7 +503,7 @@ public class UIControl
 		else
 		{
 			finalCoords.z = 0;
-			float angle = Camera.main.fieldOfView * 3.14159274f / 180;
+			float angle = Camera.main.fieldOfView * Mathf.PI / 180;
 			float distFrustum = Mathf.Sin(angle);
 			float nearClip = Camera.main.nearClipPlane;
 			float scaleFactor = distFrustum * (nearClip + z) / (distFrustum * nearClip);
