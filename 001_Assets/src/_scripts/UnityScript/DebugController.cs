@@ -20,7 +20,7 @@ public class DebugController : MonoBehaviour
 		UISystem.Initialise();
 		m_MainMenu = ((UIControl_TextButton)(CreateButton("Main menu")));
 		m_HudTest = ((UIControl_TextButton)(CreateButton("Hud test")));
-		m_GirlViewer = ((UIControl_TextButton)(CreateButton("Character Editor")));
+		m_CharacterEditor = ((UIControl_TextButton)(CreateButton("Character Editor")));
 		m_Reset = ((UIControl_TextButton)(CreateButton("Reset")));
 		m_DialogDebugger = ((UIControl_TextButton)(CreateButton("Dialog Debugger")));
 		m_DisableSounds = ((UIControl_TextButton)(CreateButton(string.Empty)));
@@ -93,7 +93,7 @@ public class DebugController : MonoBehaviour
 		{
 			Loader.DoLoad(Loader.SCENE_UISYSTEMTEST);
 		}
-		else if (m_GirlViewer.Clicked())
+		else if (m_CharacterEditor.Clicked())
 		{
 			CharacterEditor.s_NextLevel = Loader.SCENE_DEBUG;
 			Loader.DoLoad(Loader.SCENE_CHARACTEREDITOR);
@@ -137,7 +137,7 @@ public class DebugController : MonoBehaviour
 	
 	private  UIControl_TextButton m_HudTest;
 	
-	private  UIControl_TextButton m_GirlViewer;
+	private  UIControl_TextButton m_CharacterEditor;
 	
 	private  UIControl_TextButton m_Reset;
 	
