@@ -9,9 +9,9 @@ public class ImageScroller : MonoBehaviour
 		if ((texture != null))
 		{
 			float textureRatio = 1.775f;
-			float theHeight = Screen.width * textureRatio;
-			float diff = (Screen.height - theHeight) / 2;
-			GUI.DrawTexture(new Rect(0f, diff, (float)Screen.width, theHeight), texture);
+			float height = Screen.width * textureRatio;
+			float top = (Screen.height - height) / 2;
+			GUI.DrawTexture(new Rect(0f, top, (float)Screen.width, height), texture);
 		}
 		TextDialog.DoGUI();
 	}
