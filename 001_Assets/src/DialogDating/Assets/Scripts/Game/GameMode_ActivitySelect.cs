@@ -86,12 +86,12 @@ public class GameMode_ActivitySelect : GameLogicMode
 						
 						try
 						{
-							int	outfitInt = UnityScript.Lang.UnityBuiltins.parseInt(outfitIndexString.Substring(7));
-							MotorTasks.OutfitIndex = outfitInt;
-							if(outfitInt >= 0)
+							int	outfitIndex = UnityScript.Lang.UnityBuiltins.parseInt(outfitIndexString.Substring(7));
+							MotorTasks.OutfitIndex = outfitIndex;
+							if(outfitIndex >= 0)
 							{
-								GirlAttributes.AddUniqueOutfit(outfitInt);
-								Analytics.LogEvent("addOutfit",outfitInt.ToString(),"addOutfit");
+								GirlAttributes.AddUniqueOutfit(outfitIndex);
+								Analytics.LogEvent("addOutfit",outfitIndex.ToString(),"addOutfit");
 							}
 						}	
 						catch(Exception)

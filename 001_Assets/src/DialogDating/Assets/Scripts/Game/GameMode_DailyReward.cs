@@ -62,8 +62,8 @@ public class GameMode_DailyReward : GameLogicMode
 			"Collect "+Mathf.Max(0,s_UninterruptedDaysReward-DailyRewardChecker.GetUninterruptedDays()) +" more rewards\nfor "+(s_UninterruptedDaysRewardCoins)+" free coins!"
 		);
 
-		int fontHeight = Mathf.Max(14,20+(Screen.width-320)/30);
-		statusText.SetFontSize(fontHeight);
+		int fontSize = Mathf.Max(14,20+(Screen.width-320)/30);
+		statusText.SetFontSize(fontSize);
 		
 		for(int i = 0; i < 5; i++)
 		{
@@ -92,7 +92,7 @@ public class GameMode_DailyReward : GameLogicMode
 			
 			allControls.Add(text);
 			text.SetText("Day "+(i+1)+": "+GetRewardCoinsForDay(i)+" coins");
-			text.SetFontSize(fontHeight);
+			text.SetFontSize(fontSize);
 		}
 		
 		okButton =(UIControl_Button)UIControlFactory.Instance().CreateControl("DailyReward_Bottom");
