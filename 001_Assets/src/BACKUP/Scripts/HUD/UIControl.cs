@@ -139,8 +139,8 @@ public class UIControl
 	public virtual void SetWidthUniformly(float width)
 	{
 		float oldWidth = m_Dimensions.width;
-		float delta = width / oldWidth;
-		m_Dimensions = new Rect(m_Dimensions.x, m_Dimensions.y, width, m_Dimensions.height * delta);
+		float scale = width / oldWidth;
+		m_Dimensions = new Rect(m_Dimensions.x, m_Dimensions.y, width, m_Dimensions.height * scale);
 	}
 
 	public virtual float Height()
