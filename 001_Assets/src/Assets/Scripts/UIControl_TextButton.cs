@@ -29,9 +29,8 @@ public class UIControl_TextButton : UIControl_Button
 
 	public virtual void SetText(string t)
 	{
-		UIControl_TextButton uIControlTextButton = this;
 		this.m_Text = t;
-		uIControlTextButton.DestroyGUIText();
+		DestroyGUIText();
 	}
 
 	public virtual string GetText()
@@ -41,50 +40,45 @@ public class UIControl_TextButton : UIControl_Button
 
 	public virtual void SetTextColour(Color c)
 	{
-		UIControl_TextButton uIControlTextButton = this;
 		if (c != null && !(c == this.m_TextColour))
 		{
 			this.m_TextColour = c;
-			uIControlTextButton.DestroyGUIText();
+			DestroyGUIText();
 		}
 	}
 
 	public override void SetVisible(bool b)
 	{
-		UIControl_TextButton uIControlTextButton = this;
 		base.SetVisible(b);
 		if (!IsVisible())
 		{
-			uIControlTextButton.DestroyGUIText();
+			DestroyGUIText();
 		}
 	}
 
 	public override void Update()
 	{
-		UIControl_TextButton uIControlTextButton = this;
 		base.Update();
 		if (m_Visible && this.m_GUIText == null)
 		{
-			uIControlTextButton.CreateGUIText();
+			CreateGUIText();
 		}
 		else if (!m_Visible && this.m_GUIText != null)
 		{
-			uIControlTextButton.DestroyGUIText();
+			DestroyGUIText();
 		}
 	}
 
 	public override void OnRemove()
 	{
-		UIControl_TextButton uIControlTextButton = this;
 		base.OnRemove();
-		uIControlTextButton.DestroyGUIText();
+		DestroyGUIText();
 	}
 
 	public virtual void UpdateGUIText()
 	{
-		UIControl_TextButton uIControlTextButton = this;
-		uIControlTextButton.DestroyGUIText();
-		uIControlTextButton.CreateGUIText();
+		DestroyGUIText();
+		CreateGUIText();
 	}
 
 	private void CreateGUIText()
