@@ -53,9 +53,8 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 
 	public virtual void SetText(string t, bool addLineBreaks)
 	{
-		UIControl_TextWithBackground uIControlTextWithBackground = this;
-		this.m_Text = (!addLineBreaks ? t : uIControlTextWithBackground.AddLineBreaks(t));
-		uIControlTextWithBackground.DestroyGUIText();
+		this.m_Text = (!addLineBreaks ? t : AddLineBreaks(t));
+		DestroyGUIText();
 	}
 
 	public virtual string GetText()
@@ -65,41 +64,38 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 
 	public override void SetVisible(bool b)
 	{
-		UIControl_TextWithBackground uIControlTextWithBackground = this;
 		base.SetVisible(b);
 		if (!IsVisible())
 		{
-			uIControlTextWithBackground.DestroyGUIText();
+			DestroyGUIText();
 		}
 	}
 
 	public override void Update()
 	{
-		UIControl_TextWithBackground uIControlTextWithBackground = this;
 		base.Update();
 		if (m_Visible && this.m_GUIText == null)
 		{
-			uIControlTextWithBackground.CreateGUIText();
+			CreateGUIText();
 		}
 		else if (!m_Visible && this.m_GUIText != null)
 		{
-			uIControlTextWithBackground.DestroyGUIText();
+			DestroyGUIText();
 		}
 		if (this.m_GUIText)
 		{
-			uIControlTextWithBackground.UpdateGUIText(this.m_GUIText, new Vector2(0f, 0f));
+			UpdateGUIText(this.m_GUIText, new Vector2(0f, 0f));
 		}
 		if (this.m_GUIText1)
 		{
-			uIControlTextWithBackground.UpdateGUIText(this.m_GUIText1, this.textControlOffset);
+			UpdateGUIText(this.m_GUIText1, this.textControlOffset);
 		}
 	}
 
 	public override void OnRemove()
 	{
-		UIControl_TextWithBackground uIControlTextWithBackground = this;
 		base.OnRemove();
-		uIControlTextWithBackground.DestroyGUIText();
+		DestroyGUIText();
 	}
 
 	public static Vector2 CalcPixelOffset(int TextAlign, Rect Dimensions)
@@ -167,7 +163,6 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 
 	private  GameObject CreateTextControl(Vector2 offset, Vector4 colour, float zOrder)
 	{
-		UIControl_TextWithBackground uIControlTextWithBackground = this;
 		GameObject gameObject = new GameObject(this.m_Text);
 		gameObject.transform.position = new Vector3(0f, 1f, zOrder);
 		GUIText component = (GUIText)gameObject.AddComponent("GUIText");
@@ -179,18 +174,17 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 		component.font = font;
 		component.text = this.m_Text;
 		component.material.color = colour;
-		uIControlTextWithBackground.UpdateGUIText(gameObject, offset);
+		UpdateGUIText(gameObject, offset);
 		component.pixelOffset = component.pixelOffset + offset;
 		return gameObject;
 	}
 
 	private void CreateGUIText()
 	{
-		UIControl_TextWithBackground uIControlTextWithBackground = this;
-		this.m_GUIText = uIControlTextWithBackground.CreateTextControl(new Vector2(0f, 0f), this.m_Colour, 0f);
+		this.m_GUIText = CreateTextControl(new Vector2(0f, 0f), this.m_Colour, 0f);
 		if (this.m_DoubleText)
 		{
-			this.m_GUIText1 = uIControlTextWithBackground.CreateTextControl(this.textControlOffset, new Vector4(0f, 0f, 0f, 1f), -1f);
+			this.m_GUIText1 = CreateTextControl(this.textControlOffset, new Vector4(0f, 0f, 0f, 1f), -1f);
 		}
 	}
 
