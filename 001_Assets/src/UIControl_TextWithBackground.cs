@@ -8,7 +8,7 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 
 	private GameObject m_GUIText;
 
-	private GameObject m_GUIText1;
+	private GameObject m_ShadowGUIText;
 
 	private string m_FontName;
 
@@ -86,9 +86,9 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 		{
 			UpdateGUIText(this.m_GUIText, new Vector2(0f, 0f));
 		}
-		if (this.m_GUIText1)
+		if (this.m_ShadowGUIText)
 		{
-			UpdateGUIText(this.m_GUIText1, this.textControlOffset);
+			UpdateGUIText(this.m_ShadowGUIText, this.textControlOffset);
 		}
 	}
 
@@ -100,19 +100,19 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 
 	public static Vector2 CalcPixelOffset(int TextAlign, Rect Dimensions)
 	{
-		Vector2 vector2 = new Vector2();
+		Vector2 offset = new Vector2();
 		if ((TextAlign & Alignment2D.Left) != 0)
 		{
-			vector2 = new Vector2(Dimensions.width * 0.5f, -Dimensions.height * 0.5f);
-			vector2 += new Vector2(Dimensions.x, -Dimensions.y);
-			vector2.x = Dimensions.x;
+			offset = new Vector2(Dimensions.width * 0.5f, -Dimensions.height * 0.5f);
+			offset += new Vector2(Dimensions.x, -Dimensions.y);
+			offset.x = Dimensions.x;
 		}
 		else
 		{
-			vector2 = new Vector2(Dimensions.width * 0.5f, -Dimensions.height * 0.5f);
-			vector2 += new Vector2(Dimensions.x, -Dimensions.y);
+			offset = new Vector2(Dimensions.width * 0.5f, -Dimensions.height * 0.5f);
+			offset += new Vector2(Dimensions.x, -Dimensions.y);
 		}
-		return vector2;
+		return offset;
 	}
 
 	private void UpdateGUIText(GameObject g, Vector2 offset)
@@ -149,9 +149,9 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 
 	public virtual void SetAlpha(float alpha)
 	{
-		if (this.m_GUIText1)
+		if (this.m_ShadowGUIText)
 		{
-			GUIText component = (GUIText)this.m_GUIText1.GetComponent("GUIText");
+			GUIText component = (GUIText)this.m_ShadowGUIText.GetComponent("GUIText");
 			component.material.color = new Vector4(component.material.color.r, component.material.color.g, component.material.color.b, alpha);
 		}
 		if (this.m_GUIText)
@@ -184,7 +184,7 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 		this.m_GUIText = CreateTextControl(new Vector2(0f, 0f), this.m_Colour, 0f);
 		if (this.m_DoubleText)
 		{
-			this.m_GUIText1 = CreateTextControl(this.textControlOffset, new Vector4(0f, 0f, 0f, 1f), -1f);
+			this.m_ShadowGUIText = CreateTextControl(this.textControlOffset, new Vector4(0f, 0f, 0f, 1f), -1f);
 		}
 	}
 
@@ -195,10 +195,10 @@ public partial class UIControl_TextWithBackground : UIControl_TextureRegion
 			UnityEngine.Object.Destroy(this.m_GUIText);
 			this.m_GUIText = null;
 		}
-		if (this.m_GUIText1 != null)
+		if (this.m_ShadowGUIText != null)
 		{
-			UnityEngine.Object.Destroy(this.m_GUIText1);
-			this.m_GUIText1 = null;
+			UnityEngine.Object.Destroy(this.m_ShadowGUIText);
+			this.m_ShadowGUIText = null;
 		}
 	}
 
