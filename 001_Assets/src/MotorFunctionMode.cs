@@ -34,13 +34,13 @@ public class MotorFunctionMode : LogicMode
 	{
 		for (int i = 0; i >= 0; i++)
 		{
-			string text = Config.GetString("disable_headtracking_on_anim_" + i);
-			if (text.Length == 0 || text == string.Empty)
+			string disabledAnim = Config.GetString("disable_headtracking_on_anim_" + i);
+			if (disabledAnim.Length == 0 || disabledAnim == string.Empty)
 			{
 				return true;
 			}
-			text = text.Trim();
-			if (text == animName)
+			disabledAnim = disabledAnim.Trim();
+			if (disabledAnim == animName)
 			{
 				return false;
 			}
@@ -71,16 +71,16 @@ public class MotorFunctionMode : LogicMode
 			UnityEngine.AnimationState aS = gameObject.animation[animName];
 			if (aS == null)
 			{
-				int num = 0;
-				int num2 = 0;
-				while (gameObject.animation[animName + "_" + num2] != null)
+				int variantCount = 0;
+				int variant = 0;
+				while (gameObject.animation[animName + "_" + variant] != null)
 				{
-					num++;
-					num2++;
+					variantCount++;
+					variant++;
 				}
-				if (num > 0)
+				if (variantCount > 0)
 				{
-					animName = animName + "_" + UnityEngine.Random.Range(0, num);
+					animName = animName + "_" + UnityEngine.Random.Range(0, variantCount);
 					aS = gameObject.animation[animName];
 				}
 			}
@@ -140,8 +140,8 @@ public class MotorFunctionMode : LogicMode
 		base.Update();
 		if (this.m_AnimName != null && this.m_AnimName.Length > 0 && !(this.GetCharacter() == null) && this.GetCharacter().GetGameObject() != null && this.GetCharacter().GetGameObject().animation[this.m_AnimName] != null)
 		{
-			float num = this.GetCharacter().GetGameObject().animation[this.m_AnimName].time;
-			if (num >= this.m_AnimLength)
+			float animTime = this.GetCharacter().GetGameObject().animation[this.m_AnimName].time;
+			if (animTime >= this.m_AnimLength)
 			{
 				this.AnimEndedCallback();
 			}
