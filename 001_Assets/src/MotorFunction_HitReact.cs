@@ -41,33 +41,33 @@ public class MFModeHitReact_Active : MFModeHitReact
 	public override void Begin(int PreviousMode)
 	{
 		base.Begin(PreviousMode);
-		string text = string.Empty;
+		string animName = string.Empty;
 		if (MotorTasks.HitBodyPart == 0 && MotorTasks.HitBodyPartDirection == 0)
 		{
-			text = "slap_face_right";
+			animName = "slap_face_right";
 		}
 		else
 		{
 			if (MotorTasks.HitBodyPart == 0 && MotorTasks.HitBodyPartDirection == 1)
 			{
-				text = "slap_face_left";
+				animName = "slap_face_left";
 			}
 			else
 			{
 				if (MotorTasks.HitBodyPartDirection == 0)
 				{
-					text = "punch_body_left";
+					animName = "punch_body_left";
 				}
 				else
 				{
 					if (MotorTasks.HitBodyPartDirection == 1)
 					{
-						text = "punch_body_right";
+						animName = "punch_body_right";
 					}
 				}
 			}
 		}
-		this.SetAnim(text);
+		this.SetAnim(animName);
 		this.m_Timer = 0f;
 		this.ClearKickInConditions();
 	}

@@ -44,24 +44,24 @@ public class MFModeIdle_Active : MotorFunctionMode
 	{
 		int mood = GirlAttributes.GetMood();
 		int max = 0;
-		string text = null;
+		string animPrefix = null;
 		if ((mood & MoodTypes.Bad) != 0)
 		{
-			text = "idle_negative_";
+			animPrefix = "idle_negative_";
 			max = 3;
 		}
 		else
 		{
 			if ((mood & MoodTypes.Neutral) != 0)
 			{
-				text = "idle_neutral_";
+				animPrefix = "idle_neutral_";
 				max = 12;
 			}
 			else
 			{
 				if ((mood & (MoodTypes.Good | MoodTypes.Intro)) != 0)
 				{
-					text = "idle_positive_";
+					animPrefix = "idle_positive_";
 					max = 3;
 				}
 				else
@@ -71,7 +71,7 @@ public class MFModeIdle_Active : MotorFunctionMode
 			}
 		}
 		max = UnityEngine.Random.Range(0, max);
-		string animName = text + max;
+		string animName = animPrefix + max;
 		this.SetAnim(animName);
 	}
 }

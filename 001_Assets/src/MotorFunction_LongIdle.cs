@@ -16,12 +16,12 @@ public class MFModeLongIdle_Inactive : MotorFunctionMode
 	public override void Update()
 	{
 		MotorFunction activeFunctionByResourceMask = this.GetMotorFunction().GetMotorSystem().GetActiveFunctionByResourceMask(MotorResources.WholeBody);
-		int num = 0;
+		int activePriority = 0;
 		if (!(activeFunctionByResourceMask == null))
 		{
-			num = activeFunctionByResourceMask.Priority();
+			activePriority = activeFunctionByResourceMask.Priority();
 		}
-		if (num <= this.GetMotorFunction().Priority())
+		if (activePriority <= this.GetMotorFunction().Priority())
 		{
 			this.m_Timer += UnityEngine.Time.deltaTime;
 		}

@@ -54,30 +54,30 @@ public class MFModeReact_Active : MotorFunctionMode
 	}
 	public override void Begin(int PreviousMode)
 	{
-		string text = string.Empty;
+		string animName = string.Empty;
 		if (MotorTasks.ReactAnimation != null && MotorTasks.ReactAnimation.Length > 0)
 		{
-			text = MotorTasks.ReactAnimation;
+			animName = MotorTasks.ReactAnimation;
 		}
 		else
 		{
 			if (MotorTasks.ScoreChange > 0)
 			{
-				text = (string)this.m_PosAnims[UnityEngine.Random.Range(0, this.m_PosAnims.length)];
+				animName = (string)this.m_PosAnims[UnityEngine.Random.Range(0, this.m_PosAnims.length)];
 			}
 			else
 			{
 				if (MotorTasks.ScoreChange < 0)
 				{
-					text = (string)this.m_NegAnims[UnityEngine.Random.Range(0, this.m_NegAnims.length)];
+					animName = (string)this.m_NegAnims[UnityEngine.Random.Range(0, this.m_NegAnims.length)];
 				}
 				else
 				{
-					text = (string)this.m_NeutralAnims[UnityEngine.Random.Range(0, this.m_NeutralAnims.length)];
+					animName = (string)this.m_NeutralAnims[UnityEngine.Random.Range(0, this.m_NeutralAnims.length)];
 				}
 			}
 		}
-		if (!this.SetAnim(text))
+		if (!this.SetAnim(animName))
 		{
 			this.m_NoAnimTimer = 3f;
 		}

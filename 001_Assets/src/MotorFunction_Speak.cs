@@ -32,13 +32,13 @@ public class MFModeSpeak_Active : MotorFunctionMode
 	public virtual void SetupSpeakAnim()
 	{
 		string animName = string.Empty;
-		bool flag = false;
+		bool animSet = false;
 		if (MotorTasks.LastGirlStatement != null && MotorTasks.LastGirlStatement.Anim.Length > 0)
 		{
 			animName = MotorTasks.LastGirlStatement.Anim;
-			flag = this.SetAnim(animName);
+			animSet = this.SetAnim(animName);
 		}
-		if (!flag)
+		if (!animSet)
 		{
 			if (MotorTasks.Speak.Length < Config.GetInt("MediumSentenceThreshold"))
 			{
@@ -55,7 +55,7 @@ public class MFModeSpeak_Active : MotorFunctionMode
 					animName = "comment_gen_long";
 				}
 			}
-			flag = this.SetAnim(animName);
+			animSet = this.SetAnim(animName);
 		}
 	}
 	public override void AnimEndedCallback()
