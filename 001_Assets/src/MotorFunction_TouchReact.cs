@@ -39,24 +39,24 @@ public class MFModeTouchReact_Active : MotorFunctionMode
 		this.m_NegAnims.Add("touch_waist_neg");
 		this.m_NegAnims.Add("touch_chest_neg");
 	}
-	public virtual void TouchReachMVG()
+	public virtual void TouchReactMVG()
 	{
-		int num = 0;
+		int moodBonus = 0;
 		int mood = GirlAttributes.GetMood();
 		if (mood == MoodTypes.Good)
 		{
-			num = 4;
+			moodBonus = 4;
 		}
 		else
 		{
-			num = -4;
+			moodBonus = -4;
 		}
 		int level = GirlAttributes.GetLevel();
-		int num2 = (1 + MotorTasks.TouchBodyPart) * 2;
-		num2 -= num;
-		num2 -= level;
+		int resistance = (1 + MotorTasks.TouchBodyPart) * 2;
+		resistance -= moodBonus;
+		resistance -= level;
 		string animName = string.Empty;
-		if (num2 > 0 || GirlAttributes.GetMood() != MoodTypes.Good)
+		if (resistance > 0 || GirlAttributes.GetMood() != MoodTypes.Good)
 		{
 			animName = (string)this.m_NegAnims[MotorTasks.TouchBodyPart];
 			GirlAttributes.ProcessScoreChange(-25);
@@ -67,7 +67,7 @@ public class MFModeTouchReact_Active : MotorFunctionMode
 		}
 		this.SetAnim(animName);
 	}
-	public virtual void TouchReachMVB()
+	public virtual void TouchReactMVB()
 	{
 		string animName = string.Empty;
 		if (GirlAttributes.GetMood() == MoodTypes.Bad)
@@ -87,11 +87,11 @@ public class MFModeTouchReact_Active : MotorFunctionMode
 		this.m_Timer = 0f;
 		if (Game.IsMVG())
 		{
-			this.TouchReachMVG();
+			this.TouchReactMVG();
 		}
 		else
 		{
-			this.TouchReachMVB();
+			this.TouchReactMVB();
 		}
 		base.Begin(PreviousMode);
 	}
