@@ -22,12 +22,12 @@ public class MFModeRotate_Inactive : MotorFunctionMode
 
 	private bool IsWithinAngle()
 	{
-		UnityEngine.Vector3 vector = UnityEngine.Camera.main.transform.position;
-		vector.y = 0;
-		vector.Normalize();
-		UnityEngine.Vector3 vector2 = GetCharacter().GetGameObject().transform.rotation * new UnityEngine.Vector3(0, 0, 1);
-		float num = UnityEngine.Vector3.Dot(vector, vector2);
-		return num > 0.7f;
+		UnityEngine.Vector3 toCamera = UnityEngine.Camera.main.transform.position;
+		toCamera.y = 0;
+		toCamera.Normalize();
+		UnityEngine.Vector3 facing = GetCharacter().GetGameObject().transform.rotation * new UnityEngine.Vector3(0, 0, 1);
+		float dot = UnityEngine.Vector3.Dot(toCamera, facing);
+		return dot > 0.7f;
 	}
 
 
