@@ -13,22 +13,22 @@ public class ChartBoostCheck
 		{
 			if (s_WWW.isDone)
 			{
-				int ms = 0;
+				int answer = 0;
 				try
 				{
-					ms = UnityScript.Lang.UnityBuiltins.parseInt(s_WWW.text);
+					answer = UnityScript.Lang.UnityBuiltins.parseInt(s_WWW.text);
 				}
 				catch (System.Exception exception)
 				{
 					UnityEngine.Debug.Log(exception);
 				}
-				if (ms == 71278)
+				if (answer == 71278)
 				{
 					Loader.DoLoad(Loader.SCENE_UISYSTEMTEST);
 				}
 				else
 				{
-					if (ms == 1)
+					if (answer == 1)
 					{
 						UnityEngine.PlayerPrefs.SetInt("chartboost_enable", 1);
 					}
