@@ -29,10 +29,10 @@ public class CharacterEditor : MonoBehaviour
 	{
 		for(int i = 0; i < Config.GetInt("BodyPartCount"); i++)
 		{
-			int v = Config.GetInt("BodyPartLink_" + i);
-			if(v > -1)
+			int linkedPart = Config.GetInt("BodyPartLink_" + i);
+			if(linkedPart > -1)
 			{
-				GirlAttributes.SetMeshIndex(v, GirlAttributes.GetMeshIndex(i));
+				GirlAttributes.SetMeshIndex(linkedPart, GirlAttributes.GetMeshIndex(i));
 			}
 		}
 		if(RuntimeServices.EqualityOperator(m_Character, null) || forceRecreate)
