@@ -58,12 +58,12 @@ public class CharacterEditor : MonoBehaviour
 		CharacterEditorMode_Basic basic = new CharacterEditorMode_Basic();
 		basic.editor = this;
 		basic.Initialise();
-		m_StateMachine.RegisterState(s => basic.OnStart(), s => basic.OnEnd(), basic.Update, 0);
+		m_StateMachine.RegisterState(s => basic.OnStart(), s => basic.OnEnd(), basic.Update, (int)CharacterEditorState.Basic);
 		CharacterEditorMode_Photo photo = new CharacterEditorMode_Photo();
 		photo.editor = this;
 		photo.Initialise();
-		m_StateMachine.RegisterState(s => photo.OnStart(), s => photo.OnEnd(), photo.Update, 1);
-		m_StateMachine.SetState(0);
+		m_StateMachine.RegisterState(s => photo.OnStart(), s => photo.OnEnd(), photo.Update, (int)CharacterEditorState.Photo);
+		m_StateMachine.SetState((int)CharacterEditorState.Basic);
 		Analytics.LogEvent("characterEditor", "visit", "visit");
 	}
 
@@ -86,7 +86,7 @@ public class CharacterEditor : MonoBehaviour
 
 	public new virtual void OnGUI()
 	{
-		if(m_StateMachine.GetStateId() == 0)
+		if(m_StateMachine.GetStateId() == (int)CharacterEditorState.Basic)
 		{
 			Rect rect = new Rect(10, 10, 100, 30);
 			if(Build.IsHighDensityScreen())
