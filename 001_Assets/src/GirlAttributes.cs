@@ -413,16 +413,16 @@ public class GirlAttributes
     {
         for (int i = 0; i < 2; i++)
         {
-            _ComputeTotalScoreForLevelCacheItem i2 = _ComputeTotalScoreForLevelCachedResult[i];
-            if (i2 == null)
+            _ComputeTotalScoreForLevelCacheItem cacheItem = _ComputeTotalScoreForLevelCachedResult[i];
+            if (cacheItem == null)
             {
-                i2 = new _ComputeTotalScoreForLevelCacheItem();
-                _ComputeTotalScoreForLevelCachedResult[i] = i2;
+                cacheItem = new _ComputeTotalScoreForLevelCacheItem();
+                _ComputeTotalScoreForLevelCachedResult[i] = cacheItem;
             }
 
-            if (i2.level == level)
+            if (cacheItem.level == level)
             {
-                return i2.score;
+                return cacheItem.score;
             }
         }
 
@@ -439,8 +439,7 @@ public class GirlAttributes
         _ComputeTotalScoreForLevelCachedResult[_ComputeTotalScoreForLevelCachedIndex].level = level;
         _ComputeTotalScoreForLevelCachedResult[_ComputeTotalScoreForLevelCachedIndex].score = totalPoints;
 
-        int result = totalPoints;
-        return result;
+        return totalPoints;
     }
 
     public static int ComputeTargetLevel(int score)
