@@ -100,11 +100,11 @@ public class GirlAttribTmp : MonoBehaviour {
 	}	
 	public static UnityScript.Lang.Array LoadIntArray(string s) {
 		int i=0;
-		UnityScript.Lang.Array bPart = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array values = new UnityScript.Lang.Array();
 		while (PlayerPrefs.HasKey ( KeyPrefix +s +"_" +i)) {
-			bPart.Add (PlayerPrefs.GetInt(KeyPrefix +s +"_" +i));
+			values.Add (PlayerPrefs.GetInt(KeyPrefix +s +"_" +i));
 			i++;}
-		return bPart;
+		return values;
 	}	
 	
 	public static void RemoveIntArray(string key) {
@@ -287,6 +287,6 @@ public class DialogueType {
 	
 	public static int GenerateRandom()
 	{
-		return UnityEngine.Random.Range(1, (int)Index_Count);
+		return UnityEngine.Random.Range(1, Index_Count);
 	}
 }
