@@ -12,9 +12,9 @@ public class StatsScreenController : MonoBehaviour {
     public virtual void Start() {
         UISystem.Initialise();
         UISystem.AddControl(UIControlFactory.Instance().CreateControl("Stats_Background"));
-        m_ButtonReturn = ((UIControl_Button)(UIControlFactory.Instance().CreateControl("Stats_ButtonReturn")));
-        m_Text_Left = ((UIControl_Text)(UIControlFactory.Instance().CreateControl("Stats_Text_Left")));
-        m_Text_Right = ((UIControl_Text)(UIControlFactory.Instance().CreateControl("Stats_Text_Right")));
+        m_ButtonReturn = (UIControl_Button)UIControlFactory.Instance().CreateControl("Stats_ButtonReturn");
+        m_Text_Left = (UIControl_Text)UIControlFactory.Instance().CreateControl("Stats_Text_Left");
+        m_Text_Right = (UIControl_Text)UIControlFactory.Instance().CreateControl("Stats_Text_Right");
         UISystem.AddControl(m_ButtonReturn);
         UISystem.AddControl(m_Text_Left);
         UISystem.AddControl(m_Text_Right);
