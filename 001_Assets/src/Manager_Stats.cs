@@ -45,7 +45,7 @@ public class Stats {
         Increment("Shaken");
     }
     
-    public static int GetSkakenTimes() {
+    public static int GetShakenTimes() {
         return GetInt("Shaken");
     }
     

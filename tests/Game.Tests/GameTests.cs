@@ -203,7 +203,7 @@ public class GameTests
 		EngineHost.Wait(1);
 
 		Assert.Equal("ex_shaken_loop", Anim());
-		Assert.Equal(1, Stats.GetSkakenTimes());
+		Assert.Equal(1, Stats.GetShakenTimes());
 	}
 
 	[Fact]

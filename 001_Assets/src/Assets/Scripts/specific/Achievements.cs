@@ -486,7 +486,7 @@ public class Achievement_ShakenNotStirred : Achievement
 	
 	public override bool Update()
 	{
-		return (Stats.GetSkakenTimes() >= 10);
+		return (Stats.GetShakenTimes() >= 10);
 	}
 }
 
@@ -499,7 +499,7 @@ public class Achievement_UnstableRelationship : Achievement
 	
 	public override bool Update()
 	{
-		return (Stats.GetSkakenTimes() >= 30);
+		return (Stats.GetShakenTimes() >= 30);
 	}
 }
 
@@ -512,7 +512,7 @@ public class Achievement_VirtualAbuse : Achievement
 	
 	public override bool Update()
 	{
-		return (Stats.GetSkakenTimes() >= 100);
+		return (Stats.GetShakenTimes() >= 100);
 	}
 }
 
