@@ -96,7 +96,7 @@ public class MultiTouchInput
 		Vector2 diff1 = GetTouchPos(1) - GetTouchPos(0);
 		float angle0 = Mathf.Atan2(diff0.x, diff0.y);
 		float angle1 = Mathf.Atan2(diff1.x, diff1.y);
-		float deltaAngle = (angle1 - angle0) * 57.29578f;
+		float deltaAngle = (angle1 - angle0) * Mathf.Rad2Deg;
 		
 		for (; deltaAngle < -180; deltaAngle += 360)
 		{

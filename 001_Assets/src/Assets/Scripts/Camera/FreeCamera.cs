@@ -138,8 +138,8 @@ public class FreeCamera : BaseCamera {
         direction.Normalize();
         Vector3 previousDirection = new Vector3(Distance1.x, Distance1.y, 0);
         previousDirection.Normalize();
-        float angle = Mathf.Atan2(direction.y, direction.x) * 57.29578f;
-        float previousAngle = Mathf.Atan2(previousDirection.y, previousDirection.x) * 57.29578f;
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+        float previousAngle = Mathf.Atan2(previousDirection.y, previousDirection.x) * Mathf.Rad2Deg;
         Quaternion q = Quaternion.AngleAxis(Mathf.DeltaAngle(previousAngle, angle)*1.8f, Vector3.up);
         s_Camera.transform.position = q*s_Camera.transform.position;
 
