@@ -114,14 +114,14 @@ public class DialogueSheet : Spreadsheet
 			Debug.LogError("TypeMask is null" );
 		}
 		
-		int num = CountEntriesWithParameters(MoodMask, TypeMask, Level, IgnoreRenewTurns);
-		if( num == 0 )
+		int entryCount = CountEntriesWithParameters(MoodMask, TypeMask, Level, IgnoreRenewTurns);
+		if( entryCount == 0 )
 		{
 			Debug.LogError("Could not find dialogue entries for the current girl state. MoodMask=" + MoodMask
 				+ "  Level=" + Level + " TypeMask=" + TypeMask);
 				return null;
 		}
-		return GetNthEntryWithParameters(UnityEngine.Random.Range(1, num + 1), MoodMask, TypeMask, Level, IgnoreRenewTurns);
+		return GetNthEntryWithParameters(UnityEngine.Random.Range(1, entryCount + 1), MoodMask, TypeMask, Level, IgnoreRenewTurns);
 	}
 	
 	public virtual void UpdateRenewTurns()
@@ -140,7 +140,7 @@ public class DialogueSheet : Spreadsheet
 		                                     , int Level 
 		                                     , bool IgnoreRenewTurns )
 	{
-		int num = 0;
+		int matches = 0;
             int count =  m_Entries.length;
   		DialogueEntry d = null;
 		for(int i = 0; i < count; i++)
@@ -155,20 +155,20 @@ public class DialogueSheet : Spreadsheet
 						{
 							if( d.EndLevel == 0 || Level <= d.EndLevel )
 							{
-								num++;
+								matches++;
 							}
 						}
 					}
 				}
 			}
-		return num;
+		return matches;
 	}
 	
 	public virtual DialogueEntry GetNthEntryWithParameters( int entry, int MoodMask, int TypeMask
 		                                     , int Level 
 		                                     , bool IgnoreRenewTurns )
 	{
-		int num = 0;
+		int matches = 0;
             int count =  m_Entries.length;
   		DialogueEntry d = null;
 		for(int i = 0; i < count; i++)
@@ -183,8 +183,8 @@ public class DialogueSheet : Spreadsheet
 						{
 							if( d.EndLevel == 0 || Level <= d.EndLevel )
 							{
-								num++;
-								if( num == entry )
+								matches++;
+								if( matches == entry )
 								{
 									return d;
 								}

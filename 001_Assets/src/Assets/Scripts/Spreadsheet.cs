@@ -51,20 +51,20 @@ public class Spreadsheet : LineProcessor
 	
 	public virtual int ReadIntFromColumn( int column, Array a )
 	{
-		int num = 0;
+		int value = 0;
 		if( a[column] != null )
 		{
 			string s = (string)a[column];
 			try
 			{
-				num = (int)UnityScript.Lang.UnityBuiltins.parseFloat(s);
+				value = (int)UnityScript.Lang.UnityBuiltins.parseFloat(s);
 			}
 			catch( System.Exception )
 			{
 				Debug.LogError("Not a valid number: " + s); 
 			}
 		}
-		return num;
+		return value;
 	}
 	
 	public virtual string ReadStringFromColumn( int c, Array a )

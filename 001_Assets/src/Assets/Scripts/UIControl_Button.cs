@@ -91,10 +91,9 @@ public class UIControl_Button : UIControl
 
 	public virtual void SetUpUVs(Vector2 min, Vector2 max)
 	{
-		UIControl_Button uIControlButton = this;
 		this.m_TCUpMin = min;
 		this.m_TCUpMax = max;
-		uIControlButton.SetUpTCs();
+		SetUpTCs();
 	}
 
 	public virtual void SetDownUVs(Vector2 min, Vector2 max)
@@ -164,27 +163,18 @@ public class UIControl_Button : UIControl
 
 	private bool IsMouseOver()
 	{
-		UIControl_Button uIControlButton = this;
-		Vector2 vector2 = Input.mousePosition;
-		vector2.y = Screen.height - vector2.y;
-		Rect rect = m_Dimensions;
+		Vector2 mousePosition = Input.mousePosition;
+		mousePosition.y = Screen.height - mousePosition.y;
 		bool over;
-		if (!(rect.x > vector2.x))
+		if (!(m_Dimensions.x > mousePosition.x))
 		{
-			rect = m_Dimensions;
-			if (!(rect.y > vector2.y))
+			if (!(m_Dimensions.y > mousePosition.y))
 			{
-				rect = m_Dimensions;
-				float left = rect.x;
-				rect = m_Dimensions;
-				if (!(left + rect.width < vector2.x))
+				if (!(m_Dimensions.x + m_Dimensions.width < mousePosition.x))
 				{
-					rect = m_Dimensions;
-					float top = rect.y;
-					rect = m_Dimensions;
-					if (!(top + rect.height < vector2.y))
+					if (!(m_Dimensions.y + m_Dimensions.height < mousePosition.y))
 					{
-						if (!m_DisableOnDrag || !uIControlButton.IsMouseDown())
+						if (!m_DisableOnDrag || !IsMouseDown())
 						{
 							trackingUpdate = false;
 							trackingDisable = false;
@@ -254,7 +244,6 @@ public class UIControl_Button : UIControl
 
 	public override void Update()
 	{
-		UIControl_Button uIControlButton = this;
 		base.Update();
 		m_WasPressed = false;
 		m_ClickedOnce = false;
@@ -262,18 +251,18 @@ public class UIControl_Button : UIControl
 		{
 			if (m_Ghosted)
 			{
-				uIControlButton.SetUpTCs();
+				SetUpTCs();
 				m_IsDown = false;
 				m_WasPressed = false;
 				m_Ghosted = false;
 			}
-			if (uIControlButton.IsMouseOver())
+			if (IsMouseOver())
 			{
-				if (!uIControlButton.IsMouseDown())
+				if (!IsMouseDown())
 				{
 					if (m_IsDown)
 					{
-						uIControlButton.SetUpTCs();
+						SetUpTCs();
 						m_IsDown = false;
 						m_WasPressed = true;
 					}
@@ -283,21 +272,21 @@ public class UIControl_Button : UIControl
 					if (!m_IsDown)
 					{
 						m_IsDown = true;
-						uIControlButton.SetDownTCs();
+						SetDownTCs();
 					}
 					UITasks.HudButtonDown = true;
 				}
 			}
 			else if (m_IsDown)
 			{
-				uIControlButton.SetUpTCs();
+				SetUpTCs();
 				m_IsDown = false;
 				m_WasPressed = false;
 			}
 		}
 		else if (!m_Ghosted)
 		{
-			uIControlButton.SetGhostedTCs();
+			SetGhostedTCs();
 			m_IsDown = false;
 			m_WasPressed = false;
 			m_Ghosted = true;
