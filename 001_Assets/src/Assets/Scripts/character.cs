@@ -41,7 +41,7 @@ public class Character
 	
 	  public static UnityScript.Lang.Array GetAllPrefabNames()
 	  {
-		if ((( s_AllPrefabs == null )))
+		if ( s_AllPrefabs == null )
 		{
 		  UnityScript.Lang.Array names = new UnityScript.Lang.Array();
 		  ConfigFileContents fc = ConfigFileParser.ParseTextResource("specific/meshes/Prefabs/AllPrefabs");
@@ -519,8 +519,7 @@ public class Character
 		int n=validNames.length;
 		for ( i = 0; i < n; i++ )
 		{
-			var _validName = validNames[ i ];
-			var validName=(_validName as String);
+			var validName = validNames[ i ] as String;
 			if ( name == validName )
 				return true;
 		}
@@ -554,16 +553,16 @@ public class Character
 
 		  if ((bodyPartIndex == 1 && GirlAttributes.GetFacialMapping()))
 		  {
-			return RuntimeServices.op_Addition("Face_SP", "");
+			return "Face_SP";
 		  } else if ((bodyPartIndex == 9 && GirlAttributes.GetUseZVirus()))
 		  {
-			return RuntimeServices.op_Addition("Eyes_01", "");
+			return "Eyes_01";
 		  } else if ((bodyPartIndex == 9 && GirlAttributes.GetVampireEnabled()))
 		  {
-			return RuntimeServices.op_Addition("Eyes_02", "");
+			return "Eyes_02";
 		  } else if ((bodyPartIndex == 9 && Game.IsMelnotra() && GirlAttributes.GetEyesColour() != Color.white))
 		  {
-			return RuntimeServices.op_Addition("Eyes_03", "");
+			return "Eyes_03";
 		  } else if ((outfitIndex == -1))
 		  {
 			return GirlAttributes.ComputeMeshName(GirlAttributes.GetInt("BuildIndex"), bodyPartIndex, GirlAttributes.GetMeshIndex(bodyPartIndex), string.Empty);
@@ -612,7 +611,7 @@ public class Character
 		Component[] renderers = m_GameObject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
 		foreach (SkinnedMeshRenderer r in renderers)
 		{
-			if (!this.IsValidName(validMeshNames, (r as Component).gameObject.name))
+			if (!this.IsValidName(validMeshNames, r.gameObject.name))
 				r.enabled = false;
 			else
 			{
@@ -707,7 +706,7 @@ public class Character
 		if (c != null)
 		{
 		  RaycastHit hit;
-		  if (((Collider)c).Raycast(ray,out hit,100))
+		  if (c.Raycast(ray,out hit,100))
 		  {
 			return true;
 		  }
@@ -759,7 +758,7 @@ public class Character
   
   			  var ray = new Ray(point0, d);
 			  RaycastHit hit;
-			  if (((Collider)c).Raycast(ray,out hit,len))
+			  if (c.Raycast(ray,out hit,len))
 			  {
 				return true;
 			  }
