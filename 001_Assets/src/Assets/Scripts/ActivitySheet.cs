@@ -23,11 +23,9 @@ public class ActivitySheet : Spreadsheet
 	
 	public virtual void ResetCounters()
 	{
-		int i = 0;
   		foreach( ActivityDef def in m_Entries )
   		{
   			def.ResetCounter();
-  			i++;
   		}
 	}
 	public virtual void UpdateCounters()
@@ -276,7 +274,7 @@ public class ActivitySheet : Spreadsheet
 		for( int i = 0; requireFlags != null && i < requireFlags.length; i++ )
 		{
 			string requireFlag = (string)requireFlags[i];
-			if( GirlAttributes.GetSpreadsheetFlagSet( (string)requireFlags[i] ) == false )
+			if( GirlAttributes.GetSpreadsheetFlagSet( requireFlag ) == false )
 			{
 				return false;
 			}
@@ -292,7 +290,7 @@ public class ActivitySheet : Spreadsheet
 		for( int i = 0; positiveFlags != null && i < positiveFlags.length; i++ )
 		{
 			string positiveFlag = (string)positiveFlags[i];
-			if( GirlAttributes.GetSpreadsheetFlagSet( (string)positiveFlags[i] ) == false )
+			if( GirlAttributes.GetSpreadsheetFlagSet( positiveFlag ) == false )
 			{
 				return false;
 			}

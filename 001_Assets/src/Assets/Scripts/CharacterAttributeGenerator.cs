@@ -8,7 +8,7 @@ using UnityEngine;
 public class CharacterAttributeGenerator
 {
   [NonSerialized]
-  private static Array s__ExclusionRules;
+  private static Array s_ExclusionRules;
 
 	public virtual void Generate(GirlAttribTmp girl)
 	{
@@ -24,8 +24,7 @@ public class CharacterAttributeGenerator
 	public virtual void GenerateDialogueType(GirlAttribTmp girl)
   {
     int DialogueMask = DialogueType.Mask_Average;
-    int index = 0;
-		index = DialogueType.GenerateRandom();
+    int index = DialogueType.GenerateRandom();
 		int PersonalityType = PlayerPrefs.GetInt("GTA_PersonalityType");
 		switch (PersonalityType)
 		{
@@ -88,9 +87,9 @@ public class CharacterAttributeGenerator
 
 	public virtual Array GetExclusionRules()
 	{
-		if (CharacterAttributeGenerator.s__ExclusionRules != null)
+		if (CharacterAttributeGenerator.s_ExclusionRules != null)
 		{
-			return CharacterAttributeGenerator.s__ExclusionRules;
+			return CharacterAttributeGenerator.s_ExclusionRules;
 		}
 		else
 		{
@@ -105,17 +104,17 @@ public class CharacterAttributeGenerator
 				Array ExclusionRule = StringUtils.BreakDownVector(Entry);
 				ExclusionRules.Add(ExclusionRule);
 			}
-			s__ExclusionRules = ExclusionRules;
+			s_ExclusionRules = ExclusionRules;
 			return ExclusionRules;
 		}
 	}
 
 	public virtual bool IsAllowedByExclusionRule(int CharacterType, int BodyPartIndex, int MeshIndex)
 	{
-		Array arrExlusionRules = GetExclusionRules();
-		for (int ExclusionIdx = 0; ExclusionIdx < arrExlusionRules.length; ExclusionIdx++)
+		Array arrExclusionRules = GetExclusionRules();
+		for (int ExclusionIdx = 0; ExclusionIdx < arrExclusionRules.length; ExclusionIdx++)
 		{
-			object obj = arrExlusionRules[ExclusionIdx];
+			object obj = arrExclusionRules[ExclusionIdx];
 			if (!(obj is Array))
 			{
 				obj = RuntimeServices.Coerce(obj, typeof(Array));
@@ -132,8 +131,7 @@ public class CharacterAttributeGenerator
 
 	public virtual void GenerateBodyParts(GirlAttribTmp girl)
 	{
-		int buildIndex = 0;
-		girl.BuildIndex = buildIndex;
+		girl.BuildIndex = 0;
 		girl.BodyPartIndices.Clear();
 		int totalCount = Config.GetInt("BodyPartCount");
 		for (int t = 0; t < totalCount; t++)
@@ -188,8 +186,8 @@ public class CharacterAttributeGenerator
 		girl.Unfaithful = 0.4f * UnityEngine.Random.value;
 		girl.Bitchy = 0.25f * UnityEngine.Random.value;
 		girl.EasilyDetached = 0.05f * UnityEngine.Random.value;
-		girl.Jealous = ((double)UnityEngine.Random.value >= 0.2) ? false : true;
-		girl.GoldDigger = ((double)UnityEngine.Random.value >= 0.1) ? false : true;
+		girl.Jealous = UnityEngine.Random.value < 0.2;
+		girl.GoldDigger = UnityEngine.Random.value < 0.1;
 	}
 
 	public virtual int GeneratePersonalityAttribute(string s)

@@ -245,14 +245,12 @@ public class CharacterColourSelector
             CharacterColourSelector.s_ColourArrays[CharacterColourSelector.s_EyesColorIdx] = InitColorArrayFromConfigVariables("EyesColor");
 			for (int i = 0; i < CharacterColourSelector.s_ArraysCount; i++)
 			{
-				Array array = CharacterColourSelector.s_UniqueColourArrays;
-				int arg = i;
 				object obj = CharacterColourSelector.s_ColourArrays[i];
 				if (!(obj is Array))
 				{
 					obj = RuntimeServices.Coerce(obj, typeof(Array));
 				}
-				array[arg] = GetUniqueColoursArray((Array)obj);
+				CharacterColourSelector.s_UniqueColourArrays[i] = GetUniqueColoursArray((Array)obj);
 			}
 		}
 	}

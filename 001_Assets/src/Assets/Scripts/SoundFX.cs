@@ -39,11 +39,10 @@ public class SoundFX
 
 	public static AudioSource FindAudioSource(string name)
   {
-    GameObject obj = GameObject.Find(name);
-    if (obj != null)
+    GameObject soundObject = GameObject.Find(name);
+    if (soundObject != null)
     {
-      AudioSource audioSource = obj.audio;
-      return (AudioSource)audioSource;
+      return soundObject.audio;
     }
     return null;
   }
